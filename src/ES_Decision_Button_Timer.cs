@@ -1,0 +1,50 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class ES_Decision_Button_Timer : ES_Decision_Button
+{
+    public class ButtonTimerVO : ButtonVO
+    {
+
+    }
+
+    [SerializeField]
+    Image fillBar;
+
+    Coroutine fillBarCo;
+
+    public void StartFilling(float time)
+    {
+        fillBarCo = StartCoroutine(FillBarCo(time));
+    }
+
+    IEnumerator FillBarCo(float time)
+    {
+        float _t = 0;
+
+        while (_t < time)
+        {
+            yield return null;
+            _t += Time.deltaTime;
+
+            fillBar.fillAmount = _t / time;
+        }
+        fillBar.fillAmount = 1f;
+    }
+
+    public override void Deactivate(bool noButtonSelected)
+    {
+        base.Deactivate(noButtonSelected);
+        StopCoroutine(fillBarCo);
+        if (noButtonSelected)
+        {
+            fillBar.fillAmount = 1f;
+        }
+        else
+        {
+            fillBar.fillAmount = 0f;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ES_Loop
+{
+    public int LoopLength { get { return loopLenght; }
+        set { indicatorIndex -= loopLenght - value; loopLenght = value; }
+    }
+    public int IndicatorIndex{ get; set; }
+    public ES_ScrollerController.ViewTypeContainer indicatorContainer;
+
+    //Gibt an, ob für die Message schon der Busy erzeugt wurde
+    public bool busyAssigned = false;
+
+    private int loopLenght, indicatorIndex;
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+
+public static class PushNotificationManager
+{
+    const string notifKey = "PushNotif_General_";
+
+    public static void ClearAllNotifications ()
+    {
+        NPBinding.NotificationService.ClearNotifications ();
+    }
+
+    public static void AddReminderForAppPause()
+    {
+        List<int> nums = new List<int>();
+        for (int i = 1; i <= 5; ++i)
+        {
+            nums.Add(i);
+        }
+
+        for (int i = 0; i < 2; i++)
+        {
+            int sel = UnityEngine.Random.Range(0, nums.Count);
+            AddNotification((i + 1) * 60 * 60 * 24, GeneralTranslationHolder.I.GetText(notifKey + nums[sel]).GetText());
+            nums.RemoveAt(sel);
+        }
+    }
+
+    public static void AddNotification (float secondsToWait, string text)
+    {
+        DateTime notificationPop = DateTime.Now.AddSeconds((float)secondsToWait);
+        AddNotification(notificationPop, text);
+    }
+
+    public static void AddNotification(DateTime time, string text)
+    {
+        CrossPlatformNotification.AndroidSpecificProperties androidSpecificProperties = new CrossPlatformNotification.AndroidSpecificProperties();
+        androidSpecificProperties.ContentTitle = Application.productName;
+        androidSpecificProperties.LargeIcon = "THE-VIRUS_05.png";
+        CrossPlatformNotification notif = new CrossPlatformNotification();
+        notif.AlertBody = text;
+        notif.FireDate = time;
+        notif.AndroidProperties = androidSpecificProperties;
+        NPBinding.NotificationService.ScheduleLocalNotification(notif);
+    }
+}

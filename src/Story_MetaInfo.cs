@@ -1,0 +1,5 @@
+public class Story_MetaInfo
+{
+	public string identifier;
+	public string versionNumber;
+}

@@ -1,0 +1,9 @@
+/*
+ * Cloud-services demo screen on the disabled-feature base, adding nothing of its own.
+ */
+namespace VoxelBusters.NativePlugins.Demo {
+    public class CloudServicesDemo : NPDisabledFeatureDemo {
+        public CloudServicesDemo() {
+        }
+    }
+}
