@@ -3,7 +3,7 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using TranslatedText.Data;
+using EnhancedUI;
 
 public class ES_Busy : ES_Message {
 

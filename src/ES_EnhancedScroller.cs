@@ -7,7 +7,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using EnhancedUI.EnhancedScroller;
-using TranslatedText.Data;
+using EnhancedUI;
 
 public class ES_EnhancedScroller : EnhancedScroller, IGUIScrollArea {
 

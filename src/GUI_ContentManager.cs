@@ -12,9 +12,9 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     private int loopIndexes;
 
-    private Dictionary<int, GUI_WritingIndicator> writingIndicatorByID = new Dictionary<int, GUI_WritingIndicator>();
+    private Dictionary<int, ES_Writing> writingIndicatorByID = new Dictionary<int, ES_Writing>();
     private Dictionary<int, RectTransform> loopTrByID = new Dictionary<int, RectTransform>();
-    private Dictionary<int, GUI_Decrypt_DecryptionArea> decryptAreasByID = new Dictionary<int, GUI_Decrypt_DecryptionArea>();
+    private Dictionary<int, ES_EncryptionArea> decryptAreasByID = new Dictionary<int, ES_EncryptionArea>();
 
     protected ES_Message.Style currentStyle;
 
@@ -105,7 +105,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
         }
 
         GameObject decArea = (GameObject)Instantiate(channelPrefabs.ES_EncryptionArea.gameObject);
-        GUI_Decrypt_DecryptionArea decryptionArea = decArea.GetComponent<GUI_Decrypt_DecryptionArea>();
+        ES_EncryptionArea decryptionArea = decArea.GetComponent<ES_EncryptionArea>();
         decryptionArea.StartNewArea(difficulty, solveCallback);
         decryptionArea.transform.SetParent(GetLoopParent(loopID), false);
         decryptAreasByID.Add(loopID, decryptionArea);
@@ -204,7 +204,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
         GameObject newWI = (GameObject)Instantiate(channelPrefabs.ES_Writing.gameObject);
         newWI.transform.SetParent(GetLoopParent(loopID), false);
         newWI.SetActive(false);
-        writingIndicatorByID.Add(loopID, newWI.GetComponent<GUI_WritingIndicator>());
+        writingIndicatorByID.Add(loopID, newWI.GetComponent<ES_Writing>());
     }
 
     public virtual void AddBusyText(int loopID)

@@ -86,7 +86,7 @@ public class Story_TreeAnalyzer
 
 		Node node = new Node(_node);
 
-		_r = commands.Resolve(_node.command, _node);
+		_r = commands.Resolve(_node.command, _node, -1);
 
 		// A downtime reaction is turned into breakLoop, so it counts as an end and the node comes
 		// back as null, leaving the parent without a subtree for it.
@@ -142,7 +142,7 @@ public class Story_TreeAnalyzer
 		{
 			nextNode = story.GetNodeByIdentifier(edge.nextNodeIdentifier);
 
-			_r = commands.Resolve(nextNode.command, nextNode);
+			_r = commands.Resolve(nextNode.command, nextNode, -1);
 
 			if (_r == Game_Commands.Reactions.downtime)
 			{

@@ -1,0 +1,9 @@
+namespace BriraTro
+{
+	public enum ChannelSwitch
+	{
+		ToMilitary,
+		ToMain,
+		NewMessages
+	}
+}

@@ -1,0 +1,30 @@
+namespace BriraTro
+{
+	public enum IntroSounds
+	{
+		bg_startSounds,
+		loop_waves_level_00,
+		loop_waves_level_01,
+		loop_waves_level_02,
+		loop_waves_level_03,
+		loop_waves_level_04,
+		loop_waves_level_05,
+		loop_waves_level_06,
+		loop_waves_level_07,
+		loop_waves_level_08,
+		fx_turnKnob_end,
+		loop_bg_knob,
+		fx_fadeInKnob,
+		fx_turnKnob_01,
+		fx_turnKnob_02,
+		fx_turnKnob_03,
+		fx_turnKnob_04,
+		fx_turnKnob_05,
+		fx_turnKnob_06,
+		fx_turnKnob_07,
+		fx_turnKnob_08,
+		loop_bg_moduleLoading,
+		loop_loadingSound,
+		loop_checkSystem_loadingscreen
+	}
+}

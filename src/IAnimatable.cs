@@ -1,0 +1,5 @@
+public interface IAnimatable
+{
+    void StartAnimation(float currentTime);
+    void StopAnimation();
+}

@@ -1,0 +1,4 @@
+public interface IClickable
+{
+    void Click_Decision(int decision);
+}

@@ -1,0 +1,5 @@
+public interface IResetable
+{
+    void SaveInitialState();
+    void Reset();
+}

@@ -1,0 +1,4 @@
+public interface I_GUIContentManagerBasics
+{
+    void ChangeMessageStyle(string styleIdentifier);
+}

@@ -1,0 +1,6 @@
+public interface I_HeartMonitor
+{
+    void SetMood(HeartMonitorManager.HeartRate heartRate);
+    void FadeIn();
+    void FadeOut();
+}

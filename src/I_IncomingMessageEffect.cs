@@ -1,0 +1,6 @@
+public interface I_IncomingMessageEffect
+{
+    void ChangeStyle(MessageEffectStyles newType);
+    void AnimateFadeIn();
+    void TriggerSpecialAnimation(string anim);
+}

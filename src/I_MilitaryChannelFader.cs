@@ -1,0 +1,6 @@
+public interface I_MilitaryChannelFader
+{
+    bool IsActive();
+    void FadeIn();
+    void FadeOut();
+}

@@ -1,0 +1,4 @@
+public interface I_MoodEffect
+{
+    void SetMood(MoodHandler.Mood mood);
+}

@@ -1,0 +1,5 @@
+public enum MessageEffectStyles
+{
+    baseMessage,
+    silence
+}

@@ -1,0 +1,12 @@
+public static class MoodHandler
+{
+    public enum Mood
+    {
+        none,
+        calm,
+        joy,
+        action,
+        sadness,
+        fear
+    }
+}

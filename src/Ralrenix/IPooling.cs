@@ -1,0 +1,5 @@
+namespace Ralrenix {
+    public interface IPooling {
+        void SetOwnPool(Pool pool);
+    }
+}

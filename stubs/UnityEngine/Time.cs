@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine.Time: frame clock advanced by EngineLoop.Tick.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float time { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static int frameCount { get; private set; }
+
+		internal static void Advance(float dt)
+		{
+			frameCount++;
+			deltaTime = unscaledDeltaTime = dt;
+			time += dt;
+			unscaledTime += dt;
+			realtimeSinceStartup += dt;
+		}
+	}
+}
