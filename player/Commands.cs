@@ -130,7 +130,7 @@ class Commands
     {
         GameObject go = Visible.FindClickable(target, true);
         if (go == null) { Console.WriteLine("no target: " + target); return; }
-        Vector2 start = Center;
+        Vector2 start = CentreOf(go);
         var p = Pointer(start);
         ExecuteEvents.Execute(go, p, ExecuteEvents.beginDragHandler);
         p.delta = new Vector2(dx, dy);
@@ -139,7 +139,7 @@ class Commands
         ExecuteEvents.Execute(go, p, ExecuteEvents.endDragHandler);
     }
 
-    // One finger from a point left of centre (for a leftward swipe: right of it) across the screen.
+    // One finger moved by (dx, dy) across the middle of the screen over a few frames.
     void Swipe(float dx, float dy)
     {
         const int steps = 6;

@@ -14,21 +14,23 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string data = null, scene = null;
+        string data = null, scene = null, assets = null;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--data") data = args[++i];
             else if (args[i] == "--scene") scene = args[++i];
+            else if (args[i] == "--assets") assets = args[++i];
         }
         if (data == null)
         {
-            Console.Error.WriteLine("usage: Player --data DIR [--scene reparse|stringtest|testcalculation|testpurchase]");
+            Console.Error.WriteLine("usage: Player --data DIR [--scene reparse|stringtest|testcalculation|testpurchase] [--assets DIR]");
             return 2;
         }
         data = Path.GetFullPath(data);
         Directory.CreateDirectory(data);
         Application.persistentDataPath = data;
-        Application.dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
+        // The folder holding Resources/: the shipped one, or (for the editor's tools) another.
+        Application.dataPath = assets != null ? Path.GetFullPath(assets) : AppContext.BaseDirectory.TrimEnd('/', '\\');
 
         Scenes.Register();
         if (scene == null) SceneManager.LoadScene(0);

@@ -1,9 +1,10 @@
 // Scene 0: the managers that live through the whole game (Game_Manager, watch, loading screen,
 // sound, purchase, Facebook) and the event system.
 using System;
+using System.Collections.Generic;
 using BriraTro;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 
 static class Scene0
@@ -83,12 +84,12 @@ static class Scene0
 // the snapshots.
 static class Mixer
 {
-    public static readonly UnityEngine.Audio.AudioMixer Main = new UnityEngine.Audio.AudioMixer("Main");
+    public static readonly AudioMixer Main = new AudioMixer("Main");
 
-    static readonly System.Collections.Generic.Dictionary<string, UnityEngine.Audio.AudioMixerGroup> groups = new System.Collections.Generic.Dictionary<string, UnityEngine.Audio.AudioMixerGroup>();
-    static readonly System.Collections.Generic.Dictionary<string, UnityEngine.Audio.AudioMixerSnapshot> snapshots = new System.Collections.Generic.Dictionary<string, UnityEngine.Audio.AudioMixerSnapshot>();
+    static readonly Dictionary<string, AudioMixerGroup> groups = new Dictionary<string, AudioMixerGroup>();
+    static readonly Dictionary<string, AudioMixerSnapshot> snapshots = new Dictionary<string, AudioMixerSnapshot>();
 
-    static readonly System.Collections.Generic.Dictionary<string, string[]> volumesByGroup = new System.Collections.Generic.Dictionary<string, string[]>
+    static readonly Dictionary<string, string[]> volumesByGroup = new Dictionary<string, string[]>
     {
         { "SFX", new[] { "Sound_Volume" } },
         { "Music", new[] { "Music_Volume" } },
@@ -97,15 +98,15 @@ static class Mixer
         { "Military", new[] { "Music_Volume" } },
     };
 
-    public static UnityEngine.Audio.AudioMixerGroup Group(string name)
+    public static AudioMixerGroup Group(string name)
     {
-        if (!groups.TryGetValue(name, out var g)) groups[name] = g = new UnityEngine.Audio.AudioMixerGroup(Main, name);
+        if (!groups.TryGetValue(name, out var g)) groups[name] = g = new AudioMixerGroup(Main, name);
         return g;
     }
 
-    public static UnityEngine.Audio.AudioMixerSnapshot Snapshot(string name)
+    public static AudioMixerSnapshot Snapshot(string name)
     {
-        if (!snapshots.TryGetValue(name, out var s)) snapshots[name] = s = new UnityEngine.Audio.AudioMixerSnapshot(name);
+        if (!snapshots.TryGetValue(name, out var s)) snapshots[name] = s = new AudioMixerSnapshot(name);
         return s;
     }
 

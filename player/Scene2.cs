@@ -11,14 +11,15 @@ static class Scene2
 {
     static float W { get { return UnityEngine.Screen.width; } }
 
-    // channel_2's landmarks (Story_Buildings names) and the channel_2 nodes that are their keys.
-    static readonly (string landmark, string[] keys, string endKey)[] Landmarks =
+    // channel_2's landmarks (Story_Buildings names), the channel_2 nodes that are their keys, and
+    // where they sit on the map.
+    static readonly (string landmark, string[] keys, string endKey, float x, float y)[] Landmarks =
     {
-        ("beacon", new[] { "mc_1" }, null),
-        ("downtown", new[] { "mc_2" }, null),
-        ("military_base", new[] { "mc_5" }, null),
-        ("suburbs", new[] { "mc_9_4" }, null),
-        ("safezone", new[] { "mc_10" }, "mc_10"),
+        ("beacon", new[] { "mc_1" }, null, -300, 500),
+        ("downtown", new[] { "mc_2" }, null, 250, 350),
+        ("military_base", new[] { "mc_5" }, null, -250, 50),
+        ("suburbs", new[] { "mc_9_4" }, null, 300, -200),
+        ("safezone", new[] { "mc_10" }, "mc_10", 0, -450),
     };
 
     class Prefabs
@@ -60,12 +61,12 @@ static class Scene2
             "militaryLoop", militaryLoop, "militaryChannelController", militaryController);
 
         HeartMonitor();
-        ConnectionIntro(p);
+        ConnectionIntro();
         var options = Options(p);
         IngameButtons(options, swiping);
-        Paywall(p);
+        Paywall();
         GameObject debug = B.Root("Debug");
-        GameObject jump = debug.Child("DebugJumpToIndex", 100, 100);
+        GameObject jump = debug.Child("DebugJumpToIndex", 100, 100).At(-250, 860);
         jump.Image();
         jump.OnClick(jump.Add<DebugJumpToIndex>().Jump);
         Scenes.EventSystem();
@@ -81,30 +82,25 @@ static class Scene2
     // the other one; the inner view sits on screen exactly when its channel is shown.
     static GameObject View(GameObject channels, string name, bool main, out LerpMover mover)
     {
-        GameObject moving = channels.Child(name);
-        ((RectTransform)moving.transform).anchoredPosition = new Vector2(W / 2, 0);
+        GameObject moving = channels.Child(name).At(W / 2, 0);
         mover = moving.Add<LerpMover>();
-        GameObject view = moving.Child(main ? "MainView" : "MilitaryView");
-        ((RectTransform)view.transform).anchoredPosition = new Vector2(main ? -W / 2 : W / 2, 0);
-        return view;
+        return moving.Child(main ? "MainView" : "MilitaryView").At(main ? -W / 2 : W / 2, 0);
     }
 
     // A cell's text: stretched over the cell with insets, so the cell is the text's height plus 20.
-    static Text CellText(GameObject cell, float size = 36)
+    static Text CellText(GameObject cell)
     {
         GameObject go = cell.Child("Text");
+        go.Stretch();
         var rt = (RectTransform)go.transform;
-        rt.anchorMin = Vector2.zero;
-        rt.anchorMax = Vector2.one;
         rt.offsetMin = new Vector2(20, 10);
         rt.offsetMax = new Vector2(-20, -10);
-        Text t = go.Text("", (int)size);
-        return t;
+        return go.Text("", 36);
     }
 
     static T Message<T>(GameObject holder, string name) where T : ES_Message
     {
-        GameObject go = B.Prefab(holder, name, 1000, 100);
+        GameObject go = holder.Child(name, 1000, 100);
         go.Add<LayoutElement>();
         Text text = CellText(go);
         text.gameObject.Add<TypefaceAnimator>().playOnAwake = false;
@@ -121,14 +117,15 @@ static class Scene2
         GameObject go = parent.Child(name, 1000, 120);
         go.Add<LayoutElement>();
         go.Child("Frame", 900, 120);
+        Text text = CellText(go);
         GameObject active = go.Child("Active", 900, 120);
         Image line = active.Child("Line", 900, 4).Image(new Color(1, 1, 1, 0.5f));
         Image glow = active.Child("Glow", 900, 120).Image(new Color(1, 1, 1, 0));
+        glow.sprite = B.Sprite("chosen");
         var activeAnim = active.Add<ButtonActiveAnimator>().Set("lines", new[] { line }, "glowLines", new[] { glow },
             "targetColorLines", Color.white, "targetColorGlowLines", new Color(1, 1, 1, 0.6f));
         GameObject inactive = go.Child("Inactive", 900, 120);
         inactive.Image(new Color(0, 0, 0, 0.3f));
-        Text text = CellText(go);
         Image inactiveLine = inactive.Child("Line", 900, 4).Image(new Color(1, 1, 1, 0.5f));
         var inactiveAnim = inactive.AddComponent(B.GameType("ButtonInactiveAnimator")).Set("lines", new[] { inactiveLine },
             "linesColor", new Color(1, 1, 1, 0.2f), "bgTargetColor", new Color(0, 0, 0, 0.2f), "text", text, "targetColorText", new Color(0.6f, 0.6f, 0.6f, 1));
@@ -147,17 +144,17 @@ static class Scene2
         p.message = Message<ES_Message>(holder, "Message");
         p.messageEncrypted = Message<ES_MessageEncrypted>(holder, "MessageEncrypted");
 
-        GameObject busy = B.Prefab(holder, "Busy", 1000, 100);
+        GameObject busy = holder.Child("Busy", 1000, 100);
         var busyCell = busy.Add<ES_Busy>();
         busyCell.textObj = CellText(busy);
         p.busy = busyCell;
 
-        p.spacing = B.Prefab(holder, "Spacing", 1000, 12).Add<ES_Spacing>();
+        p.spacing = holder.Child("Spacing", 1000, 12).Add<ES_Spacing>();
         p.decision = DecisionButton<ES_Decision_Button>(holder, "DecisionButton");
         p.decisionTimed = DecisionButton<ES_Decision_Button_Timer>(holder, "DecisionButtonTimed");
         p.decisionTimed.Set("fillBar", p.decisionTimed.gameObject.Child("FillBar", 900, 8).Image());
 
-        GameObject writing = B.Prefab(holder, "Writing", 1000, 80);
+        GameObject writing = holder.Child("Writing", 1000, 80);
         p.writing = writing.Add<ES_Writing>();
         GameObject visualizer = writing.Child("VoiceVisualizer", 300, 80);
         CanvasGroup group = visualizer.Group(0);
@@ -167,13 +164,13 @@ static class Scene2
         for (int i = 1; i <= 5; i++) bars.Add(visualizer.Child("Bar" + i, 10, 60).transform);
         visualizer.Add<VoiceVisualizerEffect>().Set("group", group, "speaking", speaking, "bars", bars.ToArray());
 
-        GameObject area = B.Prefab(holder, "EncryptionArea", 1000, 200);
+        GameObject area = holder.Child("EncryptionArea", 1000, 200);
         area.Image();
         area.Add<VerticalLayoutGroup>();
         p.encryptionArea = area.Add<ES_EncryptionArea>().Set("padding", new RectOffset(20, 20, 20, 20));
         area.OnClick(p.encryptionArea.Click_StartMinigame);
 
-        p.toggle = B.Prefab(holder, "Toggle", 900, 100);
+        p.toggle = holder.Child("Toggle", 900, 100);
         Text toggleText = p.toggle.Child("Label", 600, 100).Text();
         GameObject knob = p.toggle.Child("Switch", 200, 80);
         Image off = knob.Child("Off", 200, 80).Image();
@@ -182,14 +179,14 @@ static class Scene2
         on.sprite = B.Sprite("on");
         p.toggle.Add<GUI_ToggleButton>().Set("off", off, "on", on, "text", toggleText);
 
-        p.button = B.Prefab(holder, "Button", 900, 100);
+        p.button = holder.Child("Button", 900, 100);
         p.button.Image();
         p.button.Add<Button>();
         p.button.Add<VerticalLayoutGroup>();
         LayoutElement offset = p.button.Child("Offset").Add<LayoutElement>();
         p.button.Add<ButtonText>().Set("offSetLayout", offset, "text", p.button.Child("Text", 800, 80).Text());
 
-        p.specialOptions = B.Prefab(holder, "SpecialOptions", 1000, 1600);
+        p.specialOptions = holder.Child("SpecialOptions", 1000, 1600);
         p.specialOptions.Add<ScrollRect>();
         GameObject content = p.specialOptions.Child("List");
         var special = p.specialOptions.Add<Data_SpecialOptions>();
@@ -199,8 +196,8 @@ static class Scene2
         back.Label("Text", "Settings_Back", 400, 100);
         back.OnClick(special.Click_Back);
 
-        GameObject background = B.Prefab(holder, "Background_Android");
-        B.Stretch(background);
+        GameObject background = holder.Child("Background_Android");
+        background.Stretch();
         background.Image(new Color(0.05f, 0.05f, 0.08f, 1));
         background.Group(1);
         Resources.Register("MainChannel/Background_Android", background);
@@ -231,12 +228,13 @@ static class Scene2
         Type keyType = B.Nested(typeof(Game_MilitaryTextLoop), "KeyHolder");
         var holders = new List<object>();
         var buildings = new List<Story_Buildings.BuildingIdentifier>();
-        foreach (var (name, keys, endKey) in Landmarks)
+        foreach (var (name, keys, endKey, x, y) in Landmarks)
         {
-            GameObject go = map.Child(name, 120, 120);
+            GameObject go = map.Child(name, 120, 120).At(x, y);
             go.Image();
             CanvasGroup group = go.Group(0);
             Image pulse = go.Child("Pulse", 160, 160).Image(new Color(1, 1, 1, 0.5f));
+            pulse.sprite = B.Sprite("pulse");
             var landmark = go.Add<Landmark>();
             landmark.identifier = name;
             landmark.Set("sprite", B.Sprite("picture_" + name), "group", group, "pulse", pulse);
@@ -249,28 +247,30 @@ static class Scene2
         var storyBuildings = map.Add<Story_Buildings>();
         storyBuildings.buildingIdentifiers = buildings.ToArray();
 
-        GameObject noMessages = view.Child("NoMessageText");
+        GameObject noMessages = view.Child("NoMessageText").At(0, 750);
         noMessages.Label("Text", "MilitaryChannel_NoMessages");
         noMessages.Add<RemoveNoMessageText>();
 
-        GameObject info = view.Child("HannaInfo", 900, 200);
+        GameObject info = view.Child("HannaInfo", 900, 200).At(0, -650);
         info.Group(0);
         var infoText = info.Add<GUI_SystemMessageAnimator>().Set("leftMessage", info.Child("Left", 450, 200).Text(),
             "rightMessage", info.Child("Right", 450, 200).Text(), "dots", info.Child("Dots", 100, 50).Text());
 
-        GameObject treason = view.Child("TreasonButtons", 900, 300);
-        treason.Group(0);
+        // The groups over buttons on the map ignore the channel view's group, which swiping makes
+        // non-interactable.
+        GameObject treason = view.Child("TreasonButtons", 900, 150).At(0, -450);
+        treason.Group(0).ignoreParentGroups = true;
         var treasonButtons = treason.Add<GUI_TreasonButtons>();
-        GameObject yes = treason.Child("TreasonYes", 400, 120);
+        GameObject yes = treason.Child("TreasonYes", 400, 120).At(-220, 0);
         yes.Image();
         yes.Label("Text", "MilitaryButton_Treason", 400, 120);
         yes.OnClick(treasonButtons.Click_YES);
-        GameObject no = treason.Child("TreasonNo", 400, 120);
+        GameObject no = treason.Child("TreasonNo", 400, 120).At(220, 0);
         no.Image();
         no.Label("Text", "MilitaryButton_NoTreason", 400, 120);
         no.OnClick(treasonButtons.Click_NO);
 
-        GameObject hanna = view.Child("Hanna", 200, 200);
+        GameObject hanna = view.Child("Hanna", 200, 200).At(-400, -820);
         Image bulb = hanna.Child("Bulb", 50, 50).Image();
         Image hannaImage = hanna.Child("HannaImage", 200, 200).Image();
         GameObject hannaButton = hanna.Child("HannaButton", 200, 200);
@@ -281,18 +281,18 @@ static class Scene2
 
         // The text overlay: covers the map while a landmark's messages are read.
         GameObject overlay = view.Child("TextOverlay");
-        B.Stretch(overlay);
+        overlay.Stretch();
         Image channelOverlay = overlay.Image(new Color(0.02f, 0.05f, 0.02f, 1));
-        overlay.Group(0);
+        overlay.Group(0).ignoreParentGroups = true;
         overlay.Add<MilitaryChannelFader>().Set("channelOverlay", channelOverlay);
         GameObject background = overlay.Child("Background");
-        B.Stretch(background);
+        background.Stretch();
         background.Image(new Color(0, 0, 0, 0.02f));
         var hide = background.Add<HideChannelText>();
         background.OnClick(hide.Click);
-        GameObject header = overlay.Child("RadioHeader", 1000, 200);
+        GameObject header = overlay.Child("RadioHeader", 1000, 200).At(0, 800);
         header.Add<RadioHeader>().Set("headerIcon", header.Child("HeaderIcon", 200, 200).Image(), "buildings", storyBuildings);
-        GameObject scroller = overlay.Child("LocationScroller", 1000, 1300);
+        GameObject scroller = overlay.Child("LocationScroller", 1000, 1300).At(0, -50);
         scroller.Add<ScrollRect>();
         var locationScroller = scroller.AddComponent(B.GameType("ES_LocationScroller"));
 
@@ -305,9 +305,9 @@ static class Scene2
     static void HeartMonitor()
     {
         GameObject root = B.Root("HeartMonitorPanel");
-        Image circle = root.Child("HeartMonitor", 100, 100).Image();
+        Image circle = root.Child("HeartMonitor", 100, 100).At(0, 860).Image();
         Canvas canvas = root.Child("CircleCanvas").Add<Canvas>();
-        GameObject bpm = root.Child("BpmText", 300, 60);
+        GameObject bpm = root.Child("BpmText", 300, 60).At(0, 780);
         CanvasGroup bpmGroup = bpm.Group(0);
         Text bpmText = bpm.Text(" ");
         Type rateType = B.Nested(typeof(HeartMonitor_Pulse), "HeartRate");
@@ -325,10 +325,10 @@ static class Scene2
             float speed = rate == HeartMonitorManager.HeartRate.Flatline ? 0 : 0.5f + (int)rate * 0.4f;
             colors.Add(new global::HeartMonitor.HeartRateColor { heartRate = rate, startColor = new Color(0.2f, 0.6f, 0.2f), endColor = new Color(0.6f, 1f, 0.6f), blinkSpeed = speed, transitionToDuration = 1f });
         }
-        root.Add<HeartMonitor>().Set("dot", root.Child("Dot", 20, 20).Image(), "heartRateColor", colors.ToArray(), "startMood", HeartMonitorManager.HeartRate.Normal);
+        root.Add<HeartMonitor>().Set("dot", root.Child("Dot", 20, 20).At(70, 860).Image(), "heartRateColor", colors.ToArray(), "startMood", HeartMonitorManager.HeartRate.Normal);
     }
 
-    static void ConnectionIntro(Prefabs p)
+    static void ConnectionIntro()
     {
         GameObject root = B.Root("ConnectionIntro");
         GameObject system = root.Child("SystemMessages", 1000, 300);
@@ -350,7 +350,7 @@ static class Scene2
         GameObject root = B.Root("Options");
         root.Group(1);
         root.Add<AddBackground>();
-        root.Label("Title", "Settings_Title");
+        root.Label("Title", "Settings_Title").gameObject.At(0, 800);
         GameObject content = root.Child("OptionsContent");
         GameObject basic = content.Child("BasicOptions", 1000, 1600);
         basic.Add<ScrollRect>();
@@ -383,8 +383,8 @@ static class Scene2
             go.Add<UI_IngameButtonElement>();
             return go;
         }
-        Element("OptionsButton").OnClick(options.Click_ToggleMenu);
-        GameObject channel = Element("ChannelButton");
+        Element("OptionsButton").At(-440, 860).OnClick(options.Click_ToggleMenu);
+        GameObject channel = Element("ChannelButton").At(440, 860);
         channel.OnClick(swiping.Click_ChangeChannel);
         // Shown by whoever reports new channel_2 messages; it pulses once active.
         GameObject indicator = channel.Child("NewMessageIndicator", 30, 30);
@@ -395,15 +395,15 @@ static class Scene2
         indicator.SetActive(false);
     }
 
-    static void Paywall(Prefabs p)
+    static void Paywall()
     {
         GameObject root = B.Root("Paywall");
         GameObject panel = root.Child("Panel");
-        B.Stretch(panel);
+        panel.Stretch();
         panel.Image(new Color(0, 0, 0, 0.9f));
         CanvasGroup group = panel.Group(0);
-        panel.Label("Title", "Paywall_Title");
-        panel.Label("Text", "Paywall_Text", 900, 300);
+        panel.Label("Title", "Paywall_Title").gameObject.At(0, 500);
+        panel.Label("Text", "Paywall_Text", 900, 300).gameObject.At(0, 300);
         ES_Decision_Button PaywallButton(string name, string key, PaywallClickAction.IAPButtonActions action)
         {
             var b = DecisionButton<ES_Decision_Button>(panel, name);
@@ -411,9 +411,9 @@ static class Scene2
             b.gameObject.Add<PaywallClickAction>().Set("buttonActionToUse", action);
             return b;
         }
-        PaywallButton("BuyButton", "Paywall_Buy", PaywallClickAction.IAPButtonActions.Buy);
-        PaywallButton("RestoreButton", "Paywall_Restore", PaywallClickAction.IAPButtonActions.Restore);
-        GameObject price = panel.Child("Price", 400, 80);
+        PaywallButton("BuyButton", "Paywall_Buy", PaywallClickAction.IAPButtonActions.Buy).gameObject.At(0, 0);
+        PaywallButton("RestoreButton", "Paywall_Restore", PaywallClickAction.IAPButtonActions.Restore).gameObject.At(0, -160);
+        GameObject price = panel.Child("Price", 400, 80).At(0, -300);
         price.Add<testpurchasebutton>().Set("priceLabel", price.Text());
         root.Add<PaywallManager>().Set("panel", group);
     }
@@ -421,7 +421,7 @@ static class Scene2
     static void Sky()
     {
         GameObject sky = B.Root("Sky");
-        B.Stretch(sky);
+        sky.Stretch();
         Image top = sky.Child("Top").Image(), left = sky.Child("Left").Image(), bottom = sky.Child("Bottom").Image();
         Color[][] moods =
         {

@@ -26,7 +26,7 @@ static class Visible
     {
         var lines = new List<string> { "--- screen" };
         foreach (Entry e in Entries())
-            lines.Add(new string(' ', 2 * e.depth) + (e.clickable ? "[" + e.go.name + "]" + (e.label.Length > 0 ? " " : "") : "") + e.label);
+            lines.Add(new string(' ', 2 * e.depth) + (e.clickable || e.draggable ? "[" + e.go.name + "]" + (e.label.Length > 0 ? " " : "") : "") + e.label);
         List<string> sounds = Sounds();
         if (sounds.Count > 0) lines.Add("sounds: " + string.Join(", ", sounds));
         foreach (string n in Device.Notifications()) lines.Add("notification: " + n);
@@ -94,7 +94,7 @@ static class Visible
         Entry entry = null;
         if (clickable || draggable)
         {
-            string label = text ?? string.Join(" ", ChildTexts(t, consumed));
+            string label = text ?? (clickable ? string.Join(" ", ChildTexts(t, consumed)) : "");
             entry = new Entry { go = go, path = path, label = label, clickable = clickable, draggable = draggable, depth = depth };
         }
         else if (text != null)

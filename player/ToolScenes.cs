@@ -19,7 +19,7 @@ static class ToolScenes
     public static void TestCalculation()
     {
         GameObject prefabs = B.Holder("Prefabs");
-        GameObject message = B.Prefab(prefabs, "Message", 420, 60);
+        GameObject message = prefabs.Child("Message", 420, 60);
         Text text = message.Child("Text", 420, 60).Text();
         message.Add<LayoutElement>();
         message.Add<GUI_TextComponent>().Set("textObj", text);

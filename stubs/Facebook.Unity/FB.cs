@@ -67,7 +67,7 @@ namespace Facebook.Unity
 
 		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
 		{
-			Console.WriteLine("facebook share: " + contentURL + " | " + contentTitle + " | " + contentDescription);
+			Console.WriteLine("facebook share: " + contentURL);
 			callback?.Invoke(new CancelledResult());
 		}
 

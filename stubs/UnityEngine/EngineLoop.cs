@@ -45,17 +45,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
-		internal static IEnumerable<Object> FindActive(Type type)
-		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				if (go.destroyed || !go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) { yield return go; continue; }
-				foreach (Component c in go.components.ToArray())
-					if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
-			}
-		}
-
 		// ---- lifecycle ----
 
 		// Awake (once) and OnEnable for a component on an object that is active in the hierarchy.

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		Transform ownTransform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, null) { }
 		public GameObject(string name, params Type[] components)
 		{
@@ -79,8 +78,7 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type required in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (required != null && GetComponent(required) == null) AddComponent(required);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			Component c = NewComponent(componentType);
 			Attach(c);
 			if (activeInHierarchy) EngineLoop.Activate(c);
@@ -181,6 +179,5 @@ namespace UnityEngine
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-
 	}
 }

@@ -17,8 +17,7 @@ namespace UnityEngine
 		public static void Register(string path, Object obj) { registered.Add((Norm(path), obj)); }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static Object Load(string path, Type systemTypeInstance)
+		static Object Load(string path, Type systemTypeInstance)
 		{
 			path = Norm(path);
 			foreach (var (p, obj) in registered)
@@ -39,8 +38,7 @@ namespace UnityEngine
 			foreach (Object o in LoadAll(path, typeof(T))) result.Add((T)o);
 			return result.ToArray();
 		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
+		static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
 			path = Norm(path);
 			List<Object> result = new List<Object>();
@@ -67,7 +65,5 @@ namespace UnityEngine
 			}
 			return asset;
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
