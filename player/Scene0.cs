@@ -98,6 +98,9 @@ static class Mixer
         { "Military", new[] { "Music_Volume" } },
     };
 
+    // Groups the snapshots silence: the military bed is heard only as far as the military channel's snapshot is mixed in.
+    static readonly Dictionary<string, string> snapshotByGroup = new Dictionary<string, string> { { "Military", "MilitaryChannel" } };
+
     public static AudioMixerGroup Group(string name)
     {
         if (!groups.TryGetValue(name, out var g)) groups[name] = g = new AudioMixerGroup(Main, name);
@@ -110,11 +113,12 @@ static class Mixer
         return s;
     }
 
-    // Whether a source is heard: every exposed volume on its group's path is above silence (-80 dB).
+    // Whether a source is heard: every exposed volume on its group's path is above silence (-80 dB) and its snapshot is mixed in.
     public static bool Audible(AudioSource source)
     {
         var group = source.outputAudioMixerGroup;
         if (group == null || !volumesByGroup.TryGetValue(group.name, out string[] volumes)) return true;
+        if (snapshotByGroup.TryGetValue(group.name, out string snapshot) && group.audioMixer.SnapshotWeight(Snapshot(snapshot)) <= 0.01f) return false;
         foreach (string v in volumes)
         {
             group.audioMixer.GetFloat(v, out float db);

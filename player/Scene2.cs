@@ -386,13 +386,13 @@ static class Scene2
         Element("OptionsButton").At(-440, 860).OnClick(options.Click_ToggleMenu);
         GameObject channel = Element("ChannelButton").At(440, 860);
         channel.OnClick(swiping.Click_ChangeChannel);
-        // Shown by whoever reports new channel_2 messages; it pulses once active.
+        // The new-message indicator on the channel button: active, it pulses forever
+        // (ChannelSwitcherButtonAnimation); no script in src/ hides or shows it.
         GameObject indicator = channel.Child("NewMessageIndicator", 30, 30);
         indicator.Image().sprite = B.Sprite("new_message");
         GameObject pulse = indicator.Child("Pulse", 30, 30);
         pulse.Image();
         pulse.Add<ChannelSwitcherButtonAnimation>();
-        indicator.SetActive(false);
     }
 
     static void Paywall()

@@ -16,6 +16,13 @@ public class ES_Decision : MonoBehaviour {
     public System.Action<int> decisionAction;
     public float time;
 
+    // A timed decision left alone ends with no button chosen: index = number of buttons.
+    System.Collections.IEnumerator Start() {
+        if (time <= 0) yield break;
+        yield return new WaitForSeconds(time);
+        Click_Decision(buttons.Length);
+    }
+
     public void Click_Decision(int buttonID, bool fakeClick = false) {
         decision = buttonID;
 

@@ -15,6 +15,18 @@ public class ES_Decision_Button_Timer : ES_Decision_Button
 
     Coroutine fillBarCo;
 
+    // An open timed decision fills the bar over its time; a finished one stops it.
+    public override void SetContent(ChannelElementVO container)
+    {
+        base.SetContent(container);
+        ButtonVO vo = (ButtonVO)container;
+        StopCoroutine(fillBarCo);
+        if (vo.selectState == ButtonState.undefined)
+            StartFilling(vo.decision.time);
+        else
+            Deactivate(vo.selectState != ButtonState.chosen);
+    }
+
     public void StartFilling(float time)
     {
         fillBarCo = StartCoroutine(FillBarCo(time));

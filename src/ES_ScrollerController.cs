@@ -204,7 +204,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 
 		foreach( ES_Decision_Button.ButtonVO button in decision.buttons ) {
 			ViewTypeContainer container = new ViewTypeContainer {
-				type = typeof( ES_Decision_Button ),
+				type = button is ES_Decision_Button_Timer.ButtonTimerVO ? typeof( ES_Decision_Button_Timer ) : typeof( ES_Decision_Button ),
 				vo = button
 			};
 			
@@ -231,7 +231,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 			else button.selectState = ES_Decision_Button.ButtonState.unchosen;
 			var container = new ViewTypeContainer
 			{
-				type = typeof(ES_Decision_Button),
+				type = button is ES_Decision_Button_Timer.ButtonTimerVO ? typeof(ES_Decision_Button_Timer) : typeof(ES_Decision_Button),
 				vo = button
 			};
 

@@ -402,7 +402,7 @@ public class Game_Commands
 		string bit = commandBits.Dequeue();
 		if (bit.Equals(check_and))
 		{
-			return ResolveItemAnd(commandBits, addItem);
+			return ResolveItemAnd(commandBits, addItem, removeAll);
 		}
 
 		LogResolveError($"Cant read {bit} for {currentCheckedCommand}");

@@ -165,6 +165,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
         }
 
         keysByIdentifier[startNode].targetLandmark.FadeIn();
+        NewMessageManager.I.NewMessage(story.identifier);
     }
 
     private void StartWaitingForDowntime(string startNode, DateTime time)
@@ -190,6 +191,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
 
         key.state = KeyState.unread;
         key.targetLandmark.TogglePulse(true);
+        Savegame.I.SaveLandmark(key.key, (int)key.state);
 
         if (key.instantShowOnBecomingActive)
         {

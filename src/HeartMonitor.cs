@@ -53,7 +53,7 @@ public class HeartMonitor : MonoBehaviour, I_HeartMonitor
         if(endHeartRateColor == null) return;
         
         time += Time.deltaTime;
-        var _pct = time / startHeartRateColor.transitionToDuration;
+        var _pct = time / endHeartRateColor.transitionToDuration;
         
         currentStartColor = Color.Lerp(startHeartRateColor.startColor, endHeartRateColor.startColor, _pct);
         currentTargetColor = Color.Lerp(startHeartRateColor.endColor, endHeartRateColor.endColor, _pct);
@@ -65,9 +65,9 @@ public class HeartMonitor : MonoBehaviour, I_HeartMonitor
             endHeartRateColor = heartRateColors.Dequeue();
             
             if(endHeartRateColor == null)
-                time = startHeartRateColor.transitionToDuration;
+                time = 0;
             else
-                time = time - endHeartRateColor.transitionToDuration;
+                time = time - startHeartRateColor.transitionToDuration;
         }
 
     }

@@ -27,7 +27,7 @@ public class MilitaryChannelFader : MonoBehaviour, I_MilitaryChannelFader {
 
     private void OnDestroy() 
     {
-        MilitaryChannelFadeManager.I.target = this;   
+        MilitaryChannelFadeManager.I.target = null;   
     }
     public void FadeIn()
     {

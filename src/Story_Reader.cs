@@ -125,10 +125,17 @@ public class Story_Reader
 		}
 
 		// Holds the last node read. A marker row is not stored as a node: it writes its label onto
-		// the node read just before it and is skipped. The very first row read gets "session 1".
+		// the node read just after it. The very first node read gets "session 1".
 		Story_Node node = null;
+		string session = null;
 		foreach (string rowNode in nodeRows)
 		{
+			if (rowNode.StartsWith("session"))
+			{
+				session = rowNode;
+				continue;
+			}
+
 			Story_Node newNode = CreateNodeFromRow(rowNode);
 
 			if (node == null)
@@ -137,11 +144,8 @@ public class Story_Reader
 			}
 			else
 			{
-				if (rowNode.StartsWith("session"))
-				{
-					node.session = rowNode;
-					continue;
-				}
+				newNode.session = session;
+				session = null;
 			}
 
 			node = newNode;
@@ -262,7 +266,7 @@ public class Story_Reader
 			return RowTypes.edge;
 		}
 
-		if (curString[0] == 'm' && curString[1] == 'c')
+		if (curString.StartsWith("mc"))
 		{
 			if (curString.Contains("."))
 				return RowTypes.edge;

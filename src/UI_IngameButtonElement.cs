@@ -12,16 +12,16 @@ public class UI_IngameButtonElement : MonoBehaviour {
     CanvasGroup canvasGroup;
 
     void Awake () {
-        UI_IngameButtonElementsManager.I.RegisterNewElement(this);
         // Needs a CanvasGroup on the same object; alpha 0 keeps it hidden until the first
         // Toggle(true).
         canvasGroup = GetComponent<CanvasGroup>();
         canvasGroup.alpha = 0;
+        UI_IngameButtonElementsManager.I.RegisterNewElement(this);
     }
 
     void OnDestroy()
     {
-        UI_IngameButtonElementsManager.I.RegisterNewElement(this);
+        UI_IngameButtonElementsManager.I.UnregisterElement(this);
     }
 
     public void Toggle(bool enalbe)

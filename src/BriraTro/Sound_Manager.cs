@@ -161,7 +161,7 @@ namespace BriraTro
             foreach (var item in usedOneshotSources[soundHolder])
             {
                 item.Stop();
-                freeOneshotSourcesSFX.Add(item);
+                (item.outputAudioMixerGroup == fxGroup ? freeOneshotSourcesSFX : freeOneshotSources).Add(item);
                 item.name = "OneshotAudioSource (free)";
             }
             usedOneshotSources[soundHolder].Clear();
@@ -248,7 +248,7 @@ namespace BriraTro
                 foreach (var source in oneshotSource.Value)
                 {
                     source.Stop();
-                    freeOneshotSourcesSFX.Add(source);
+                    (source.outputAudioMixerGroup == fxGroup ? freeOneshotSourcesSFX : freeOneshotSources).Add(source);
                 }
             }
             usedOneshotSources.Clear();

@@ -112,7 +112,7 @@ namespace DG.Tweening
 
 		public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
 		{
-			return TweenManager.Add(new Wobble(() => target.position, v => target.position = v, duration, p => Shake(strength, p, fadeOut)), target);
+			return TweenManager.Add(new Wobble(() => target.localPosition, v => target.localPosition = v, duration, p => Shake(strength, p, fadeOut)), target);
 		}
 
 		public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)

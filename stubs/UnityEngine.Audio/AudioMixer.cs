@@ -32,6 +32,13 @@ namespace UnityEngine.Audio
 			for (int i = 0; i < snapshots.Length; i++)
 				snapshotWeights[snapshots[i]] = weights[i];
 		}
+
+		/// <summary>Host side (the player's screen): the weight a snapshot was last sent to, 0 if none.</summary>
+		public float SnapshotWeight(AudioMixerSnapshot snapshot)
+		{
+			float weight;
+			return snapshotWeights.TryGetValue(snapshot, out weight) ? weight : 0f;
+		}
 	}
 
 	public class AudioMixerGroup : Object
