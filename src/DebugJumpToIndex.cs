@@ -20,7 +20,6 @@ public class DebugJumpToIndex : MonoBehaviour {
 			return;
 		}
 
-		Debug.Log("JUMP " + controller.name + " " + controller.GetType().GetProperty("AutoScrollingActive", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(controller));
 		controller.Jump( index );
 	}
 }

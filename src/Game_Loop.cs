@@ -190,6 +190,7 @@ public class Game_Loop : MonoBehaviour, I_Game_Loop
         if (savedDecision > -1)
         {
             contentManager.AddNewDecision(loopID, texts, savedDecision, node.decisionTime);
+            edgeStartTime = Savegame.I.lastSelectionStamp;
             if (savedDecision < allEdges.Count || (savedDecision == allEdges.Count && node.decisionTime > 0))
                 currentEdge = savedDecision < allEdges.Count ? allEdges[savedDecision] : defaultEdge;
             yield break;

@@ -1,0 +1,65 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+// Job 16: the paywall node with the story not bought, through the player.
+public class PaywallTests
+{
+	[Fact]
+	public void PaywallShowsWithPriceAndStaysAfterAnUnpaidBuy()
+	{
+		string data = PlayerRun.NewDataFolder();
+		// Quick mode (options) skips the downtime; the timed decision is left to run out.
+		string output = PlayerRun.Run(data,
+			"wait 19\nclick Knob\nwait 30\nclick Accept connection\n" +
+			"wait 1\nclick OptionsButton\nwait 1\nclick Quick mode\nwait 1\nclick OptionsButton\n" +
+			"wait 8\nclick Hide in the cellar.\nwait 8\nclick Go through the park.\nwait 36\n" +
+			"click Go to the bunker.\nwait 4\nscreen\nclick BuyButton\nwait 3\nscreen\n");
+		var screens = PlayerRun.Screens(output);
+
+		Assert.Equal(2, screens.Count);
+		foreach (string screen in screens)
+		{
+			Assert.Contains("[DecisionButton(Clone)] Go to the bunker. <chosen>", screen);
+			Assert.Contains("Buy the full story to find out what happens to Hanna.", screen);
+			Assert.Contains("[BuyButton] Buy", screen);
+			Assert.Contains("[RestoreButton] Restore purchase", screen);
+			Assert.Contains("$2.99", screen);
+		}
+		Assert.DoesNotContain("loop_checkSystem_loadingscreen", screens[1]);
+	}
+
+}
+
+// Job 16 with the story bought, in-process: only test code may make the billing stand-in answer paid.
+[Collection("StoryRules")]
+public class PaywallRuleTests
+{
+	[Fact]
+	public void BoughtStoryShowsNoPaywall()
+	{
+		UnityPurchasing.TestMode_Paid = true;
+		try
+		{
+			new GameObject("IAPController").AddComponent<IAPController>();
+
+			var root = new GameObject("Paywall");
+			root.SetActive(false);
+			var panel = new GameObject("Panel").AddComponent<CanvasGroup>();
+			panel.transform.SetParent(root.transform, false);
+			PaywallManager paywall = root.AddComponent<PaywallManager>();
+			typeof(PaywallManager).GetField("panel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(paywall, panel);
+			root.SetActive(true);
+
+			Assert.True(IAPController.I.IsFullStoryPurchased());
+			Assert.False(PaywallManager.I.Show(false));
+			Assert.False(PaywallManager.I.Visible);
+			Assert.False(panel.gameObject.activeSelf);
+		}
+		finally
+		{
+			UnityPurchasing.TestMode_Paid = false;
+		}
+	}
+}
