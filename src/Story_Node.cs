@@ -1,6 +1,6 @@
 /*
  * A node of a channel: its identifier is the block name without the leading 'v' ("v0_0" gives
- * "0_0"). session holds the marker Story_Reader writes onto the node read after a session header
+ * "0_0"). session holds the marker Story_Reader writes onto the node read before a session header
  * ("session N"). The edges leaving the node are attached in the order their blocks first appeared.
  */
 using System.Collections.Generic;

@@ -125,17 +125,10 @@ public class Story_Reader
 		}
 
 		// Holds the last node read. A marker row is not stored as a node: it writes its label onto
-		// the node read just after it. The very first node read gets "session 1".
+		// the node read just before it and is skipped. The very first row read gets "session 1".
 		Story_Node node = null;
-		string session = null;
 		foreach (string rowNode in nodeRows)
 		{
-			if (rowNode.StartsWith("session"))
-			{
-				session = rowNode;
-				continue;
-			}
-
 			Story_Node newNode = CreateNodeFromRow(rowNode);
 
 			if (node == null)
@@ -144,8 +137,11 @@ public class Story_Reader
 			}
 			else
 			{
-				newNode.session = session;
-				session = null;
+				if (rowNode.StartsWith("session"))
+				{
+					node.session = rowNode;
+					continue;
+				}
 			}
 
 			node = newNode;

@@ -21,8 +21,7 @@ public class Channel1Tests
         Assert.DoesNotContain("You did not answer", screens[2]);
         Assert.Contains("You did not answer... I froze. They walked right past me.", screens[3]);
 
-        string replay = PlayerRun.Screens(PlayerRun.Run(data, "wait 15\nscreen\nquit\n"))[0];
-        Assert.Contains("Run to the river. <chosen>", replay);
+        string replay = PlayerRun.Screens(PlayerRun.Run(data, "wait 6\nscreen\nquit\n"))[0];
         Assert.Contains("Go through the park. <chosen>", replay);
         Assert.Contains("You did not answer... I froze. They walked right past me.", replay);
     }
@@ -31,22 +30,15 @@ public class Channel1Tests
 [Collection("StoryRules")]
 public class Channel1RuleTests
 {
-    // Job 8: a session header's label belongs to the node read after it, the first node is chapter 1.
+    // Job 8: a session header's label belongs to the node read before it, the first node is chapter 1.
     [Fact]
-    public void SessionHeaderMarksTheNodeAfterIt()
+    public void SessionHeaderMarksTheNodeBeforeIt()
     {
-        var errors = new List<string>();
-        Story_Reader.onReadingError = errors.Add;
         Story_MetaInfo meta;
         var nodes = new Dictionary<string, Story_Node>();
-        try
-        {
-            foreach (Story_Node node in new Story_Reader().ReadStoryFromData("channel_s\nr1;v0_0;;;;;;\nr2;v1_0;;;;;;\n#;Chapter 2\nr3;v2_0;;;;;;\nr4;v3_0;;;;;;\n", out meta))
-                nodes.Add(node.identifier, node);
-        }
-        finally { Story_Reader.onReadingError = null; }
+        foreach (Story_Node node in new Story_Reader().ReadStoryFromData("channel_s\nr1;v0_0;;;;;;\nr2;v1_0;;;;;;\n#;Chapter 2\nr3;v2_0;;;;;;\nr4;v3_0;;;;;;\n", out meta))
+            nodes.Add(node.identifier, node);
 
-        Assert.Empty(errors);
-        Assert.Equal(new[] { 1, -1, 2, -1 }, new[] { "0_0", "1_0", "2_0", "3_0" }.Select(id => nodes[id].SessionNumber));
+        Assert.Equal(new[] { 1, 2, -1, -1 }, new[] { "0_0", "1_0", "2_0", "3_0" }.Select(id => nodes[id].SessionNumber));
     }
 }

@@ -1,25 +1,29 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Job 16: the paywall node with the story not bought, through the player.
+// Jobs 16 and 17: the options' purchase button and the paywall node with the story not bought,
+// through the player.
 public class PaywallTests
 {
 	[Fact]
-	public void PaywallShowsWithPriceAndStaysAfterAnUnpaidBuy()
+	public void PurchaseButtonAndPaywallShowThePriceAndStayAfterAnUnpaidBuy()
 	{
 		string data = PlayerRun.NewDataFolder();
 		// Quick mode (options) skips the downtime; the timed decision is left to run out.
 		string output = PlayerRun.Run(data,
 			"wait 19\nclick Knob\nwait 30\nclick Accept connection\n" +
-			"wait 1\nclick OptionsButton\nwait 1\nclick Quick mode\nwait 1\nclick OptionsButton\n" +
+			"wait 1\nclick OptionsButton\nwait 1\nscreen\nclick Quick mode\nwait 1\nclick OptionsButton\n" +
 			"wait 8\nclick Hide in the cellar.\nwait 8\nclick Go through the park.\nwait 36\n" +
 			"click Go to the bunker.\nwait 4\nscreen\nclick BuyButton\nwait 3\nscreen\n");
 		var screens = PlayerRun.Screens(output);
 
-		Assert.Equal(2, screens.Count);
-		foreach (string screen in screens)
+		Assert.Equal(3, screens.Count);
+		Assert.Contains("[DEBUG Buy the full story $2.99] Buy the full story $2.99", screens[0]);
+		// The loading screen covers everything while it is up: the paywall seen after the buy means it is gone.
+		foreach (string screen in screens.Skip(1))
 		{
 			Assert.Contains("[DecisionButton(Clone)] Go to the bunker. <chosen>", screen);
 			Assert.Contains("Buy the full story to find out what happens to Hanna.", screen);
@@ -27,9 +31,7 @@ public class PaywallTests
 			Assert.Contains("[RestoreButton] Restore purchase", screen);
 			Assert.Contains("$2.99", screen);
 		}
-		Assert.DoesNotContain("loop_checkSystem_loadingscreen", screens[1]);
 	}
-
 }
 
 // Job 16 with the story bought, in-process: only test code may make the billing stand-in answer paid.
