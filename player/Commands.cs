@@ -102,20 +102,28 @@ class Commands
 
     static Vector2 Center { get { return new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f); } }
 
-    // A tap on the target: the event system's pointer events reach its handlers, and the finger's
-    // touch (began, ended) at its centre is seen by whatever reads Input.touches.
+    // A tap on the target: the finger's touch (began, ended) at its centre is seen by whatever reads
+    // Input.touches, and the event system's pointer events reach its handlers, the click as the
+    // finger lifts.
     void Click(string target)
     {
         GameObject go = Visible.FindClickable(target);
         if (go == null) { Console.WriteLine("no target: " + target); return; }
         Vector2 at = CentreOf(go);
         var p = Pointer(at);
-        ExecuteEvents.Execute(go, p, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.Execute(go, p, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.Execute(go, p, ExecuteEvents.pointerClickHandler);
-        perFrame.Enqueue(() => Touch(TouchPhase.Began, at, Vector2.zero));
+        perFrame.Enqueue(() =>
+        {
+            Touch(TouchPhase.Began, at, Vector2.zero);
+            ExecuteEvents.Execute(go, p, ExecuteEvents.pointerDownHandler);
+        });
         perFrame.Enqueue(() => Touch(TouchPhase.Ended, at, Vector2.zero));
-        perFrame.Enqueue(() => Input.SimulateTouches(null));
+        perFrame.Enqueue(() =>
+        {
+            Input.SimulateTouches(null);
+            if (go == null) return;
+            ExecuteEvents.Execute(go, p, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(go, p, ExecuteEvents.pointerClickHandler);
+        });
     }
 
     static Vector2 CentreOf(GameObject go)

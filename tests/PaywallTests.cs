@@ -42,11 +42,11 @@ public class PaywallRuleTests
 	public void BoughtStoryShowsNoPaywall()
 	{
 		UnityPurchasing.TestMode_Paid = true;
+		var store = new GameObject("IAPController");
+		var root = new GameObject("Paywall");
 		try
 		{
-			new GameObject("IAPController").AddComponent<IAPController>();
-
-			var root = new GameObject("Paywall");
+			store.AddComponent<IAPController>();
 			root.SetActive(false);
 			var panel = new GameObject("Panel").AddComponent<CanvasGroup>();
 			panel.transform.SetParent(root.transform, false);
@@ -61,6 +61,9 @@ public class PaywallRuleTests
 		}
 		finally
 		{
+			// Later tests in this process meet an unpaid store and no singletons of this test.
+			Object.DestroyImmediate(root);
+			Object.DestroyImmediate(store);
 			UnityPurchasing.TestMode_Paid = false;
 		}
 	}
