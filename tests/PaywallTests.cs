@@ -32,6 +32,19 @@ public class PaywallTests
 			Assert.Contains("$2.99", screen);
 		}
 	}
+
+	[Fact]
+	public void OptionsBuyRefusedGivesTheGameBackAfterTheStoreDialog()
+	{
+		string output = PlayerRun.Run(PlayerRun.NewDataFolder(), PlayerRun.FirstStart +
+			"click OptionsButton\nwait 1\nclick Buy the full story $2.99\nwait 1\nscreen\n" +
+			"wait 3\nclick OptionsButton\nwait 1\nclick Run to the river.\nwait 2\nscreen\nquit\n");
+		var screens = PlayerRun.Screens(output);
+
+		Assert.Contains("Loading...", screens[0]);
+		Assert.Contains("[DecisionButton(Clone)] Run to the river. <chosen>", screens[1]);
+		Assert.DoesNotContain("Loading...", screens[1]);
+	}
 }
 
 // Job 16 with the story bought, in-process: only test code may make the billing stand-in answer paid.
@@ -47,6 +60,8 @@ public class PaywallRuleTests
 		try
 		{
 			store.AddComponent<IAPController>();
+			// The store answers its initialization on a later frame.
+			for (int frame = 0; frame < 3; frame++) EngineLoop.Tick(0.02f);
 			root.SetActive(false);
 			var panel = new GameObject("Panel").AddComponent<CanvasGroup>();
 			panel.transform.SetParent(root.transform, false);

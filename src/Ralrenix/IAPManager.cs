@@ -119,7 +119,7 @@ namespace Ralrenix
 
         public bool IsPurchased(Sales sale)
         {
-            return controller.products.WithID(sale.allPlatformsID).hasReceipt || PlayerPrefs.HasKey(STORYPURCHASE);
+            return (Initialized && controller.products.WithID(sale.allPlatformsID).hasReceipt) || PlayerPrefs.HasKey(STORYPURCHASE);
         }
 
         public void ResetPurchase()

@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing) on a phone whose store answers UNPAID: the store
-// initializes at once with products that have no receipt and a localized price; a purchase ends in
-// OnPurchaseFailed and a restore reports false, each on the next frame as a store answer would come.
+// initializes on a later frame with products that have no receipt and a localized price; a purchase
+// pauses and resumes the game (its dialog) and then ends in OnPurchaseFailed; a restore reports false.
+// Each answer comes on a later frame, as a store's would.
 // Only test code may set UnityPurchasing.TestMode_Paid, which makes the store answer paid.
 using System;
 using System.Collections;
@@ -133,7 +134,7 @@ namespace UnityEngine.Purchasing
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
 			var store = new Store(listener, builder);
-			listener.OnInitialized(store, store);
+			StoreAnswers.Next(() => listener.OnInitialized(store, store));
 		}
 	}
 
@@ -156,6 +157,9 @@ namespace UnityEngine.Purchasing
 		public void InitiatePurchase(string productId)
 		{
 			Product product = products.WithID(productId);
+			// The store's dialog sends the game to the background and back before its answer comes.
+			StoreAnswers.Next(() => EngineLoop.SendApplicationPause(true));
+			StoreAnswers.Next(() => EngineLoop.SendApplicationPause(false));
 			StoreAnswers.Next(() =>
 			{
 				if (product == null)
@@ -184,7 +188,7 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	// Hands the store's answers over on the next frame, from a hidden object that survives scene loads.
+	// Hands the store's answers over one a frame, in order, from a hidden object that survives scene loads.
 	class StoreAnswers : MonoBehaviour
 	{
 		static StoreAnswers runner;
@@ -203,9 +207,10 @@ namespace UnityEngine.Purchasing
 
 		void Update()
 		{
-			var now = new List<Action>(pending);
-			pending.Clear();
-			foreach (Action a in now) a();
+			if (pending.Count == 0) return;
+			Action answer = pending[0];
+			pending.RemoveAt(0);
+			answer();
 		}
 	}
 }
