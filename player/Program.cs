@@ -23,7 +23,7 @@ public static class Program
         }
         if (data == null)
         {
-            Console.Error.WriteLine("usage: Player --data DIR [--scene reparse|stringtest|testcalculation|testpurchase] [--assets DIR]");
+            Console.Error.WriteLine("usage: Player --data DIR [--scene reparse|stringtest|testcalculation|testpurchase|treeanalyzer] [--assets DIR]");
             return 2;
         }
         data = Path.GetFullPath(data);

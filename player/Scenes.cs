@@ -14,6 +14,7 @@ static class Scenes
         SceneManager.RegisterScene(4, "stringtest", ToolScenes.StringTest);
         SceneManager.RegisterScene(5, "testcalculation", ToolScenes.TestCalculation);
         SceneManager.RegisterScene(6, "testpurchase", ToolScenes.TestPurchase);
+        SceneManager.RegisterScene(7, "treeanalyzer", ToolScenes.TreeAnalyzer);
     }
 
     // Each scene with UI carries its own event system.

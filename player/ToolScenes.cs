@@ -50,4 +50,14 @@ static class ToolScenes
         Scenes.EventSystem();
         B.Activate();
     }
+
+    // The editor ran Story_TreeAnalyzer by hand: the story loaded as Game_Manager loads it, channel_1
+    // analyzed from its first node; the analyzer logs its count.
+    public static void TreeAnalyzer()
+    {
+        Story_Loader.LoadFiles();
+        while (!Story_Loader.IsDone)
+            Story_Loader.Parse(100);
+        new Story_TreeAnalyzer().Analyze(Story_Holder.GetHolder("channel_1"));
+    }
 }

@@ -1,7 +1,8 @@
 /*
  * Resolves the schischi column of a node or a line: "keyword/value", lower-cased by Story_Reader.
  * "mood/<MoodHandler.Mood>" sets the mood (MoodManager), "heartrate/<HeartMonitorManager.HeartRate>"
- * sets the heart rate (HeartMonitorManager). Other keywords and values are reported and skipped.
+ * sets the heart rate (HeartMonitorManager), both by name. Other keywords and values, numbers among
+ * them, are reported and skipped.
  */
 using System;
 using UnityEngine;
@@ -20,7 +21,7 @@ public class Game_Ambients
 		if (keyword.Equals(mood))
 		{
 			MoodHandler.Mood newMood;
-			if (Enum.TryParse(value, true, out newMood))
+			if (Enum.TryParse(value, true, out newMood) && Enum.IsDefined(typeof(MoodHandler.Mood), newMood))
 			{
 				MoodManager.I.SetMood(newMood);
 				return;
@@ -29,7 +30,7 @@ public class Game_Ambients
 		else if (keyword.Equals(heartrate))
 		{
 			HeartMonitorManager.HeartRate newHeartRate;
-			if (Enum.TryParse(value, true, out newHeartRate))
+			if (Enum.TryParse(value, true, out newHeartRate) && Enum.IsDefined(typeof(HeartMonitorManager.HeartRate), newHeartRate))
 			{
 				HeartMonitorManager.I.SetMood(newHeartRate);
 				return;

@@ -277,8 +277,6 @@ public class HeartMonitor_Pulse : MonoBehaviour, I_HeartMonitor
     {
         AppAnalytics.ClickedHeartMonitor();
         
-        bpmText.text = " ";
-
         if(bpmText.text.Trim().Length > 0) return;
 
         string _suffix = GeneralTranslationHolder.I.GetText("Info_HeartRate_Suffix").GetText();

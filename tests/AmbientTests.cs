@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class AmbientTests
@@ -25,6 +28,29 @@ public class AmbientTests
         Assert.Contains("analytics: Touched Heart Rate Monitor", output);
         int bpm = int.Parse(Regex.Match(screens[1], @"(\d+) BPM").Groups[1].Value);
         Assert.InRange(bpm, 100, 120);
+    }
+
+    // A tap while a value shows is ignored: the value stays.
+    [Fact]
+    public void HeartMonitorTapWhileAValueShowsKeepsIt()
+    {
+        var go = new GameObject("HeartMonitor");
+        go.SetActive(false);
+        try
+        {
+            HeartMonitor_Pulse pulse = go.AddComponent<HeartMonitor_Pulse>();
+            Text bpm = go.AddComponent<Text>();
+            bpm.text = "64 BPM";
+            typeof(HeartMonitor_Pulse).GetField("bpmText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pulse, bpm);
+
+            pulse.Click_FadeInHeartbeat();
+
+            Assert.Equal("64 BPM", bpm.text);
+        }
+        finally
+        {
+            UnityEngine.Object.DestroyImmediate(go);
+        }
     }
 
     class MoodRecorder : I_MoodEffect
@@ -52,11 +78,15 @@ public class AmbientTests
             ambients.Resolve("weather/rain", null, 0);
             ambients.Resolve("mood/angry", null, 0);
             ambients.Resolve("heartrate", null, 0);
+            ambients.Resolve("mood/9", null, 0);
+            ambients.Resolve("heartrate/12", null, 0);
             Assert.Equal(new[] { MoodHandler.Mood.fear }, recorder.moods);
             Assert.Equal(HeartMonitorManager.HeartRate.VeryHigh, HeartMonitorManager.I.currentHeartrate);
             string reported = log.ToString();
             Assert.Contains("weather/rain", reported);
             Assert.Contains("mood/angry", reported);
+            Assert.Contains("mood/9", reported);
+            Assert.Contains("heartrate/12", reported);
         }
         finally
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 
 // Runs the built player as a user would: a data folder, typed commands on standard input, what it
 // printed on standard output.
@@ -18,7 +19,8 @@ public static class PlayerRun
         return dir;
     }
 
-    public static string Run(string data, string commands, string extraArgs = "")
+    // With log, the game's log (standard error) is gathered there too.
+    public static string Run(string data, string commands, string extraArgs = "", StringBuilder log = null)
     {
         string player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
         var info = new ProcessStartInfo("dotnet", $"\"{player}\" --data \"{data}\" {extraArgs}")
@@ -29,12 +31,13 @@ public static class PlayerRun
             UseShellExecute = false,
         };
         using var process = Process.Start(info);
-        process.ErrorDataReceived += (s, e) => { };
+        process.ErrorDataReceived += (s, e) => { if (e.Data != null) log?.AppendLine(e.Data); };
         process.BeginErrorReadLine();
         process.StandardInput.Write(commands.EndsWith("\n") ? commands : commands + "\n");
         process.StandardInput.Close();
         string output = process.StandardOutput.ReadToEnd();
         process.WaitForExit(600000);
+        if (log != null) process.WaitForExit();
         return output;
     }
 

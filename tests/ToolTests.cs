@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
 
-// Jobs 24 and 25: the editor's tools.
+// Jobs 24 and 25: the editor's tools; the tree analyzer's scene.
 public class ToolTests
 {
 	[Fact]
@@ -29,6 +30,28 @@ public class ToolTests
 		Assert.Equal(new[] { "German", "Hallo", "Zurueck" }, File.ReadAllLines(Path.Combine(folder, "german.txt")));
 		Assert.Equal(new[] { "Chinese", "Nihao", "Fanhui" }, File.ReadAllLines(Path.Combine(folder, "chinese.txt")));
 	}
+	[Fact]
+	public void TreeAnalyzerCountsTheShippedStoryAndOneGivenWithAssets()
+	{
+		string data = PlayerRun.NewDataFolder();
+		var shipped = new StringBuilder();
+		PlayerRun.Run(data, "quit\n", "--scene treeanalyzer", shipped);
+
+		string assets = Path.Combine(data, "assets");
+		string resources = Path.Combine(assets, "Resources");
+		Directory.CreateDirectory(Path.Combine(resources, "Channels"));
+		Directory.CreateDirectory(Path.Combine(resources, "Items"));
+		Directory.CreateDirectory(Path.Combine(resources, "Translations"));
+		File.WriteAllText(Path.Combine(resources, "Channels", "channel_1.csv"), "channel_1\n" + ToolRuleTests.Story);
+		File.WriteAllText(Path.Combine(resources, "Items", "items.csv"), "Item;Note;Start item\nkey_card;;\n");
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Translations")))
+			File.Copy(file, Path.Combine(resources, "Translations", Path.GetFileName(file)));
+		var given = new StringBuilder();
+		PlayerRun.Run(data, "quit\n", $"--scene treeanalyzer --assets \"{assets}\"", given);
+
+		Assert.Contains("NUMBER OF STORYS: 8", shipped.ToString());
+		Assert.Contains("NUMBER OF STORYS: 1", given.ToString());
+	}
 }
 
 [Collection("StoryRules")]
@@ -36,7 +59,7 @@ public class ToolRuleTests
 {
 	// 0_0: two options; "a" leads to a downtime (an end), "b" to 2_0 with two options, each to the
 	// end node 3_0. A hidden option (check hasitem) is not walked.
-	const string Story =
+	internal const string Story =
 		"r1;v0_0;;;;;;\n" +
 		"r2;e0_0.1_0;0;;c1_011;;;;\n" +
 		"r3;e0_0.1_0;1;;c1_012;;;;\n" +
