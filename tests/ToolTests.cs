@@ -30,6 +30,7 @@ public class ToolTests
 		Assert.Equal(new[] { "German", "Hallo", "Zurueck" }, File.ReadAllLines(Path.Combine(folder, "german.txt")));
 		Assert.Equal(new[] { "Chinese", "Nihao", "Fanhui" }, File.ReadAllLines(Path.Combine(folder, "chinese.txt")));
 	}
+
 	[Fact]
 	public void TreeAnalyzerCountsTheShippedStoryAndOneGivenWithAssets()
 	{
