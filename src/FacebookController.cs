@@ -71,15 +71,15 @@ public class FacebookController : WonderSingleton<FacebookController> {
 
     bool checkPackageAppIsPresent(string package)
     {
-        AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject PackageManager = obj_Activity.Call<AndroidJavaObject>("getPackageManager");
+        using AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject PackageManager = obj_Activity.Call<AndroidJavaObject>("getPackageManager");
 
-        AndroidJavaObject appList = PackageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        using AndroidJavaObject appList = PackageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int size = appList.Call<int>("size");
         for (int i = 0; i < size; i++)
         {
-            AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
+            using AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
             string packageNew = appInfo.Get<string>("packageName");
             if (packageNew.CompareTo(package) == 0)
             {

@@ -38,18 +38,18 @@ public class RESTNetwork : MonoBehaviour
 		
         WWW www = new WWW(url, bodyRaw, GetHeader("application/binary", "POST"));
 		
-		WaitForRequest(www, (WWW _w) =>
+		StartCoroutine(WaitForRequest(www, (WWW _w) =>
         {
-        } );
+        } ));
 		
 		return www;
 	}
 
 	public WWW GET(string url, Action<WWW> onComplete)
 	{
-		WWW www = new WWW(url, new byte[1], GetHeader("application/json", "GET"));
+		WWW www = new WWW(url, null, GetHeader("application/json", "GET"));
 
-		if(onComplete == null) WaitForRequest(www, onComplete);
+		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
 		else                   StartCoroutine(WaitForRequest(www, onComplete));
 
 		return www;
@@ -59,7 +59,7 @@ public class RESTNetwork : MonoBehaviour
 	{
 		
 		WWW www = new WWW(url, postData, GetHeader("application/json", "POST"));
-		if(onComplete == null) WaitForRequest(www, onComplete);
+		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
 		else                   StartCoroutine(WaitForRequest(www, onComplete));
 		
 		return www;
@@ -69,7 +69,7 @@ public class RESTNetwork : MonoBehaviour
 	{ 
 		WWW www = new WWW(url, data, GetHeader("application/binary", "POST"));
 
-		if(onComplete == null) WaitForRequest(www, onComplete);
+		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
 		else                   StartCoroutine(WaitForRequest(www, onComplete));
 
 		return www;
@@ -81,7 +81,7 @@ public class RESTNetwork : MonoBehaviour
 
 		WWW www = new WWW(url, data, header);
 
-		if(onComplete == null) WaitForRequest(www, onComplete);
+		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
 		else                   StartCoroutine(WaitForRequest(www, onComplete));
 		
 		return www;
@@ -94,7 +94,7 @@ public class RESTNetwork : MonoBehaviour
         if (www.error == null)
         {
 			networkResults = www.text;
-			onComplete.Invoke(www);
+			onComplete?.Invoke(www);
         }
         else
         {

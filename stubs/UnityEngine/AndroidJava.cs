@@ -12,7 +12,7 @@ namespace UnityEngine
 		public AndroidJavaException(string message) : base(message) { }
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		readonly string className;
 		readonly object value;
@@ -61,6 +61,9 @@ namespace UnityEngine
 				return (T)(object)new AndroidJavaObject("android.app.Activity", null);
 			throw new AndroidJavaException("java.lang.NoSuchFieldError: " + className + "." + fieldName);
 		}
+
+		// Releases the Java reference; the stand-in holds none.
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
