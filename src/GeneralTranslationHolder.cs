@@ -194,6 +194,7 @@ public class GeneralTranslationHolder : IResetable
 
     public void Reset()
     {
+        LanguageManager.I.onLanguageChange -= LoadTranslationStringsForLanguage;
         _i = new GeneralTranslationHolder();
     }
 }

@@ -19,7 +19,6 @@ public class SaveManagerLocal : SaveManager
 		{			
 			_persistentPath = Application.persistentDataPath;
 		}
-		_persistentPath = Application.persistentDataPath;
 	}
 
 	#region Save&Load System
@@ -31,8 +30,14 @@ public class SaveManagerLocal : SaveManager
 		
 		FileStream file = File.Create(_persistentPath + "/" + fileName + "." + fileExtension);
 		
-		bf.Serialize(file, classInstance);
-		file.Close();
+		try
+		{
+			bf.Serialize(file, classInstance);
+		}
+		finally
+		{
+			file.Close();
+		}
 	}
 	public override T Load<T>(string fileName, string fileExtension = "dat") 
 	{
@@ -45,9 +50,14 @@ public class SaveManagerLocal : SaveManager
 		FileStream file 	= File.Open(filePath, FileMode.Open);
 		
 		T readInstance		= null;
-		readInstance 		= (T)bf.Deserialize(file);
-		
-		file.Close();
+		try
+		{
+			readInstance 		= (T)bf.Deserialize(file);
+		}
+		finally
+		{
+			file.Close();
+		}
 		
 		return readInstance;
 	}

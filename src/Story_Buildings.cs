@@ -62,7 +62,8 @@ public class Story_Buildings : WonderSingleton<Story_Buildings>
 
     public Landmark GetBuilding(string building)
     {
-        return GetBuildingIdentifier(building).landmark;
+        BuildingIdentifier ident = GetBuildingIdentifier(building);
+        return ident == null ? null : ident.landmark;
     }
 
     private BuildingIdentifier GetBuildingIdentifier(string buildingName)
@@ -112,6 +113,12 @@ public class Story_Buildings : WonderSingleton<Story_Buildings>
             return;
         }
 
-        onLandmarkClicked(GetBuildingIdentifier(identifier).landmark);
+        BuildingIdentifier ident = GetBuildingIdentifier(identifier);
+        if (ident == null)
+        {
+            return;
+        }
+
+        onLandmarkClicked(ident.landmark);
     }
 }

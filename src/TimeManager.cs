@@ -74,6 +74,7 @@ public class TimeManager
                 if (DateTime.Compare(w.waitUntilTime, dateTime) > 0)
                 {
                     w.waitUntilTime = dateTime;
+                    Save();
                 }
                 return;
             }
