@@ -13,7 +13,7 @@ public class Story_Loader
 
     public static bool IsDone
     {
-        get { return allItems == null || allItems.Count == 0 || allChannels == null || allChannels.Count == 0; }
+        get { return (allItems == null || allItems.Count == 0) && (allChannels == null || allChannels.Count == 0); }
     }
 
     public static List<Story_Holder> Result
@@ -122,13 +122,13 @@ public class Story_Loader
     {
         if (stories == null)
         {
-            channelsParsed.Clear();
+            allChannels.Clear();
             return;
         }
 
         foreach (var story in stories)
         {
-            channelsParsed.Remove(story);
+            allChannels.Remove(story);
         }
     }
 

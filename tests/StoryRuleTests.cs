@@ -207,6 +207,35 @@ public class StoryRuleTests
 		Assert.Null(defaultEdge);
 	}
 
+	// Two items files parsed one file a call: each channel is read and registered once, and the
+	// second items file is still read.
+	[Fact]
+	public void LoaderReadsEachChannelOnceWhenItemsTakeSeveralParses()
+	{
+		Assert.NotNull(GeneralTranslationHolder.I);
+		string name = "loader_" + Guid.NewGuid().ToString("N");
+		string resources = Path.Combine(Path.GetTempPath(), name, "Resources");
+		Directory.CreateDirectory(Path.Combine(resources, "Items"));
+		Directory.CreateDirectory(Path.Combine(resources, "Channels"));
+		File.WriteAllText(Path.Combine(resources, "Items", "a.csv"), "Item;Note;Start item\n" + name + "_a;;x\n");
+		File.WriteAllText(Path.Combine(resources, "Items", "b.csv"), "Item;Note;Start item\n" + name + "_b;;x\n");
+		File.WriteAllText(Path.Combine(resources, "Channels", "c.csv"), name + "\nr1;v0_0;;;;;;\n");
+
+		string dataPath = Application.dataPath;
+		Application.dataPath = Path.GetDirectoryName(resources);
+		try
+		{
+			Story_Loader.LoadFiles();
+			for (int i = 0; i < 3 && !Story_Loader.IsDone; i++)
+				Story_Loader.Parse(1);
+		}
+		finally { Application.dataPath = dataPath; }
+
+		Assert.True(Story_Loader.IsDone);
+		Assert.Same(Assert.Single(Story_Loader.Result), Story_Holder.GetHolder(name));
+		Assert.Equal(1, new Game_ItemHolder().GetItemCount(name + "_b"));
+	}
+
 	[Fact]
 	public void SavedDecisionsComeBackInOrderAfterSaveAndLoad()
 	{
