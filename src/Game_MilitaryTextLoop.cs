@@ -77,9 +77,9 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
             }
             landmarksByLandmarkIdentifier.Add(landmark.landmark.identifier, landmark);
             landmark.landmark.onLandmarkClicked += Click_ShowText;
-            HandleLandmarkKeys(landmark);
-
             landmark.SaveInitialState();
+
+            HandleLandmarkKeys(landmark);
         }
     }
 
@@ -261,10 +261,10 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
         do
         { 
             Game_NodeInterpreter.Interpret(node, command, null, 0, out defaultEdge);
+            node = null;
 
             if (defaultEdge != null && defaultEdge.content != null)
             {
-                node = null;
                 foreach (Story_Line _line in defaultEdge.content.lines)
                 {
                     if (_line.hasCommand)
@@ -350,10 +350,10 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
         foreach (LandmarkHolder landmark in landmarks)
         {
             landmark.Reset();
-            foreach (KeyHolder key in landmark.keys)
-            {
-                HandleKeyState(landmark, key);
-            }
+            if (landmarksByLandmarkIdentifier.ContainsKey(landmark.landmark.identifier))
+                continue;
+            landmarksByLandmarkIdentifier.Add(landmark.landmark.identifier, landmark);
+            HandleLandmarkKeys(landmark);
         }
         controller.Reset();
     }
