@@ -38,6 +38,7 @@ public class Story_TreeAnalyzer
 	public LineHolder Analyze(Story_Holder story, string entryPoint = "", bool startWithEdge = false)
 	{
 		itemHolder = new Game_ItemHolder();
+		ends = 0;
 
 		commands = new Game_Commands(itemHolder, story, null, true);
 		this.story = story;
@@ -135,9 +136,11 @@ public class Story_TreeAnalyzer
 
 		// Follows edges that pass straight through nodes. For each edge it resolves the target
 		// node's command and stops on downtime. It stops when interpreting that node offers
-		// choices (nextEdges non-empty), and then hands the node to AnalyzeNode. If a node leads
-		// back to the same edge, this is logged as an infinite loop and the holder is returned at
-		// once.
+		// choices (nextEdges non-empty), and then hands the node to AnalyzeNode. An edge without
+		// content leads to no node. If a node leads back to the same edge or to a node already passed
+		// on this run, this is logged as an infinite loop and the holder is returned at once.
+		nextNode = null;
+		List<Story_Node> passed = new List<Story_Node>();
 		while (edge != null && edge.content != null)
 		{
 			nextNode = story.GetNodeByIdentifier(edge.nextNodeIdentifier);
@@ -151,11 +154,13 @@ public class Story_TreeAnalyzer
 
 			nextEdges = Game_NodeInterpreter.Interpret(nextNode, commands, null, -1, out newEdge);
 
-			if (edge == newEdge)
+			if (edge == newEdge || passed.Contains(nextNode))
 			{
 				Debug.Log("There is an infinite loop in the story at " + edge.edgeIdentifier);
+				itemHolder.LoadSnapshot(snapShotId);
 				return holder;
 			}
+			passed.Add(nextNode);
 			
 			edge = newEdge;
 			if (nextEdges.Count > 0)

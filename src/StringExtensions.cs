@@ -16,7 +16,7 @@ public static class StringExtensions
 	private const string COLOR_LIGHTBLUE = "<color=#add8e6ff>";
 	private const string COLOR_NAVY = "<color=#000080ff>";
 	private const string COLOR_TEAL = "<color=#008080ff>";
-	private const string COLOR_BLACK = "<color=#00000000>";
+	private const string COLOR_BLACK = "<color=#000000ff>";
 
 	private const string COLOR_LOADING_MODULE =	"<color=#7DFEC7FF>";
 
@@ -34,7 +34,7 @@ public static class StringExtensions
 	
 	public static string Colored(this string text, int hex8Digits)
 	{
-		return COLOR_START + hex8Digits + COLOR_MID + text + COLOR_END;
+		return COLOR_START + hex8Digits.ToString("x8") + COLOR_MID + text + COLOR_END;
 	}
 	
 	public static string Green(this string text)

@@ -82,19 +82,45 @@ public class ToolRuleTests
 				Leaves(h, ends);
 	}
 
-	[Fact]
-	public void AnalyzerWalksEveryBranchToItsEnd()
+	static Story_TreeAnalyzer.LineHolder Analyze(string rows)
 	{
 		Story_MetaInfo meta;
 		// A channel name of its own: holders are kept by name.
-		List<Story_Node> nodes = new Story_Reader().ReadStoryFromData("tools_" + Guid.NewGuid().ToString("N") + "\n" + Story, out meta);
+		List<Story_Node> nodes = new Story_Reader().ReadStoryFromData("tools_" + Guid.NewGuid().ToString("N") + "\n" + rows, out meta);
 		var holder = new Story_Holder(meta);
 		foreach (Story_Node node in nodes)
 			holder.AddNewNode(node);
+		return new Story_TreeAnalyzer().Analyze(holder);
+	}
 
+	[Fact]
+	public void AnalyzerWalksEveryBranchToItsEnd()
+	{
 		var ends = new List<string>();
-		Leaves(new Story_TreeAnalyzer().Analyze(holder), ends);
+		Leaves(Analyze(Story), ends);
 
 		Assert.Equal(new[] { "e0_0.1_0", "e2_0.3_0", "e2_0.3_0.2" }, ends);
+
+		// "a" passes through 1_0 and 3_0 back to 1_0 (a loop without choices); "b" copies an edge
+		// that does not exist, so it has no content. Both end where they are, with no node after them.
+		var looping = System.Threading.Tasks.Task.Run(() => Analyze(
+			"r1;v0_0;;;;;;\n" +
+			"r2;e0_0.1_0;0;;c1_011;;;;\n" +
+			"r3;e0_0.2_0;0;;c1_012;;copy e9_9;;\n" +
+			"r4;v1_0;;;;;;\n" +
+			"r5;e1_0.3_0;1;;c1_014;;;;\n" +
+			"r6;v3_0;;;;;;\n" +
+			"r7;e3_0.1_0;1;;c1_015;;;;\n"));
+		Assert.True(looping.Wait(TimeSpan.FromSeconds(20)));
+		ends.Clear();
+		Leaves(looping.Result, ends);
+		Assert.Equal(new[] { "e0_0.1_0", "e0_0.2_0" }, ends);
+	}
+
+	[Fact]
+	public void StringExtensionsWriteEightDigitColors()
+	{
+		Assert.Equal("<color=#000000ff>text</color>", "text".Black());
+		Assert.Equal("<color=#7dfec7ff>text</color>", "text".Colored(0x7DFEC7FF));
 	}
 }
