@@ -12,7 +12,10 @@ public class DebugJumpToIndex : MonoBehaviour {
 
 	public void Jump() {
 		if( controller == null ) {
-			controller = GameObject.Find( controllerName ).GetComponent<ES_ScrollerController>();
+			GameObject controllerObject = GameObject.Find( controllerName );
+			if( controllerObject != null ) {
+				controller = controllerObject.GetComponent<ES_ScrollerController>();
+			}
 		}
 
 

@@ -63,10 +63,11 @@ public class Reparse : MonoBehaviour
     private void CreateTranslationDocuments(FileManagement.TextfileHolder textHolder)
     {
         var reader = new StringReader(textHolder.content);
-        string readLine = reader.ReadLine();
+        string readLine = reader.ReadLine() ?? string.Empty;
         do
         {
             string[] lineContent = readLine.Split(';');
+            Array.Resize(ref lineContent, translationStructure.Length);
             for (int i = 0; i < translationStructure.Length; i++)
             {
                 if (i == 0)
