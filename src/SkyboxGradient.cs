@@ -4,7 +4,8 @@
  * fades each image to the colors set for each mood in turn, with per-image delays optionally
  * drawn, one entry at a time, from a list. When useWaberGefuddel is set, a Perlin-noise jitter
  * runs in Update once the sequence ends. OverrideMood and ResetMood pause the sequence, show
- * another mood's colors at once above sibling elements, then resume and restore the order.
+ * another mood's colors at once above sibling elements, then resume the sequence (or, once it has
+ * ended, put its last mood's colors back) and restore the order.
  */
 using DG.Tweening;
 using System.Collections.Generic;
@@ -67,6 +68,10 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
     /// Sibling position saved by OverrideMood for ResetMood to restore.
     /// </summary>
     private int siblingIndex;
+    /// <summary>
+    /// The last mood of the current transition, whose colors ResetMood puts back once it has ended.
+    /// </summary>
+    private MoodHandler.Mood lastMood;
 
     [System.Serializable]
     public class GradientByMood
@@ -85,8 +90,8 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         public SharedDelay delays;
 
         /// <summary>
-        /// Fallback for moods with no entry; only the three colors are set, and every other field
-        /// keeps its default.
+        /// Fallback for moods with no entry; only the three colors and no delays are set, and every
+        /// other field keeps its default.
         /// </summary>
         public static Gradient White
         {
@@ -97,6 +102,7 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
                     topColor = Color.white,
                     leftColor = Color.white,
                     bottomColor = Color.white,
+                    delays = SharedDelay.NoDelay,
                 };
             }
         }
@@ -358,6 +364,7 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         float splittedTime = totalTime / mood.Count;
 		for (int i = 0; i < mood.Count; i++) {
 			Gradient gradient = GradientForMood (mood [i]);
+			lastMood = mood [i];
 			masterSequence.Append (CreateGradientSequence (gradient, splittedTime));
 		}
 
@@ -375,6 +382,8 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         // Pausing keeps the transition's position so ResetMood can resume it; the mood state
         // itself is left unchanged.
         masterSequence.Pause();
+        // The jitter would draw its base colors over the override; ResetMood starts it again.
+        shiftColors = false;
         Gradient gradientTemp = GradientForMood(mood);
         if (moodImgTop != null)
         {
@@ -396,6 +405,20 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
 
 	public void ResetMood() {
         masterSequence.Play();
+        // A transition that has already ended draws no more: the colors of its last mood are put
+        // back, and the jitter starts again around them.
+        if (!masterSequence.IsPlaying())
+        {
+            Gradient gradient = GradientForMood(lastMood);
+            if (moodImgTop != null)
+                moodImgTop.color = gradient.topColor;
+            if (moodImgBot != null)
+                moodImgBot.color = gradient.bottomColor;
+            if (moodImgLeft != null)
+                moodImgLeft.color = gradient.leftColor;
+            if (useWaberGefuddel)
+                startColorShifting();
+        }
         // Restores the position saved by OverrideMood; without an earlier override this is 0.
         GetComponent<RectTransform>().SetSiblingIndex(siblingIndex);
     }

@@ -151,7 +151,13 @@ namespace BriraTro
             usedOneshotSources[oneshot].Add(source);
             yield return new WaitForSeconds(oneshot.clip.length);
 
-            StopSound(oneshot);
+            // Only this play's source is freed; a later play of the same sound plays on.
+            if (usedOneshotSources.ContainsKey(oneshot) && usedOneshotSources[oneshot].Remove(source))
+            {
+                source.Stop();
+                (source.outputAudioMixerGroup == fxGroup ? freeOneshotSourcesSFX : freeOneshotSources).Add(source);
+                source.name = "OneshotAudioSource (free)";
+            }
         }
 
         void StopSound(SoundFileHolder soundHolder)

@@ -66,7 +66,7 @@ namespace Ralrenix
             }
             parallaxStrenght = parallax.GetStrenght(layer);
             Input.gyro.enabled = true;
-            startPosition = useRectTransform ? rectTransform.anchoredPosition3D : transform.position;
+            startPosition = useRectTransform ? rectTransform.anchoredPosition3D : transform.localPosition;
         }
 
 
