@@ -57,12 +57,15 @@ public class VectrosityWave : MonoBehaviour
 
     private float aHO = 0f;
     private float aVSF = 0f;
+    // The line's width at rest, around which the idle animation swings.
+    private float idleLineWidth;
 
     void Start()
     {
         float width = (Screen.width / 1080f) * 65;// width: 65
 
         line = new VectorLine("Sinus", new List<Vector2>(segments), width, LineType.Continuous, Joins.Weld);
+        idleLineWidth = width;
         line.MakeSpline(new Vector2[]
         {
             new Vector2((Screen.width * 1.05f) *  0f / 360f,      Mathf.Sin(     0f * horizontalStretchFactor) * verticalStretchFactor * Screen.height / 4f +verticalOffset*Screen.height),
@@ -162,6 +165,8 @@ public class VectrosityWave : MonoBehaviour
     {
         playIdleAnimation = true;
         idleAnimationOffset = 0;
+        // An idle animation still running stops here, so only one sets the width and color.
+        StopAllCoroutines();
         StartCoroutine(WaveIdleAnimation());
     }
 
@@ -169,7 +174,7 @@ public class VectrosityWave : MonoBehaviour
     {
         var time = idleAnimationOffset;
         Color color = line.color;
-        var lineWidth = line.lineWidth;
+        var lineWidth = idleLineWidth;
 
         while (playIdleAnimation)
         {

@@ -74,7 +74,7 @@ public class WaveControlButton : MonoBehaviour, IDragHandler, IPointerClickHandl
 
 		} else if (direction < 0 && currentPosition > 0) {
 			currentPosition --;
-			onPositionIncrease(currentPosition);
+			onPositionDecrease(currentPosition);
 			tr.Rotate(0, 0, 180.0f/ (maxPositions - 1));
 		}
 		if (currentPosition == maxPositions - 1) {

@@ -246,10 +246,12 @@ public class WaveControllerAlternative : MonoBehaviour {
         for (int j = 0; j < waveSetups.Length; j++) {
             extendedSetup.Add(waveSetups[j].ToArray());
             if (waveSetups[j].isEndPosition) {
-                endSetupIndex = j;
+                endSetupIndex = extendedSetup.Count - 1;
             }
             if (waveSetups[j].addMirroredWaveBehind) {
-                extendedSetup.Add(WaveSetupPack.Mirror(new WaveSetupPack(extendedSetup[j - 1]), new WaveSetupPack(extendedSetup[j])).ToArray());
+                // The entry before this pack, or the start setups for the first one, is mirrored on it.
+                WaveSetup[] before = extendedSetup.Count > 1 ? extendedSetup[extendedSetup.Count - 2] : waveStartSetups;
+                extendedSetup.Add(WaveSetupPack.Mirror(new WaveSetupPack(before), new WaveSetupPack(extendedSetup[extendedSetup.Count - 1])).ToArray());
             }
         }
 
