@@ -45,7 +45,7 @@ public class ChannelScaler : MonoBehaviour {
 
     public float Current {
         get {
-            return current;
+            return current - initialTopOffset.y;
         }
 
         set {
@@ -77,12 +77,12 @@ public class ChannelScaler : MonoBehaviour {
     }
 
     private void FinishAnimation(TweenCallback action) {
-        // The callback runs first, then the area height is cleared; with zero starting offsets,
-        // both edges then return to 0.
+        // The callback runs first, then the area height is cleared; both edges then return to
+        // their starting offsets.
         action?.Invoke();
 
         decisionAreaHeight = 0f;
-        Current = initialBottomOffset.y;
+        Current = 0f;
     }
 
     public void Minimize(float space) {

@@ -86,8 +86,8 @@ public class FullScreenChannelSwiping : MonoBehaviour
 			return;
 
 
-		// Touches with more than one finger are ignored. In HandleTouch, Stationary and Canceled
-		// phases do nothing.
+		// Touches with more than one finger are ignored. In HandleTouch, Stationary phases do
+		// nothing, and a cancelled horizontal drag goes back to the channel it started on.
 		if (Input.touchCount != 1) return;
 		HandleTouch();
 	}
@@ -106,6 +106,10 @@ public class FullScreenChannelSwiping : MonoBehaviour
 				break;
 			case TouchPhase.Ended:
 				HandleUp(t.position);
+				break;
+			case TouchPhase.Canceled:
+				if (dragDirection == DragDirection.Horizontal)
+					swiping.SwitchChannel(swiping.onMainChannel);
 				break;
 		}
 	}

@@ -17,7 +17,7 @@ public class Hanna : MonoBehaviour
 
     public void ToggleClickable(bool b)
     {
-        bt.interactable = !b;
+        bt.interactable = b;
     }
 
     private void DisableClickable()

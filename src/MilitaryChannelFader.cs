@@ -33,6 +33,8 @@ public class MilitaryChannelFader : MonoBehaviour, I_MilitaryChannelFader {
     {
         transform.SetAsLastSibling();
         channelOverlay.enabled = true;
+        // A fade-out still running would end last and hide the overlay again.
+        group.DOKill();
         group.DOFade(1, .5f);
         group.blocksRaycasts = true;
     }

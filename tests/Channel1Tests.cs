@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class Channel1Tests
@@ -40,5 +41,32 @@ public class Channel1RuleTests
             nodes.Add(node.identifier, node);
 
         Assert.Equal(new[] { 1, 2, -1, -1 }, new[] { "0_0", "1_0", "2_0", "3_0" }.Select(id => nodes[id].SessionNumber));
+    }
+
+    // Job 4: the channel makes room for the decisions and afterwards goes back to its starting offsets.
+    [Fact]
+    public void ChannelScalerGoesBackToItsStartingOffsets()
+    {
+        var go = new GameObject("Channel", typeof(RectTransform));
+        try
+        {
+            var rect = go.GetComponent<RectTransform>();
+            rect.offsetMin = new Vector2(0f, 120f);
+            rect.offsetMax = Vector2.zero;
+            ChannelScaler scaler = go.AddComponent<ChannelScaler>();
+            scaler.Minimize(200f);
+            InProcess.Frames(1.5f);
+            bool done = false;
+            scaler.Maximize(() => done = true);
+            InProcess.Frames(1.5f);
+
+            Assert.True(done);
+            Assert.True(rect.offsetMin == new Vector2(0f, 120f), rect.offsetMin.ToString());
+            Assert.True(rect.offsetMax == Vector2.zero, rect.offsetMax.ToString());
+        }
+        finally
+        {
+            Object.DestroyImmediate(go);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class Channel2Tests
@@ -40,5 +42,75 @@ public class Channel2Tests
         Assert.DoesNotContain("[beacon] <pulse>", later);
         Assert.DoesNotContain("Tell the soldier where Hanna is?", later);
         Assert.DoesNotContain("No messages yet.", later);
+    }
+}
+
+// Channel 2's parts built in-process, with the stand-in engine's frames.
+[Collection("StoryRules")]
+public class Channel2RuleTests
+{
+    // Job 13: the text overlay shown again while it still fades out stays shown.
+    [Fact]
+    public void OverlayShownAgainWhileFadingOutStaysShown()
+    {
+        var go = new GameObject("MilitaryChannelFader");
+        go.SetActive(false);
+        try
+        {
+            CanvasGroup group = go.AddComponent<CanvasGroup>();
+            MilitaryChannelFader fader = go.AddComponent<MilitaryChannelFader>();
+            InProcess.Set(fader, "channelOverlay", go.AddComponent<Image>());
+            go.SetActive(true);
+            InProcess.Frames(0.1f);
+            fader.FadeIn();
+            InProcess.Frames(0.6f);
+            fader.FadeOut();
+            InProcess.Frames(0.3f);
+            fader.FadeIn();
+            InProcess.Frames(1.5f);
+
+            Assert.True(fader.IsActive());
+            Assert.Equal(1f, group.alpha);
+            Assert.True(group.blocksRaycasts);
+        }
+        finally
+        {
+            Object.DestroyImmediate(go);
+        }
+    }
+
+    // Job 14: Hanna's button takes no clicks once the landmark she moved to appears.
+    [Fact]
+    public void HannaTakesNoClicksOnceHerLandmarkAppears()
+    {
+        var hanna = new GameObject("Hanna", typeof(RectTransform));
+        var beacon = new GameObject("beacon");
+        beacon.SetActive(false);
+        try
+        {
+            var child = new GameObject("HannaButton");
+            child.transform.SetParent(hanna.transform, false);
+            Button button = child.AddComponent<Button>();
+            Hanna mover = hanna.AddComponent<Hanna>();
+            Landmark landmark = beacon.AddComponent<Landmark>();
+            InProcess.Set(landmark, "group", beacon.AddComponent<CanvasGroup>());
+
+            mover.MoveHanna(landmark, Vector2.zero);
+            landmark.FadeIn();
+
+            Assert.False(button.interactable);
+        }
+        finally
+        {
+            Object.DestroyImmediate(beacon);
+            Object.DestroyImmediate(hanna);
+        }
+    }
+
+    // Job 14's angle helpers: the side of a hexagon is its radius.
+    [Fact]
+    public void ChordOfASixthOfACircleIsItsRadius()
+    {
+        Assert.Equal(2f, Ralrenix.CircleCalculation.CircularSegment(2f, 6), 4);
     }
 }

@@ -15,7 +15,7 @@ namespace Ralrenix
 
 		public static float CircularSegment(float radius, int segments)
 		{
-			return 2 * radius * Mathf.Sin(180f / segments);
+			return 2 * radius * SinForDegree(180f / segments);
 		}
 
 		public static float Get360Angle(Vector2 fromVector, Vector2 toVector)
