@@ -232,7 +232,7 @@ public class Game_Manager : WonderSingleton<Game_Manager>
         GUI_LoadingScreen.I.ShowFor(0);
         yield return null;
 
-        Sound_BGLoopManager.I.Reset();
+        Sound_BGLoopManager.I.ResetLoops();
         Sound_Manager.I.Reset();
 
         Savegame.ClearData();

@@ -150,7 +150,8 @@ namespace BriraTro
             SwitchBetweenChannels(ChannelSwitchManager.I.currentSwitchState);
         }
 
-        public void Reset()
+        // Not named Reset: the editor sends Reset to a component when it is added or reset.
+        public void ResetLoops()
         {
             OnDestroy();
             ChannelSwitchManager.I.Reset();

@@ -95,9 +95,8 @@ namespace Ralrenix {
 
         private GameObject AddActive() {
             GameObject obj = UnityEngine.Object.Instantiate(this.poolObject) as GameObject;
-            // Only the first IPooling component found here receives the pool.
-            IPooling pooling = obj.GetComponent<IPooling>();
-            if (pooling != null) {
+            // Every IPooling component found here receives the pool.
+            foreach (IPooling pooling in obj.GetComponents<IPooling>()) {
                 pooling.SetOwnPool(this);
             }
 
