@@ -199,7 +199,7 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
         ScrollAreaContent content = GetScrollAreaContent(locationIdentifier);
         content.lastAddedElementType = ES_ScrollerController.ChannelElementTypes.Spacing;
 
-        AddData(container);
+        AddData(content, container);
     }
 
     public void AddEndIndicator(string locationIdentifier)
@@ -228,14 +228,14 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
     private void InternalAddViewTypeContainer(ES_ScrollerController.ViewTypeContainer container, string locationIdentifier)
     {
         SwitchToLocation(locationIdentifier);
-        AddData(container);
+        AddData(currentData, container);
         ReloadData();
     }
 
-    private void AddData(ES_ScrollerController.ViewTypeContainer container)
+    private void AddData(ScrollAreaContent content, ES_ScrollerController.ViewTypeContainer container)
     {
-        currentData.locations.Add(container);
-        currentData.totalHeight += container.vo.cellHeight;
+        content.locations.Add(container);
+        content.totalHeight += container.vo.cellHeight;
     }
 
     public void ToggleWritingIndicator(bool enable)
@@ -261,7 +261,7 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
         if (!_loaded) return;
         if (scroller == null) return;
 
-        completeHeight = (totalContentHeight) + ((currentData.locations.Count - 1) * scroller.spacing);
+        completeHeight = (currentData.totalHeight) + ((currentData.locations.Count - 1) * scroller.spacing);
         percentage = completeHeight / scrollerRect.height;
         scroller.ReloadData();
 

@@ -207,7 +207,8 @@ public class ES_Message : ES_Spacing {
 
     public virtual void PauseAnimation()
     {
-        anim.Pause();
+        if (anim != null)
+            anim.Pause();
     }
 
     #endregion ANIM

@@ -12,6 +12,7 @@ public class GUI_SystemMessageAnimator : MonoBehaviour
 	[SerializeField] private Text dots;
 
 	private CanvasGroup cg;
+	private Coroutine dotsRoutine, leftRoutine, rightRoutine;
 	void Start()
 	{
 		cg = GetComponent<CanvasGroup>();
@@ -28,7 +29,8 @@ public class GUI_SystemMessageAnimator : MonoBehaviour
 	{
 		cg.DOKill(true);
 
-		StartCoroutine(AnimateDots(dots));
+		if (dotsRoutine != null) StopCoroutine(dotsRoutine);
+		dotsRoutine = StartCoroutine(AnimateDots(dots));
 
 		Tweener op = cg.DOFade(1f, 0.6f).SetEase(Ease.InCirc).OnComplete(()=>{
 			if(_callback != null) _callback();
@@ -54,7 +56,7 @@ public class GUI_SystemMessageAnimator : MonoBehaviour
 		cg.DOFade(0f, 0.6f).SetEase(Ease.InCirc).OnComplete(()=>{
 
 			ChangeLeftText(string.Empty, true);
-			StopCoroutine(AnimateDots(null));
+			if (dotsRoutine != null) StopCoroutine(dotsRoutine);
 			StopCoroutine(RollInText(string.Empty, null));
 			leftMessage.text = string.Empty;
 			rightMessage.text = string.Empty;
@@ -68,14 +70,14 @@ public class GUI_SystemMessageAnimator : MonoBehaviour
 			return;
 		}
 
-		StopCoroutine(RollInText(string.Empty, leftMessage));
-		StartCoroutine(RollInText(newText, leftMessage));
+		if (leftRoutine != null) StopCoroutine(leftRoutine);
+		leftRoutine = StartCoroutine(RollInText(newText, leftMessage));
 	}
 
 	public void ChangeRightText(string newText)
 	{
-		StopCoroutine(RollInText(string.Empty, rightMessage));
-		StartCoroutine(RollInText(newText, rightMessage));
+		if (rightRoutine != null) StopCoroutine(rightRoutine);
+		rightRoutine = StartCoroutine(RollInText(newText, rightMessage));
 	}
 
 	IEnumerator RollInText(string text, Text tf, bool loop = false)
