@@ -48,6 +48,7 @@ public class GUI_LoadingScreen : WonderSingleton<GUI_LoadingScreen>
 
     void ShowLoadingScreen(float activeTime)
     {
+        loadingIndicator.DOKill();
         gameObject.SetActive(true);
         minActiveTime = activeTime;
         enabled = minActiveTime > 0;

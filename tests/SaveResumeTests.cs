@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 2, 7, 9, 10, 11 through the player: a downtime, pause with its notifications, quit and a later
@@ -111,6 +113,37 @@ public class SaveResumeRuleTests
 		{
 			Debug_Settings.I.maxDowntimeOf60Secs = false;
 			Debug_Settings.I.autoSkipDowntime = false;
+		}
+	}
+
+	// A pause while the loading screen fades out after the replay shows it again for its time.
+	[Fact]
+	public void LoadingScreenShownDuringItsFadeOutStaysForItsTime()
+	{
+		var go = new GameObject("LoadingScreen", typeof(RectTransform));
+		go.SetActive(false);
+		try
+		{
+			CanvasGroup group = go.AddComponent<CanvasGroup>();
+			GUI_LoadingIndicator indicator = go.AddComponent<GUI_LoadingIndicator>();
+			typeof(GUI_LoadingIndicator).GetField("dots", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(indicator, new Image[0]);
+			GUI_LoadingScreen loading = go.AddComponent<GUI_LoadingScreen>();
+			typeof(GUI_LoadingScreen).GetField("loadingIndicator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(loading, group);
+			typeof(GUI_LoadingScreen).GetField("indicator", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(loading, indicator);
+			go.SetActive(true);
+
+			loading.ShowFor(0);
+			loading.ShowFor(-1);
+			EngineLoop.Tick(0.05f);
+			loading.ShowFor(2);
+			for (int frame = 0; frame < 15; frame++) EngineLoop.Tick(1 / 30f);
+
+			Assert.True(go.activeSelf);
+			Assert.True(loading.enabled);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(go);
 		}
 	}
 
