@@ -114,7 +114,7 @@ public class GUI_ToggleButton : MonoBehaviour, IPointerClickHandler, IDragHandle
     public void OnBeginDrag(PointerEventData eventData)
     {
         previousAlpha = currentAlpha;
-        currentAlpha = 0;
+        currentAlpha = toggledOn ? 1 : 0;
         dragging = true;
     }
 

@@ -7,10 +7,11 @@ public class OptionsTests
     {
         string data = PlayerRun.NewDataFolder();
         string first = PlayerRun.Run(data, PlayerRun.FirstStart +
-            "click OptionsButton\nwait 2\nclick Music\nwait 3\nclick Language\nwait 1\nclick Deutsch\nwait 2\nscreen\nkey Escape\nwait 2\nscreen\nquit\n");
+            "click OptionsButton\nwait 2\ndrag DEBUG Sound 300 0\nwait 1\nclick Music\nwait 3\nclick Language\nwait 1\nclick Deutsch\nwait 2\nscreen\nkey Escape\nwait 2\nscreen\nquit\n");
         var screens = PlayerRun.Screens(first);
 
         Assert.Contains("Musik <off>", screens[0]);
+        // A drag on the sound toggle that leaves it keeps it on.
         Assert.Contains("Geräusche <on>", screens[0]);
         Assert.Contains("Versteck dich im Keller.", screens[0]);
         Assert.DoesNotContain("loop_music_base", screens[0]);
