@@ -67,8 +67,8 @@ public class ColorAnimator : UnityEngine.MonoBehaviour {
         // The centred noise, about -0.5 to 0.5, is scaled by fluctuation/255*2. At 255 the swing
         // is about ±1 and at 51 about ±0.2, before clamping to 0..1.
         noise *= transparencyFluctuation / 255f * 2f;
-        UnityEngine.Color color = currentColor;
-        color.a = UnityEngine.Mathf.Clamp01(color.a + noise);
+        UnityEngine.Color color = ((UnityEngine.UI.Graphic)image).color;
+        color.a = UnityEngine.Mathf.Clamp01(currentColor.a + noise);
         ((UnityEngine.UI.Graphic)image).color = color;
     }
     private void NoiseValue() {

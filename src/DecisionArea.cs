@@ -48,9 +48,9 @@ public class DecisionArea : MonoBehaviour {
             button.SetContent(buttonVO);
         }
 
-        // The area's own minimum height is only the padding sum, for example top 20 plus bottom 30
-        // gives 50.
-        element.minHeight = GetVerticalPadding();
+        // The area's own minimum height is the buttons' heights plus the padding sum, for example
+        // top 20 plus bottom 30 adds 50.
+        element.minHeight = buttonsHeight + GetVerticalPadding();
         group.padding = startOffset;
     }
 

@@ -136,6 +136,7 @@ internal class ES_DecisionFactory
     /// </summary>
     public void CreateSingleDecisionButton(ES_Decision_Button.ButtonVO buttonVO, ES_Message.Style style, Text_Localized text)
     {
+        text.UpperCase = style.upperCase;
         float height = ES_ContentUpdater.GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes.DecisionButton, style, text.GetText());
 
         if (height == -1)
@@ -144,7 +145,6 @@ internal class ES_DecisionFactory
             height = ES_ContentUpdater.GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes.DecisionButton, style, text.GetText());
         }
 
-        text.UpperCase = style.upperCase;
         buttonVO.index = 0;
         buttonVO.selectState = ES_Decision_Button.ButtonState.chosen;
         buttonVO.textContainer = text;

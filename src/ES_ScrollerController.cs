@@ -646,6 +646,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 	public override void ClearAllStorydata() {
 		_data.Clear();
 		loopByIndex.Clear();
+		totalContentHeight = 0;
 		Loaded = false;
 		myScroller.ClearAll();
 	}

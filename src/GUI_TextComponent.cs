@@ -20,6 +20,7 @@ public class GUI_TextComponent : MonoBehaviour {
 	}
 
 	public virtual void SetText( Text_Container text ) {
+		if( textContainer != null ) textContainer.RemoveText();
 		text.SetText( textObj );
 		textContainer = text;
 	}

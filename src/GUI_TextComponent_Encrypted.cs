@@ -15,5 +15,6 @@ public class GUI_TextComponent_Encrypted : GUI_TextComponent
 	{
 		base.SetText(text);
 		textObj.text = encrypter.DecryptText(textContainer.GetText(), locks);
+		text.OnTextChanged += () => textObj.text = encrypter.DecryptText(text.GetText(), locks);
 	}
 }

@@ -62,6 +62,7 @@ public class InfoMessageOverlay : MonoBehaviour {
 		this.transform.SetAsLastSibling();
 
 		messageShown = true;
+		breakMessageShown = false;
 		textField.text = vo.text;
 
 		canvasGroup.DOFade(1, 0.5f);	

@@ -59,7 +59,7 @@ public class MessageAnimation : ES_UIAnimationBase
         anim.duration = AnimationSpeed;
         // Resumes part-way through: 1 s after AnimationStartTime with AnimationSpeed 2, progress
         // starts at 0.5.
-        anim.progress = Mathf.Clamp01((Time.time - AnimationStartTime) / AnimationSpeed);
+        anim.progress = Mathf.Clamp01((Time.unscaledTime - AnimationStartTime) / AnimationSpeed);
         anim.playOnAwake = false;
         anim.timeMode = TypefaceAnimator.TimeMode.Time;
         anim.speed = 5f;
