@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using BriraTro;
 using UnityEngine;
@@ -42,7 +41,7 @@ public class AmbientTests
             HeartMonitor_Pulse pulse = go.AddComponent<HeartMonitor_Pulse>();
             Text bpm = go.AddComponent<Text>();
             bpm.text = "64 BPM";
-            typeof(HeartMonitor_Pulse).GetField("bpmText", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pulse, bpm);
+            InProcess.Set(pulse, "bpmText", bpm);
 
             pulse.Click_FadeInHeartbeat();
 

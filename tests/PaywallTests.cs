@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -66,7 +65,7 @@ public class PaywallRuleTests
 			var panel = new GameObject("Panel").AddComponent<CanvasGroup>();
 			panel.transform.SetParent(root.transform, false);
 			PaywallManager paywall = root.AddComponent<PaywallManager>();
-			typeof(PaywallManager).GetField("panel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(paywall, panel);
+			InProcess.Set(paywall, "panel", panel);
 			root.SetActive(true);
 
 			Assert.True(IAPController.I.IsFullStoryPurchased());

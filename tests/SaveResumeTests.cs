@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 2, 7, 9, 10, 11 through the player: a downtime, pause with its notifications, quit and a later
@@ -111,6 +112,37 @@ public class SaveResumeRuleTests
 		{
 			Debug_Settings.I.maxDowntimeOf60Secs = false;
 			Debug_Settings.I.autoSkipDowntime = false;
+		}
+	}
+
+	// A pause while the loading screen fades out after the replay shows it again for its time.
+	[Fact]
+	public void LoadingScreenShownDuringItsFadeOutStaysForItsTime()
+	{
+		var go = new GameObject("LoadingScreen", typeof(RectTransform));
+		go.SetActive(false);
+		try
+		{
+			CanvasGroup group = go.AddComponent<CanvasGroup>();
+			GUI_LoadingIndicator indicator = go.AddComponent<GUI_LoadingIndicator>();
+			InProcess.Set(indicator, "dots", new Image[0]);
+			GUI_LoadingScreen loading = go.AddComponent<GUI_LoadingScreen>();
+			InProcess.Set(loading, "loadingIndicator", group);
+			InProcess.Set(loading, "indicator", indicator);
+			go.SetActive(true);
+
+			loading.ShowFor(0);
+			loading.ShowFor(-1);
+			EngineLoop.Tick(0.05f);
+			loading.ShowFor(2);
+			InProcess.Frames(0.5f);
+
+			Assert.True(go.activeSelf);
+			Assert.True(loading.enabled);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(go);
 		}
 	}
 
