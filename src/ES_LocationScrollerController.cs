@@ -71,8 +71,6 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
         }
     }
 
-    float totalContentHeight = 0;
-
     public void Init(string identifier)
     {
         this.identifier = identifier;

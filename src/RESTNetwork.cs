@@ -49,8 +49,7 @@ public class RESTNetwork : MonoBehaviour
 	{
 		WWW www = new WWW(url, null, GetHeader("application/json", "GET"));
 
-		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
-		else                   StartCoroutine(WaitForRequest(www, onComplete));
+		StartCoroutine(WaitForRequest(www, onComplete));
 
 		return www;
 	}
@@ -59,8 +58,7 @@ public class RESTNetwork : MonoBehaviour
 	{
 		
 		WWW www = new WWW(url, postData, GetHeader("application/json", "POST"));
-		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
-		else                   StartCoroutine(WaitForRequest(www, onComplete));
+		StartCoroutine(WaitForRequest(www, onComplete));
 		
 		return www;
 	}
@@ -69,8 +67,7 @@ public class RESTNetwork : MonoBehaviour
 	{ 
 		WWW www = new WWW(url, data, GetHeader("application/binary", "POST"));
 
-		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
-		else                   StartCoroutine(WaitForRequest(www, onComplete));
+		StartCoroutine(WaitForRequest(www, onComplete));
 
 		return www;
 	}
@@ -81,8 +78,7 @@ public class RESTNetwork : MonoBehaviour
 
 		WWW www = new WWW(url, data, header);
 
-		if(onComplete == null) StartCoroutine(WaitForRequest(www, onComplete));
-		else                   StartCoroutine(WaitForRequest(www, onComplete));
+		StartCoroutine(WaitForRequest(www, onComplete));
 		
 		return www;
 	}
