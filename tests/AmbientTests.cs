@@ -29,7 +29,13 @@ public class AmbientTests
         int bpm = int.Parse(Regex.Match(screens[1], @"(\d+) BPM").Groups[1].Value);
         Assert.InRange(bpm, 100, 120);
     }
+}
 
+// The heart monitor, the ambients, sound, sky and parallax components built in-process, with the
+// stand-in engine's frames.
+[Collection("StoryRules")]
+public class AmbientRuleTests
+{
     // A tap while a value shows is ignored: the value stays.
     [Fact]
     public void HeartMonitorTapWhileAValueShowsKeepsIt()
@@ -94,12 +100,7 @@ public class AmbientTests
             MoodManager.I.RemoveMoodEffect(recorder);
         }
     }
-}
 
-// Sound, sky and parallax components built in-process, with the stand-in engine's frames.
-[Collection("StoryRules")]
-public class AmbientRuleTests
-{
     // A one-shot that ends frees only its own source, so a second play of the same sound plays on;
     // a source that bypassed the effects goes back to its own pool, and effect sounds keep the
     // effects group.
