@@ -19,7 +19,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
     private HideChannelText hideChannelText;
 
     private Story_Holder story;
-    private Game_Commands command;
+    private Game_Commands commandResolver;
     [SerializeField]
     private LandmarkHolder[] landmarks;
     private ICommand militaryChannelStoryEndCommand;
@@ -33,13 +33,13 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
     public event Action OnSessionReachedUserDecision;
     public event Action OnSessionReachedDowntime;
 
-    public void Init(Story_Holder story, Game_Commands command)
+    public void Init(Story_Holder story, Game_Commands commandResolver)
     {
         if (init)
             return;
         init = true;
         this.story = story;
-        this.command = command;
+        this.commandResolver = commandResolver;
         militaryChannelStoryEndCommand = new Story_MilitaryChannel_End_Command(controller);
 
         ChannelSwitchManager.I.onSwitchingEnded += HideText;
@@ -260,7 +260,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
 
         do
         { 
-            Game_NodeInterpreter.Interpret(node, command, null, 0, out defaultEdge);
+            Game_NodeInterpreter.Interpret(node, commandResolver, null, 0, out defaultEdge);
             node = null;
 
             if (defaultEdge != null && defaultEdge.content != null)
@@ -269,7 +269,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
                 {
                     if (_line.hasCommand)
                     {
-                        Game_Commands.Reactions reaction = command.Resolve(_line.command, 0);
+                        Game_Commands.Reactions reaction = commandResolver.Resolve(_line.command, 0);
                         if (reaction == Game_Commands.Reactions.skipLine)
                             continue;
                     }
