@@ -315,10 +315,10 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
 
     private IEnumerator WaitForTimer(float waitTime)
     {
-        float _t = 0;
-        while (_t < waitTime && !quickskipAll)
+        float elapsed = 0;
+        while (elapsed < waitTime && !quickskipAll)
         {
-            _t += Time.deltaTime;
+            elapsed += Time.deltaTime;
             yield return null;
         }
     }
