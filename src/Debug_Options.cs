@@ -75,18 +75,18 @@ public class Debug_Options : MonoBehaviour
 			// Copied so that each closure holds its own language name instead of sharing the loop
 			// variable.
 			string sCopy = s;
-			AddDebugButton((Text_Container)GeneralTranslationHolder.I.GetText(LanguageIdentifier + s), () => { LanguageManager.I.ChangeLanguage(sCopy); selectLanguage.Click_Back(); }, selectLanguage.contentHolder);
+			AddDebugButton(GeneralTranslationHolder.I.GetText(LanguageIdentifier + s), () => { LanguageManager.I.ChangeLanguage(sCopy); selectLanguage.Click_Back(); }, selectLanguage.contentHolder);
 		}
-		AddDebugButton((Text_Container)GeneralTranslationHolder.I.GetText(Settings_Language), () => WonderSingleton<Data_Options>.I.ActivateSpecialOption(selectLanguage));
+		AddDebugButton(GeneralTranslationHolder.I.GetText(Settings_Language), () => WonderSingleton<Data_Options>.I.ActivateSpecialOption(selectLanguage));
 
 
-		AddDebugButton((Text_Container)GeneralTranslationHolder.I.GetText(Settings_Rate), RateApp.RateNow);
+		AddDebugButton(GeneralTranslationHolder.I.GetText(Settings_Rate), RateApp.RateNow);
 
 		// Index 5 places the purchase button right after the five entries added above (sound,
 		// music, quick, language, rate) and before the store link, even when it is added later.
 		TryAddingPurchaseButtons(5);
 
-		AddDebugButton((Text_Container)GeneralTranslationHolder.I.GetText(Settings_MoreApps), () => { Debug.Log("Opening page: " + (Application.isEditor ? "EDITOR: " : string.Empty) + "https://play.google.com/store/apps/details?id=com.example.game"); Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game"); });
+		AddDebugButton(GeneralTranslationHolder.I.GetText(Settings_MoreApps), () => { Debug.Log("Opening page: " + (Application.isEditor ? "EDITOR: " : string.Empty) + "https://play.google.com/store/apps/details?id=com.example.game"); Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game"); });
 	}
 
 	/// <summary>
@@ -113,7 +113,7 @@ public class Debug_Options : MonoBehaviour
 		Action purchaseSucceeded = null;
 		// The label is the purchase text followed by a space and the price; a click starts the
 		// purchase and shows the loading screen.
-		GameObject purchaseButton = AddDebugButton((Text_Container)GeneralTranslationHolder.I.GetText(Settings_Purchase, " " + WonderSingleton<IAPController>.I.GetFullStoryPrice()), () => {
+		GameObject purchaseButton = AddDebugButton(GeneralTranslationHolder.I.GetText(Settings_Purchase, " " + WonderSingleton<IAPController>.I.GetFullStoryPrice()), () => {
 			WonderSingleton<IAPController>.I.BuyFullStory();
 			WonderSingleton<GUI_LoadingScreen>.I.ShowFor(0.0f);
 		}, startIndex);
@@ -143,7 +143,7 @@ public class Debug_Options : MonoBehaviour
 	/// debugObjParent unless another parent is given.
 	/// </summary>
 	private void AddDebugToggle(Text_Localized localizedToggleName, Action<bool> action, Func<bool> wantedState, Transform specialParent = null) {
-		GameObject toggleObj = GameObject.Instantiate (togglePrefab) as GameObject;
+		GameObject toggleObj = GameObject.Instantiate (togglePrefab);
 		toggleObj.name = "DEBUG " + localizedToggleName.GetText();
 		GUI_ToggleButton toggle = toggleObj.GetComponent<GUI_ToggleButton>();
 		toggle.Init (localizedToggleName, wantedState.Invoke ());
@@ -166,7 +166,7 @@ public class Debug_Options : MonoBehaviour
 	/// returns it so callers can reposition or hide it.
 	/// </summary>
 	private GameObject AddDebugButton(Text_Container localizedButtonName, UnityAction buttonEffect, Transform specialParent = null) {
-		GameObject buttonObj = GameObject.Instantiate (buttonPrefab) as GameObject;
+		GameObject buttonObj = GameObject.Instantiate (buttonPrefab);
 		buttonObj.name = "DEBUG " + localizedButtonName.GetText();
 		ButtonText buttonText = buttonObj.GetComponent<ButtonText> ();
 		buttonText.SetLocalizedText(localizedButtonName);
