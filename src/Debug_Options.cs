@@ -60,8 +60,8 @@ public class Debug_Options : MonoBehaviour
 
 		// Quick mode only sets the autoSkipDowntime flag on the debug settings, and its getter
 		// reads the same flag back.
-		Action<bool> skipAction = (bool _b) => { 
-			Debug_Settings.I.autoSkipDowntime = _b;
+		Action<bool> skipAction = (bool enabled) => { 
+			Debug_Settings.I.autoSkipDowntime = enabled;
 		};
 		Func<bool> skipWantedState = () =>  {
 			return Debug_Settings.I.autoSkipDowntime;
