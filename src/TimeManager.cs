@@ -80,13 +80,13 @@ public class TimeManager
             }
         }
 
-        WaitTimeContainer cntnr = new WaitTimeContainer();
-        cntnr.channelIdentifier = channelIdentifier;
-        cntnr.identifier = identifier;
-        cntnr.notificationText = notifText;
-        cntnr.waitUntilTime = dateTime;
+        WaitTimeContainer wait = new WaitTimeContainer();
+        wait.channelIdentifier = channelIdentifier;
+        wait.identifier = identifier;
+        wait.notificationText = notifText;
+        wait.waitUntilTime = dateTime;
 
-        waits.Add(cntnr);
+        waits.Add(wait);
         Save();
     }
 
