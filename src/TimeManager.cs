@@ -101,9 +101,7 @@ public class TimeManager
         {
             if (w.identifier.Equals(_identifier) && (w.channelIdentifier.Equals(_channelIdentifier)))
             {
-                DateTime now = DateTime.Now;
-
-                return (now.CompareTo(w.waitUntilTime) >= 0);
+                return (DateTime.Now.CompareTo(w.waitUntilTime) >= 0);
             }
         }
 
