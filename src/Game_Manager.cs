@@ -56,7 +56,6 @@ public class Game_Manager : WonderSingleton<Game_Manager>
         Debug.Log("SETTING CURRENT STATE TO LOOP");
     }
 
-    private static System.Action jr;
     IEnumerator Start_Game_Manager()
     {
         Savegame.I.BuildLoadingList();
