@@ -80,13 +80,13 @@ public class TimeManager
             }
         }
 
-        WaitTimeContainer cntnr = new WaitTimeContainer();
-        cntnr.channelIdentifier = channelIdentifier;
-        cntnr.identifier = identifier;
-        cntnr.notificationText = notifText;
-        cntnr.waitUntilTime = dateTime;
+        WaitTimeContainer wait = new WaitTimeContainer();
+        wait.channelIdentifier = channelIdentifier;
+        wait.identifier = identifier;
+        wait.notificationText = notifText;
+        wait.waitUntilTime = dateTime;
 
-        waits.Add(cntnr);
+        waits.Add(wait);
         Save();
     }
 
@@ -101,9 +101,7 @@ public class TimeManager
         {
             if (w.identifier.Equals(_identifier) && (w.channelIdentifier.Equals(_channelIdentifier)))
             {
-                DateTime now = DateTime.Now;
-
-                return (now.CompareTo(w.waitUntilTime) >= 0);
+                return (DateTime.Now.CompareTo(w.waitUntilTime) >= 0);
             }
         }
 
