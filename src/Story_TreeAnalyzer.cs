@@ -26,10 +26,6 @@ public class Story_TreeAnalyzer
 	Game_Commands.Reactions _r;
 	List<Story_Edge> nextEdges;
 
-	public Story_TreeAnalyzer()
-	{
-	}
-
 	/// <summary>
 	/// With startWithEdge, entryPoint names an edge. Otherwise it names a node, or the first node
 	/// when entryPoint is empty. If interpreting the start node yields an edge directly, the tree

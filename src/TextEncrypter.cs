@@ -6,10 +6,6 @@ using System;
 
 public class TextEncrypter
 {
-    public TextEncrypter()
-    {
-    }
-
     public string DecryptText(string text, params bool[] encrypted)
     {
         string[] array = text.Split(new char[]

@@ -3,6 +3,4 @@
 /// </summary>
 [UnityEngine.ExecuteInEditMode]
 public class TimeScale : UnityEngine.MonoBehaviour {
-    public TimeScale() {
-    }
 }

@@ -1,8 +1,6 @@
 public abstract class WonderSingletonLazy<T> : UnityEngine.MonoBehaviour where T : UnityEngine.MonoBehaviour {
     private static T _i;
     protected bool applicationQuitting;
-    protected WonderSingletonLazy() {
-    }
     public static T I {
         get {
             if ((UnityEngine.Object)WonderSingletonLazy<T>._i != (UnityEngine.Object)null && ((object)WonderSingletonLazy<T>._i as WonderSingletonLazy<T>).applicationQuitting) {
