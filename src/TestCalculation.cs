@@ -21,7 +21,7 @@ public class TestCalculation : MonoBehaviour {
 		for( int i = 0; i < testStrings.Length; i++ ) {
 			Debug.Log( prefabText.cachedTextGeneratorForLayout.GetPreferredHeight( testStrings[i], textSettings ) );
 
-			GameObject prefab = (GameObject)MonoBehaviour.Instantiate( messagePrefab.gameObject );
+			GameObject prefab = MonoBehaviour.Instantiate( messagePrefab.gameObject );
 
 			Text_Plain plainText = new Text_Plain();
 			plainText.SetText( testStrings[i] );

@@ -3,28 +3,28 @@ public abstract class WonderSingletonLazy<T> : UnityEngine.MonoBehaviour where T
     protected bool applicationQuitting;
     public static T I {
         get {
-            if ((UnityEngine.Object)WonderSingletonLazy<T>._i != (UnityEngine.Object)null && ((object)WonderSingletonLazy<T>._i as WonderSingletonLazy<T>).applicationQuitting) {
-                UnityEngine.Debug.LogError((object)(string.Concat((object)typeof(T), (object)" was accessed during application quit")));
-                return (T)(object)null;
+            if (_i != null && (_i as WonderSingletonLazy<T>).applicationQuitting) {
+                UnityEngine.Debug.LogError(string.Concat(typeof(T), " was accessed during application quit"));
+                return null;
             }
-            if ((UnityEngine.Object)WonderSingletonLazy<T>._i == (UnityEngine.Object)null) {
+            if (_i == null) {
                 // AddComponent runs Awake at once while _i is still null. Awake therefore
                 // registers the new component and calls AwakeSingleton before this assignment
                 // stores the same object.
-                WonderSingletonLazy<T>._i = new UnityEngine.GameObject(typeof(T).ToString()).AddComponent<T>();
+                _i = new UnityEngine.GameObject(typeof(T).ToString()).AddComponent<T>();
             }
-            return WonderSingletonLazy<T>._i;
+            return _i;
         }
     }
     private void Awake() {
-        if ((UnityEngine.Object)WonderSingletonLazy<T>._i == (UnityEngine.Object)this) {
+        if (_i == this) {
             return;
         }
-        if ((UnityEngine.Object)WonderSingletonLazy<T>._i != (UnityEngine.Object)null && (UnityEngine.Object)WonderSingletonLazy<T>._i != (UnityEngine.Object)this) {
-            UnityEngine.Object.Destroy((UnityEngine.Object)base.gameObject);
+        if (_i != null && _i != this) {
+            Destroy(gameObject);
         } else {
-            WonderSingletonLazy<T>._i = (object)this as T;
-            UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object)base.gameObject);
+            _i = this as T;
+            DontDestroyOnLoad(gameObject);
         }
         // Duplicates reach this too, since Destroy only takes effect at the end of the frame.
         AwakeSingleton();
