@@ -14,9 +14,9 @@ public static class CSVExportFormatter
 	{
 		if (quotewrap)
 		{
-			if (text.Length > 1 && text[0].Equals('\"'))
+			if (text.Length > 1 && text[0].Equals(QUOTECHAR))
 			{
-				if (text[text.Length - 1].Equals('\"'))
+				if (text[text.Length - 1].Equals(QUOTECHAR))
 				{
 					text = text.Remove(0, 1);
 					text = text.Remove(text.Length - 1, 1);
@@ -25,10 +25,10 @@ public static class CSVExportFormatter
 		}
 
 		if (trippleQuote)
-			text = text.Replace("\"\"\"", "\"");
+			text = text.Replace("\"\"\"", QUOTE);
 
 		if (doubleQuotes)
-			text = text.Replace("\"\"", "\"");
+			text = text.Replace("\"\"", QUOTE);
 
 		return text;
 	}

@@ -49,7 +49,7 @@ public class GeneralTranslationHolder : IResetable
             if (key == null) break;
             while (textsByIdentifier.ContainsKey(key)) { key += "x"; }
             Text_Localized textLoc = new Text_Localized();
-            textLoc.AddLanguageText("fallback", key);
+            textLoc.AddLanguageText(Supported_Languages.FALLBACK, key);
             textsByIdentifier.Add(key, textLoc);
         }
         while (key != null);

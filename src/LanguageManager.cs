@@ -41,7 +41,7 @@ public class LanguageManager
 				break;
 			default:
 				string language = Supported_Languages.GetLanguageName (Application.systemLanguage);
-				if (language.Equals ("-missing-")) {
+				if (language.Equals (Supported_Languages.MISSING)) {
 					language = Supported_Languages.DEFAULTLANGUAGE;
 				}
 				currentLanguageName = language;

@@ -45,17 +45,17 @@ public class Text_Localized : Text_Container
             {
                 t = lineByLanguage[Supported_Languages.DEFAULTLANGUAGE];
             }
-            else if (lineByLanguage.ContainsKey("fallback")){
-                t = lineByLanguage["fallback"];
+            else if (lineByLanguage.ContainsKey(Supported_Languages.FALLBACK)){
+                t = lineByLanguage[Supported_Languages.FALLBACK];
             } else {
-				t = "-missing-";
+				t = Supported_Languages.MISSING;
 			}
         }
         else
         {
             Debug.LogError("Text Management: A Text is missing!");
             if (onTextError != null) onTextError("Text Management: A Text is missing!");
-            t = "-missing-";
+            t = Supported_Languages.MISSING;
         }
         if (this.UpperCase)
             t = t.ToUpper();
