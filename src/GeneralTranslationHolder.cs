@@ -72,14 +72,14 @@ public class GeneralTranslationHolder : IResetable
     {
         if (languagesLoaded.Contains(languageName)) return;
 
-        var key = string.Empty;
+        var line = string.Empty;
         foreach (var item in textsByIdentifier)
         {
-            key = reader.ReadLine();
-            if (key == null) continue;
-            if (key.Length <= 1) continue;
-            key = key.Replace("\\n", "\n");
-            item.Value.AddLanguageText(languageName, key);
+            line = reader.ReadLine();
+            if (line == null) continue;
+            if (line.Length <= 1) continue;
+            line = line.Replace("\\n", "\n");
+            item.Value.AddLanguageText(languageName, line);
         }
         languagesLoaded.Add(languageName);
     }

@@ -52,12 +52,12 @@ public class LanguageManager
 		}
 	}
 
-	public void ChangeLanguage(string newLanguageIdentifier) {
+	public void ChangeLanguage(string newLanguageName) {
 		// Returns early on the same name, so no save or event happens for a no-op.
-		if (currentLanguageName == newLanguageIdentifier) {
+		if (currentLanguageName == newLanguageName) {
 			return;
 		}
-		currentLanguageName = newLanguageIdentifier;
+		currentLanguageName = newLanguageName;
 
 		UnityEngine.Debug.Log ("Changing language to: " + currentLanguageName);
 

@@ -34,33 +34,33 @@ public class Text_Localized : Text_Container
     /// </summary>
     public override string GetText()
     {
-        var t = string.Empty;
+        var line = string.Empty;
         if (lineByLanguage != null)
         {
             if (lineByLanguage.ContainsKey(LanguageManager.I.CurrentLanguageName))
             {
-                t = lineByLanguage[LanguageManager.I.CurrentLanguageName];
+                line = lineByLanguage[LanguageManager.I.CurrentLanguageName];
             }
             else if (lineByLanguage.ContainsKey(Supported_Languages.DEFAULTLANGUAGE))
             {
-                t = lineByLanguage[Supported_Languages.DEFAULTLANGUAGE];
+                line = lineByLanguage[Supported_Languages.DEFAULTLANGUAGE];
             }
             else if (lineByLanguage.ContainsKey(Supported_Languages.FALLBACK)){
-                t = lineByLanguage[Supported_Languages.FALLBACK];
+                line = lineByLanguage[Supported_Languages.FALLBACK];
             } else {
-				t = Supported_Languages.MISSING;
+				line = Supported_Languages.MISSING;
 			}
         }
         else
         {
             Debug.LogError("Text Management: A Text is missing!");
             if (onTextError != null) onTextError("Text Management: A Text is missing!");
-            t = Supported_Languages.MISSING;
+            line = Supported_Languages.MISSING;
         }
         if (this.UpperCase)
-            t = t.ToUpper();
+            line = line.ToUpper();
 
-        return t;
+        return line;
     }
 
     public void AddLanguageText(string language, string text)
