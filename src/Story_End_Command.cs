@@ -12,9 +12,9 @@ public class Story_End_Command : ICommand
     public void Execute()
     {
         HeartMonitorManager.I.FadeOut();
-        var findKey = GeneralTranslationHolder.I.GetText(ENDGAMEBUTTON);
+        var endGame = GeneralTranslationHolder.I.GetText(ENDGAMEBUTTON);
         HeartMonitorManager.I.SetMood(HeartMonitorManager.HeartRate.Flatline);
-        contentManager.AddNewDecisionButton(findKey, WonderSingleton<Game_Manager>.I.RestartGame);
+        contentManager.AddNewDecisionButton(endGame, WonderSingleton<Game_Manager>.I.RestartGame);
         RateApp.TryRate();
     }
 }

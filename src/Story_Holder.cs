@@ -85,20 +85,20 @@ public class Story_Holder : IResetable
 
     public string[] Debug_GetAllNodeIdentifiers()
     {
-        List<string> ident = new List<string>();
+        List<string> identifiers = new List<string>();
         foreach (KeyValuePair < string, Story_Node> node in nodesByIdentifier)
         {
-            ident.Add(node.Value.identifier);
+            identifiers.Add(node.Value.identifier);
         }
-        return ident.ToArray();
+        return identifiers.ToArray();
     }
 
     public void SaveInitialState() { }
     public void Reset()
     {
-        foreach (KeyValuePair<string, Story_Holder> key in holderByIdentifier)
+        foreach (KeyValuePair<string, Story_Holder> pair in holderByIdentifier)
         {
-            Debug.Log(key.Key);
+            Debug.Log(pair.Key);
         }
         holderByIdentifier.Remove(metaInfo.identifier);
         Debug.Log("Removed: " + metaInfo.identifier);

@@ -90,11 +90,11 @@ public class Story_Loader
             return;
         }
 
-        var sr = new Story_Reader();
+        var reader = new Story_Reader();
         foreach (var channel in allChannels)
         {
             Story_MetaInfo metaInfo;
-            var nodes = sr.ReadStoryFromData(channel.content, out metaInfo);
+            var nodes = reader.ReadStoryFromData(channel.content, out metaInfo);
             var newStory = new Story_Holder(metaInfo);
             foreach (var node in nodes)
             {
@@ -132,11 +132,11 @@ public class Story_Loader
         }
     }
 
-    private void DebugNode(Story_Node _node)
+    private void DebugNode(Story_Node node)
     {
-        UnityEngine.Debug.Log(_node.blockName.ToUpper() + "/" + _node.waitTime);
+        UnityEngine.Debug.Log(node.blockName.ToUpper() + "/" + node.waitTime);
 
-        foreach (var e in _node.edges)
+        foreach (var e in node.edges)
         {
             if (e.option != null) UnityEngine.Debug.Log(e.edgeIdentifier + SPACEDSLASH + e.option.text.GetText());
 

@@ -178,11 +178,11 @@ public class Story_Reader
 			line = CreateLineFromRow(rowEdge);
 
 			// Lines sharing a block name go into one Story_Edge in the order their rows appeared.
-			string bName = line.blockName;
-			if (!edges.ContainsKey(bName))
-				edges.Add(bName, new Story_Edge(bName));
+			string blockName = line.blockName;
+			if (!edges.ContainsKey(blockName))
+				edges.Add(blockName, new Story_Edge(blockName));
 
-			edges[bName].AddLine(line);
+			edges[blockName].AddLine(line);
 		}
 
 		foreach (KeyValuePair<string, Story_Edge> edgePair in edges)
@@ -337,11 +337,11 @@ public class Story_Reader
 			}
 		}
 
-		string iden = node.blockName;
-		if (iden != null && iden.ToLower()[0] == 'v')
-			iden = iden.Substring(1);
+		string identifier = node.blockName;
+		if (identifier != null && identifier.ToLower()[0] == 'v')
+			identifier = identifier.Substring(1);
 
-		node.identifier = iden;
+		node.identifier = identifier;
 
 		return node;
 	}

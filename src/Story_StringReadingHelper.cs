@@ -10,16 +10,16 @@ public class Story_StringReadingHelper
 
         string toReturn = string.Empty;
         
-        bool beHacky = false;
-        while (pos < row.Length && (row[pos] != ';' || beHacky))
+        bool escapeNext = false;
+        while (pos < row.Length && (row[pos] != ';' || escapeNext))
         {
-            if (beHacky)
+            if (escapeNext)
             {
-                beHacky = false;
+                escapeNext = false;
             }
             else if (row[pos] == '\\')
             {
-                beHacky = true;
+                escapeNext = true;
                 pos++;
                 continue;
             }

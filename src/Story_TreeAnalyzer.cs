@@ -3,7 +3,7 @@
  * LineHolder entries for the edges leaving them, counting ends along the way. Commands run against
  * a fresh Game_ItemHolder. Before each node or edge, AnalyzeNode and AnalyzeEdge take an item
  * snapshot and load it back on their normal return path, so sibling branches see the same item
- * state. The two methods recurse into each other through shared fields such as _r, nextEdges,
+ * state. The two methods recurse into each other through shared fields such as reaction, nextEdges,
  * newEdge and nextNode, which every call overwrites; each value is therefore read right after it
  * is set.
  */
@@ -23,7 +23,7 @@ public class Story_TreeAnalyzer
 	Story_Node nextNode;
 	Story_Edge newEdge;
 
-	Game_Commands.Reactions _r;
+	Game_Commands.Reactions reaction;
 	List<Story_Edge> nextEdges;
 
 	/// <summary>
@@ -77,33 +77,33 @@ public class Story_TreeAnalyzer
 		return treeStart;
 	}
 
-	Node AnalyzeNode(Story_Node _node)
+	Node AnalyzeNode(Story_Node storyNode)
 	{
 		int snapShotId = itemHolder.SnapshotItems();
 
-		Node node = new Node(_node);
+		Node node = new Node(storyNode);
 
-		_r = commands.Resolve(_node.command, _node, -1);
+		reaction = commands.Resolve(storyNode.command, storyNode, -1);
 
 		// A downtime reaction is turned into breakLoop, so it counts as an end and the node comes
 		// back as null, leaving the parent without a subtree for it.
-		if (_r == Game_Commands.Reactions.downtime)
+		if (reaction == Game_Commands.Reactions.downtime)
 		{
 			node.downtime = true;
-			_r = Game_Commands.Reactions.breakLoop;
+			reaction = Game_Commands.Reactions.breakLoop;
 		}
 		else
 		{
 			node.downtime = false;
 		}
 
-		if (_r == Game_Commands.Reactions.breakLoop)
+		if (reaction == Game_Commands.Reactions.breakLoop)
 		{
 			ends++;
 			return null;
 		}
 
-		nextEdges = Game_NodeInterpreter.Interpret(_node, commands, null, -1, out newEdge);
+		nextEdges = Game_NodeInterpreter.Interpret(storyNode, commands, null, -1, out newEdge);
 
 
 		if (node.downtime && newEdge != null)
@@ -141,9 +141,9 @@ public class Story_TreeAnalyzer
 		{
 			nextNode = story.GetNodeByIdentifier(edge.nextNodeIdentifier);
 
-			_r = commands.Resolve(nextNode.command, nextNode, -1);
+			reaction = commands.Resolve(nextNode.command, nextNode, -1);
 
-			if (_r == Game_Commands.Reactions.downtime)
+			if (reaction == Game_Commands.Reactions.downtime)
 			{
 				break;
 			}
