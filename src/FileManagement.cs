@@ -19,10 +19,10 @@ public static class FileManagement
         List<TextfileHolder> fileHolder = new List<TextfileHolder>();
         if (fileHolder.Count == 0)
         {
-            var text = Resources.LoadAll<TextAsset>(folderName);
-            foreach (var t in text)
+            var textAssets = Resources.LoadAll<TextAsset>(folderName);
+            foreach (var textAsset in textAssets)
             {
-                TextfileHolder newHolder = CreateTextFileHolder(t);
+                TextfileHolder newHolder = CreateTextFileHolder(textAsset);
                 fileHolder.Add(newHolder);
             }
         }
@@ -32,12 +32,12 @@ public static class FileManagement
 
     private static void AddFileInfosToAllFiles(List<TextfileHolder> fileHolder, FileInfo[] fileInfos, string fileExtension)
     {
-        foreach (FileInfo t in fileInfos)
+        foreach (FileInfo fileInfo in fileInfos)
         {
-            if (!t.Name.EndsWith(fileExtension))
+            if (!fileInfo.Name.EndsWith(fileExtension))
                 continue;
 
-            TextfileHolder newHolder = CreateTextFileHolder(t);
+            TextfileHolder newHolder = CreateTextFileHolder(fileInfo);
             fileHolder.Add(newHolder);
         }
     }
@@ -48,10 +48,10 @@ public static class FileManagement
         if (extension[0] != '.')
             extension = extension.Insert(0, ".");
 
-        foreach (TextfileHolder a in holders)
+        foreach (TextfileHolder holder in holders)
         {
-            if (a.fileName == fileName + extension || a.fileName == fileName)
-                return a;
+            if (holder.fileName == fileName + extension || holder.fileName == fileName)
+                return holder;
         }
 
         return null;

@@ -21,7 +21,7 @@ public class Reparse : MonoBehaviour
         "Chinese"
     };
 
-    private List<int> languageLines = new List<int>
+    private List<int> languageColumns = new List<int>
     {
         1, 2, 3, 5, 6, 7, 8, 9, 10
     };
@@ -76,7 +76,7 @@ public class Reparse : MonoBehaviour
                         break;
                 }
 
-                if (languageLines.Contains(i))
+                if (languageColumns.Contains(i))
                 {
                     int outputDummy = 0;
                     if (i == 1)
@@ -94,11 +94,11 @@ public class Reparse : MonoBehaviour
         } while (readLine != null);
 
         int languageIndex = 0;
-        foreach (var wa in contentByLanguage)
+        foreach (var content in contentByLanguage)
         {
-            string docName = translationStructure[languageLines[languageIndex]] + '.' + EXPORTEXTENSION;
+            string docName = translationStructure[languageColumns[languageIndex]] + '.' + EXPORTEXTENSION;
             Debug.Log("Writing file: " + docName + " to: " + Application.dataPath + "/Resources/Translations");
-            WriteFile(wa.Value.ToString(), docName, Application.dataPath + "/Resources/Translations");
+            WriteFile(content.Value.ToString(), docName, Application.dataPath + "/Resources/Translations");
             languageIndex++;
         }
     }

@@ -108,7 +108,7 @@ public static class StringExtensions
 		return ITALIC_START + text + ITALIC_END;
 	}
 
-	public static string Italic(this string text, int size)
+	public static string Sized(this string text, int size)
 	{
 		return SIZE_START + size + SIZE_MIDDLE + text + SIZE_END;
 	}

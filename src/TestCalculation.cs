@@ -21,13 +21,13 @@ public class TestCalculation : MonoBehaviour {
 		for( int i = 0; i < testStrings.Length; i++ ) {
 			Debug.Log( prefabText.cachedTextGeneratorForLayout.GetPreferredHeight( testStrings[i], textSettings ) );
 
-			GameObject prefab = MonoBehaviour.Instantiate( messagePrefab.gameObject );
+			GameObject message = MonoBehaviour.Instantiate( messagePrefab.gameObject );
 
 			Text_Plain plainText = new Text_Plain();
 			plainText.SetText( testStrings[i] );
-			prefab.GetComponent<GUI_TextComponent>().SetText( plainText );
+			message.GetComponent<GUI_TextComponent>().SetText( plainText );
 
-			prefab.transform.SetParent( transform, false );
+			message.transform.SetParent( transform, false );
 		}
 	}
 }

@@ -8,31 +8,31 @@ public class TextEncrypter
 {
     public string DecryptText(string text, params bool[] encrypted)
     {
-        string[] array = text.Split(new char[]
+        string[] words = text.Split(new char[]
         {
              ' '
         });
-        string str = string.Empty;
-        for (int i = 0; i < array.Length; i++)
+        string result = string.Empty;
+        for (int i = 0; i < words.Length; i++)
         {
             if (i != 0)
             {
-                str += " ";
+                result += " ";
             }
             // Flags repeat by index and true keeps the word: flags (true, false) turn "ab cd ef"
             // into "ab -- ef".
-            str += (encrypted[i % encrypted.Length] ? array[i] : this.Encrypt(array[i]));
+            result += (encrypted[i % encrypted.Length] ? words[i] : this.Encrypt(words[i]));
         }
-        return str;
+        return result;
     }
 
     private string Encrypt(string word)
     {
-        string text = string.Empty;
+        string dashes = string.Empty;
         for (int i = 0; i < word.Length; i++)
         {
-            text += "-";
+            dashes += "-";
         }
-        return text;
+        return dashes;
     }
 }
