@@ -72,9 +72,7 @@ public static class FileManagement
     {
         TextfileHolder newContent = new TextfileHolder();
 
-        string cont = File.ReadAllText(fileInfo.FullName);
-
-        newContent.content = cont;
+        newContent.content = File.ReadAllText(fileInfo.FullName);
         newContent.fileName = fileInfo.Name;
 
         return newContent;

@@ -32,8 +32,7 @@ public class Story_ItemReader
                 Story_Item item = new Story_Item();
                 item.identifier = ident;
 
-                string note = Story_StringReadingHelper.CutOffSubstring(ref line);
-                item.note = note;
+                item.note = Story_StringReadingHelper.CutOffSubstring(ref line);
 
                 string isStart = Story_StringReadingHelper.CutOffSubstring(ref line);
                 isStart = Story_StringReadingHelper.ExceptBlanks(isStart);
