@@ -356,7 +356,7 @@ public class Story_Reader
 
 		Story_Line line = new Story_Line();
 
-		string originalString = string.Empty;;
+		string originalString = string.Empty;
 		for (int i = 0; i < edgeColumnOrder.Length; i++)
 		{
 			originalString = Story_StringReadingHelper.CutOffSubstring(ref row);

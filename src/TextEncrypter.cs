@@ -8,10 +8,7 @@ public class TextEncrypter
 {
     public string DecryptText(string text, params bool[] encrypted)
     {
-        string[] words = text.Split(new char[]
-        {
-             ' '
-        });
+        string[] words = text.Split(' ');
         string result = string.Empty;
         for (int i = 0; i < words.Length; i++)
         {
