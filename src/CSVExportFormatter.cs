@@ -10,7 +10,7 @@ public static class CSVExportFormatter
 	const string QUOTE = "\"";
 	const char QUOTECHAR = '"';
 
-	public static string RemoveCSVErrors(this string text, bool quotewrap, bool trippleQuote, bool doubleQuotes)
+	public static string RemoveCSVErrors(this string text, bool quotewrap, bool tripleQuote, bool doubleQuotes)
 	{
 		if (quotewrap)
 		{
@@ -24,7 +24,7 @@ public static class CSVExportFormatter
 			}
 		}
 
-		if (trippleQuote)
+		if (tripleQuote)
 			text = text.Replace("\"\"\"", QUOTE);
 
 		if (doubleQuotes)

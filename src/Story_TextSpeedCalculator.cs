@@ -4,7 +4,7 @@ using UnityEngine;
 public static class Story_TextSpeedCalculator
 {
     public const float WaitTime = 1f;
-    public const float InidcatorDelay = 0.5f;
+    public const float IndicatorDelay = 0.5f;
 
     public static float GetTextSpeed(string text)
     {
