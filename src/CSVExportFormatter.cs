@@ -10,13 +10,13 @@ public static class CSVExportFormatter
 	const string QUOTE = "\"";
 	const char QUOTECHAR = '"';
 
-	public static string RemoveCSVErrors(this string text, bool quotewrap, bool trippleQuote, bool doubleQuotes)
+	public static string RemoveCSVErrors(this string text, bool quotewrap, bool tripleQuote, bool doubleQuotes)
 	{
 		if (quotewrap)
 		{
-			if (text.Length > 1 && text[0].Equals('\"'))
+			if (text.Length > 1 && text[0].Equals(QUOTECHAR))
 			{
-				if (text[text.Length - 1].Equals('\"'))
+				if (text[text.Length - 1].Equals(QUOTECHAR))
 				{
 					text = text.Remove(0, 1);
 					text = text.Remove(text.Length - 1, 1);
@@ -24,11 +24,11 @@ public static class CSVExportFormatter
 			}
 		}
 
-		if (trippleQuote)
-			text = text.Replace("\"\"\"", "\"");
+		if (tripleQuote)
+			text = text.Replace("\"\"\"", QUOTE);
 
 		if (doubleQuotes)
-			text = text.Replace("\"\"", "\"");
+			text = text.Replace("\"\"", QUOTE);
 
 		return text;
 	}

@@ -41,7 +41,7 @@ public class LanguageManager
 				break;
 			default:
 				string language = Supported_Languages.GetLanguageName (Application.systemLanguage);
-				if (language.Equals ("-missing-")) {
+				if (language.Equals (Supported_Languages.MISSING)) {
 					language = Supported_Languages.DEFAULTLANGUAGE;
 				}
 				currentLanguageName = language;
@@ -52,12 +52,12 @@ public class LanguageManager
 		}
 	}
 
-	public void ChangeLanguage(string newLanguageIdentifier) {
+	public void ChangeLanguage(string newLanguageName) {
 		// Returns early on the same name, so no save or event happens for a no-op.
-		if (currentLanguageName == newLanguageIdentifier) {
+		if (currentLanguageName == newLanguageName) {
 			return;
 		}
-		currentLanguageName = newLanguageIdentifier;
+		currentLanguageName = newLanguageName;
 
 		UnityEngine.Debug.Log ("Changing language to: " + currentLanguageName);
 
