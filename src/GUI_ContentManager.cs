@@ -50,7 +50,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     protected virtual IGUIScrollArea GetScrollArea(Transform contentParent)
     {
-        GameObject scrollAreaGO = (GameObject)Instantiate(channelPrefabs.scrollAreaPrefab);
+        GameObject scrollAreaGO = Instantiate(channelPrefabs.scrollAreaPrefab);
         scrollAreaGO.transform.SetParent(contentParent, false);
         scrollAreaGO.transform.SetAsFirstSibling();
         return scrollAreaGO.GetComponent<IGUIScrollArea>();
@@ -62,7 +62,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     public virtual int StartLoopArea()
     {
         loopIndexes++;
-        RectTransform loopTR = ((GameObject)Instantiate(channelPrefabs.loopHolderPrefab)).GetComponent<RectTransform>();
+        RectTransform loopTR = Instantiate(channelPrefabs.loopHolderPrefab).GetComponent<RectTransform>();
         loopTR.SetParent(contentParent, false);
         loopTrByID.Add(loopIndexes, loopTR);
         return loopIndexes;
@@ -104,7 +104,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
             EndEncryptionArea(loopID);
         }
 
-        GameObject decArea = (GameObject)Instantiate(channelPrefabs.ES_EncryptionArea.gameObject);
+        GameObject decArea = Instantiate(channelPrefabs.ES_EncryptionArea.gameObject);
         ES_EncryptionArea decryptionArea = decArea.GetComponent<ES_EncryptionArea>();
         decryptionArea.StartNewArea(difficulty, solveCallback);
         decryptionArea.transform.SetParent(GetLoopParent(loopID), false);
@@ -124,7 +124,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     public virtual void AddNewMessage(int loopID, Text_Container text, float textDuration)
     {
-        GameObject newMessage = (GameObject)Instantiate(decryptAreasByID.ContainsKey(loopID) ? channelPrefabs.ES_MessageEncrypted.gameObject : channelPrefabs.ES_Message.gameObject);
+        GameObject newMessage = Instantiate(decryptAreasByID.ContainsKey(loopID) ? channelPrefabs.ES_MessageEncrypted.gameObject : channelPrefabs.ES_Message.gameObject);
         newMessage.GetComponent<GUI_TextComponent>().SetText(text);
 
         // if an encryption area is open, our messages will be spawned in the decryptions area's responsible content holder
@@ -159,7 +159,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
             Debug.Log("GUI: Adding new Decision with " + decisions.Length + " decisions.");
         }
 
-        GameObject newDecision = (GameObject)Instantiate(channelPrefabs.ES_Decision.gameObject);
+        GameObject newDecision = Instantiate(channelPrefabs.ES_Decision.gameObject);
         GUI_Decision guiDecision = newDecision.GetComponent<GUI_Decision>();
         guiDecision.Init(decisions, decisionAction, time);
         newDecision.transform.SetParent(GetLoopParent(loopID), false);
@@ -201,7 +201,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     private void CreateWritingIndicator(int loopID)
     {
-        GameObject newWI = (GameObject)Instantiate(channelPrefabs.ES_Writing.gameObject);
+        GameObject newWI = Instantiate(channelPrefabs.ES_Writing.gameObject);
         newWI.transform.SetParent(GetLoopParent(loopID), false);
         newWI.SetActive(false);
         writingIndicatorByID.Add(loopID, newWI.GetComponent<ES_Writing>());
@@ -209,7 +209,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     public virtual void AddBusyText(int loopID)
     {
-        GameObject newBT = ((GameObject)Instantiate(channelPrefabs.ES_Busy.gameObject));
+        GameObject newBT = Instantiate(channelPrefabs.ES_Busy.gameObject);
         newBT.transform.SetParent(GetLoopParent(loopID), false);
 
         CallOnNewContentAdded(false);
