@@ -89,9 +89,7 @@ public static class ES_ContentUpdater {
         // For layout-only types, the stored value is the whole cell height.
         if (!measuresByType.ContainsKey(type)) { return -1; }
 
-        var result = measuresByType[type];
-
-        return result.textHeightOffsetNormal;
+        return measuresByType[type].textHeightOffsetNormal;
     }
 
     public static float GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes type, ES_Message.Style style, string text) {
@@ -156,12 +154,11 @@ public static class ES_ContentUpdater {
         // with offsets 20 and -20 leaves 560 for the text.
         scrollerWidth = scrollerWidth - (textRect.offsetMin.x - textRect.offsetMax.x);
 
-        var _measure = new TextMeasures() {
+        return new TextMeasures() {
             cachedGenerator = message.Generator,
             textSettings = message.textGenSettings(scrollerWidth),
             textHeightOffsetNormal = textRect.offsetMin.y - textRect.offsetMax.y
         };
-        return _measure;
     }
 
     public static void GenerateMeasureForSpacing(ES_ScrollerController.ChannelElementTypes type) {

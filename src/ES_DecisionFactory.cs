@@ -92,12 +92,10 @@ internal class ES_DecisionFactory
             height = ES_ContentUpdater.GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes.DecisionButton, style, text);
         }
     
-        ES_Decision_Button.ButtonVO vo = new ES_Decision_Button.ButtonVO()
+        return new ES_Decision_Button.ButtonVO()
         {
             index = 0, selectState = ES_Decision_Button.ButtonState.undefined, textContainer = buttonText, style = style, decision = null, cellHeight = height, clickAction = clickAction
         };
-
-        return vo;
     }
 
     public ES_ScrollerController.ViewTypeContainer CreateNewDecision(int loopID, Text_Localized[] decisions, int allreadychosen, ES_Message.Style style, float time)

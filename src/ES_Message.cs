@@ -170,9 +170,7 @@ public class ES_Message : ES_Spacing {
     {
 
         var generationExtents = new Vector2(width, 0.0f);
-        var settings = textObj.GetGenerationSettings(generationExtents);
-
-        return settings;
+        return textObj.GetGenerationSettings(generationExtents);
     }
 
     /// <summary>

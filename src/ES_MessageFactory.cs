@@ -29,11 +29,10 @@ internal class ES_MessageFactory
             animationStarted = textDuration == 0
         };
 
-        ES_ScrollerController.ViewTypeContainer container = new ES_ScrollerController.ViewTypeContainer
+        return new ES_ScrollerController.ViewTypeContainer
         {
             type = typeof(ES_Message),
             vo = vo
         };
-        return container;
     }
 }

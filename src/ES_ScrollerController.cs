@@ -420,9 +420,8 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		}
 
 
-		Type type = useMessage ? typeof( ES_Message ) : typeof( ES_Busy );
 		ViewTypeContainer container = new ViewTypeContainer {
-			type =type,
+			type = useMessage ? typeof( ES_Message ) : typeof( ES_Busy ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
 				cellHeight = height,
@@ -467,9 +466,8 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		}
 
 
-		Type type = typeof( ES_Message );
 		ViewTypeContainer container = new ViewTypeContainer {
-			type = type,
+			type = typeof( ES_Message ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
 				cellHeight = height,

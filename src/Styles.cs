@@ -108,8 +108,7 @@ public class Styles : WonderSingleton<Styles> {
 
     public static void ApplyStyle(Text text, ES_Message.MessageStyle style)
     {
-        ES_Message.Style Style = I.GetStyle(style);
-        ApplyStyle(text, Style);
+        ApplyStyle(text, I.GetStyle(style));
     }
 
     public static void ApplyStyle(Text text, ES_Message.Style style)
