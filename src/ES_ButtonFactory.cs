@@ -71,18 +71,16 @@ public static class ES_ContentUpdater {
 
 
     /// <summary>
-    /// The prefab must be an ES_Spacing; otherwise the cast gives null and SetContent cannot be
+    /// The cell view must be an ES_Spacing; otherwise the cast gives null and SetContent cannot be
     /// called. The same object is returned after its content is set.
     /// </summary>
     public static EnhancedUI.EnhancedScroller.EnhancedScrollerCellView UpdateContent(ES_ScrollerController.ViewTypeContainer current,
-        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView prefab) {
+        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView cellView) {
 
-        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView content = prefab;
-
-        var space = content as ES_Spacing;
+        var space = cellView as ES_Spacing;
         space.SetContent(current.vo);
 
-        return content;
+        return cellView;
     }
 
     public static float GetHeightForType(ES_ScrollerController.ChannelElementTypes type) {
@@ -173,10 +171,10 @@ public static class ES_ContentUpdater {
 
     public static void GenerateMeasureForDecisionButton(float scrollerWidth, ES_Decision_Button es_DecisionButton) {
 
-        var scrollerBoundsRect = es_DecisionButton.transform.GetChild(0).GetComponent<RectTransform>();
+        var firstChildRect = es_DecisionButton.transform.GetChild(0).GetComponent<RectTransform>();
         // The passed width is replaced by the width of the button's first child, so the button's
         // own layout decides where its text wraps.
-        scrollerWidth = scrollerBoundsRect.rect.width;
+        scrollerWidth = firstChildRect.rect.width;
 
         RectTransform textRect = es_DecisionButton.textObj.GetComponent<RectTransform>();
         scrollerWidth = scrollerWidth - (textRect.offsetMin.x - textRect.offsetMax.x);
