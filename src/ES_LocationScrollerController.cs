@@ -17,11 +17,11 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
     private ES_Spacing spacingPrefab;
     [SerializeField]
     private ES_Decision_Button decisionButtonPrefab;
-    private Dictionary<string, ScrollAreaContent> dataByScrollAreaContent = new Dictionary<string, ScrollAreaContent>();
+    private Dictionary<string, ScrollAreaContent> contentByLocation = new Dictionary<string, ScrollAreaContent>();
     private Rect scrollerRect;
     private Styles styles;
     private ES_MessageFactory messageFactory;
-    private ES_ButtonFactory decisionFactory;
+    private ES_ButtonFactory buttonFactory;
     private string identifier;
     private string currentLocation;
     private ES_Message.Style currentStyle;
@@ -30,22 +30,22 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
 
     private ScrollAreaContent GetScrollAreaContent(string locationIdentifier)
     {
-        if (!dataByScrollAreaContent.ContainsKey(locationIdentifier))
+        if (!contentByLocation.ContainsKey(locationIdentifier))
         {
-            dataByScrollAreaContent.Add(locationIdentifier, new ScrollAreaContent());
-            currentData = dataByScrollAreaContent[locationIdentifier];
+            contentByLocation.Add(locationIdentifier, new ScrollAreaContent());
+            currentData = contentByLocation[locationIdentifier];
             AddStartContent(locationIdentifier);
         }
-        return dataByScrollAreaContent[locationIdentifier];
+        return contentByLocation[locationIdentifier];
     }
 
     private void AddStartContent(string locationIdentifier)
     {
-        ES_Message.Style tmpStyle = currentStyle;
+        ES_Message.Style previousStyle = currentStyle;
         currentStyle = WonderSingleton<Styles>.I.GetStyle(ES_Message.MessageStyle.MILITARY_2_ENTRY);
         Text_Localized text = GeneralTranslationHolder.I.GetText(CONNECTIONESTABLISHED);
         AddNewMessage(text, locationIdentifier, 0);
-        currentStyle = tmpStyle;
+        currentStyle = previousStyle;
     }
 
     public class ScrollAreaContent
@@ -80,7 +80,7 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
 
         CalculateScrollerRectSize();
         messageFactory = new ES_MessageFactory(messagePrefab);
-        decisionFactory = new ES_ButtonFactory(scrollerRect);
+        buttonFactory = new ES_ButtonFactory(scrollerRect);
         scroller.Delegate = this;
     }
 
@@ -168,7 +168,7 @@ public class ES_LocationScrollerController : MonoBehaviour, IEnhancedScrollerDel
 
     public void AddNewDecisionButton(Text_Localized text, string locationIdentifier, UnityAction clickAction)
     {
-        ES_Decision_Button.ButtonVO vo = decisionFactory.CreateDecisionButton(text, currentStyle, clickAction, decisionButtonPrefab);
+        ES_Decision_Button.ButtonVO vo = buttonFactory.CreateDecisionButton(text, currentStyle, clickAction, decisionButtonPrefab);
         ES_ScrollerController.ViewTypeContainer container = new ES_ScrollerController.ViewTypeContainer()
         {
             type = typeof(ES_Decision_Button),
