@@ -261,7 +261,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 			height = ES_ContentUpdater.GetHeightForType( ChannelElementTypes.Spacing );
 		}
 
-		ViewTypeContainer ViewTypeContainer = new ViewTypeContainer {
+		ViewTypeContainer container = new ViewTypeContainer {
 			type = typeof( ES_Spacing ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
@@ -271,7 +271,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 
 
 		lastAddedElementType = ChannelElementTypes.Spacing;
-		InternalAddViewTypeContainer( ViewTypeContainer, loopID );
+		InternalAddViewTypeContainer( container, loopID );
 	}
 
 	public override void AddEndIndicator( int loopID ) {
@@ -492,15 +492,15 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		Game_Manager.ToggleMilitaryTreason( false );
 
 
-		Text_Localized text1 = GeneralTranslationHolder.I.GetText( "MilitaryButton_Treason" );
-		Text_Localized text2 = GeneralTranslationHolder.I.GetText( "MilitaryButton_NoTreason" );
-		Text_Localized[] option = new Text_Localized[] {
-			text1,
-			text2
+		Text_Localized treasonText = GeneralTranslationHolder.I.GetText( "MilitaryButton_Treason" );
+		Text_Localized noTreasonText = GeneralTranslationHolder.I.GetText( "MilitaryButton_NoTreason" );
+		Text_Localized[] options = new Text_Localized[] {
+			treasonText,
+			noTreasonText
 		};
 
 
-		AddNewDecision( 0, option, ( i )=> {
+		AddNewDecision( 0, options, ( i )=> {
 			if( i == 0 && callback != null ) {
 				callback();
 			}
