@@ -10,7 +10,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     private Transform contentParent;
     protected string identifier;
 
-    private int loopIndexes;
+    private int lastLoopID;
 
     private Dictionary<int, ES_Writing> writingIndicatorByID = new Dictionary<int, ES_Writing>();
     private Dictionary<int, RectTransform> loopTrByID = new Dictionary<int, RectTransform>();
@@ -61,11 +61,11 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     // Create new Container to start a variable group of Messages and Decisions
     public virtual int StartLoopArea()
     {
-        loopIndexes++;
+        lastLoopID++;
         RectTransform loopTR = Instantiate(channelPrefabs.loopHolderPrefab).GetComponent<RectTransform>();
         loopTR.SetParent(contentParent, false);
-        loopTrByID.Add(loopIndexes, loopTR);
-        return loopIndexes;
+        loopTrByID.Add(lastLoopID, loopTR);
+        return lastLoopID;
     }
 
     // For addToOutsideContainer
@@ -87,7 +87,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     {
         if (loopID == -1)
         {
-            loopID = loopIndexes;
+            loopID = lastLoopID;
         }
 
         if (loopTrByID.ContainsKey(loopID))
@@ -164,12 +164,12 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
         guiDecision.Init(decisions, decisionAction, time);
         newDecision.transform.SetParent(GetLoopParent(loopID), false);
 
-        string tempSTR = string.Empty;
-        foreach (Text_Localized str in decisions)
+        string joinedTexts = string.Empty;
+        foreach (Text_Localized decision in decisions)
         {
-            tempSTR += str.GetText() + " | ";
+            joinedTexts += decision.GetText() + " | ";
         }
-        newDecision.name = "DEC: " + tempSTR;
+        newDecision.name = "DEC: " + joinedTexts;
 
         CallOnNewContentAdded(false);
         return guiDecision;
