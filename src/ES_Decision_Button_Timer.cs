@@ -34,14 +34,14 @@ public class ES_Decision_Button_Timer : ES_Decision_Button
 
     IEnumerator FillBarCo(float time)
     {
-        float _t = 0;
+        float elapsed = 0;
 
-        while (_t < time)
+        while (elapsed < time)
         {
             yield return null;
-            _t += Time.deltaTime;
+            elapsed += Time.deltaTime;
 
-            fillBar.fillAmount = _t / time;
+            fillBar.fillAmount = elapsed / time;
         }
         fillBar.fillAmount = 1f;
     }

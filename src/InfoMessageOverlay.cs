@@ -44,16 +44,16 @@ public class InfoMessageOverlay : MonoBehaviour {
 	{
 		this.gameObject.SetActive(true);
 
-		MessageVO _vo = new MessageVO();
-		_vo.text = text;
+		MessageVO vo = new MessageVO();
+		vo.text = text;
 
 		if(messageShown)
 		{
-			queuedVO = _vo;
+			queuedVO = vo;
 		}
 		else
 		{
-			StartCoroutine(ShowMessageCo(_vo));
+			StartCoroutine(ShowMessageCo(vo));
 		}
 	}
 
@@ -70,10 +70,10 @@ public class InfoMessageOverlay : MonoBehaviour {
         yield return new WaitForSeconds (0.5f);
 
 		// Display Timer
-		float _t = 0;
-		while (_t < vo.duration && queuedVO == null && !breakMessageShown)
+		float elapsed = 0;
+		while (elapsed < vo.duration && queuedVO == null && !breakMessageShown)
 		{
-			_t += Time.deltaTime;
+			elapsed += Time.deltaTime;
 			yield return null;
 		}
 
