@@ -111,10 +111,10 @@ public static class ES_ContentUpdater {
         return textHeight + result.textHeightOffsetNormal;
     }
 
-    private static void HandleSpecial(ref float heigth, ES_ScrollerController.ChannelElementTypes type) {
+    private static void HandleSpecial(ref float height, ES_ScrollerController.ChannelElementTypes type) {
         switch (type) {
             case ES_ScrollerController.ChannelElementTypes.DecisionButton:
-                heigth += GLOBALWIDTHTOLERANCEFORCALCULATION;
+                height += GLOBALWIDTHTOLERANCEFORCALCULATION;
                 break;
             default:
                 break;

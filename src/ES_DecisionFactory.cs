@@ -98,10 +98,10 @@ internal class ES_DecisionFactory
         };
     }
 
-    public ES_ScrollerController.ViewTypeContainer CreateNewDecision(int loopID, Text_Localized[] decisions, int allreadychosen, ES_Message.Style style, float time)
+    public ES_ScrollerController.ViewTypeContainer CreateNewDecision(int loopID, Text_Localized[] decisions, int alreadyChosen, ES_Message.Style style, float time)
     {
         ES_Decision_Button.ButtonVO vo = new ES_Decision_Button.ButtonVO();
-        this.CreateSingleDecisionButton(vo, style, decisions[allreadychosen]);
+        this.CreateSingleDecisionButton(vo, style, decisions[alreadyChosen]);
         return new ES_ScrollerController.ViewTypeContainer { type = typeof(ES_Decision_Button), vo = vo };
     }
 

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class ES_Loop
 {
-    public int LoopLength { get { return loopLenght; }
-        set { indicatorIndex -= loopLenght - value; loopLenght = value; }
+    public int LoopLength { get { return loopLength; }
+        set { indicatorIndex -= loopLength - value; loopLength = value; }
     }
     public int IndicatorIndex{ get { return indicatorIndex; } set { indicatorIndex = value; } }
     public ES_ScrollerController.ViewTypeContainer indicatorContainer;
@@ -11,5 +11,5 @@ public class ES_Loop
     //Gibt an, ob für die Message schon der Busy erzeugt wurde
     public bool busyAssigned = false;
 
-    private int loopLenght, indicatorIndex;
+    private int loopLength, indicatorIndex;
 }

@@ -215,7 +215,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 
 
 
-	public override void AddNewDecision( int loopID, Text_Localized[] decisionTexts, int allreadyChosen, float time = 0f ) {
+	public override void AddNewDecision( int loopID, Text_Localized[] decisionTexts, int alreadyChosen, float time = 0f ) {
 		if( lastAddedElementType == ChannelElementTypes.Message ) {
 			AddSpacing( loopID );
 		}
@@ -227,7 +227,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		foreach (var decisionText in decisionTexts)
 		{
 			var button = decisionFactory.CreateDecisionButton(time, decisionText, i, style, null);
-			if (i == allreadyChosen) button.selectState = ES_Decision_Button.ButtonState.chosen;
+			if (i == alreadyChosen) button.selectState = ES_Decision_Button.ButtonState.chosen;
 			else button.selectState = ES_Decision_Button.ButtonState.unchosen;
 			var container = new ViewTypeContainer
 			{

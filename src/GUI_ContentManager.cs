@@ -142,9 +142,9 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
         CallOnNewContentAdded(true);
     }
 
-    public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, int allreadyChosen, float time = 0)
+    public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, int alreadyChosen, float time = 0)
     {
-        AddDecisionIntern(loopID, decisions, null, time).Click_Decision(allreadyChosen);
+        AddDecisionIntern(loopID, decisions, null, time).Click_Decision(alreadyChosen);
     }
 
     public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, System.Action<int> decisionAction, bool addButton, float time = 0)

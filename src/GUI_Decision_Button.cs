@@ -35,7 +35,7 @@ public class GUI_Decision_Button : GUI_TextComponent
     button = GetComponent<Button>();
   }
 
-  public virtual void ToggleVisualPressedSate(bool pressed)
+  public virtual void ToggleVisualPressedState(bool pressed)
   {
     foreach (GameObject activeButtonObj in activeButtonObjects)
     {

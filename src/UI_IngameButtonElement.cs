@@ -24,8 +24,8 @@ public class UI_IngameButtonElement : MonoBehaviour {
         UI_IngameButtonElementsManager.I.UnregisterElement(this);
     }
 
-    public void Toggle(bool enalbe)
+    public void Toggle(bool enable)
     {
-        canvasGroup.DOFade(enalbe ? 1 : 0, 0.5f);
+        canvasGroup.DOFade(enable ? 1 : 0, 0.5f);
     }
 }
