@@ -71,27 +71,23 @@ public static class ES_ContentUpdater {
 
 
     /// <summary>
-    /// The prefab must be an ES_Spacing; otherwise the cast gives null and SetContent cannot be
+    /// The cell view must be an ES_Spacing; otherwise the cast gives null and SetContent cannot be
     /// called. The same object is returned after its content is set.
     /// </summary>
     public static EnhancedUI.EnhancedScroller.EnhancedScrollerCellView UpdateContent(ES_ScrollerController.ViewTypeContainer current,
-        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView prefab) {
+        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView cellView) {
 
-        EnhancedUI.EnhancedScroller.EnhancedScrollerCellView content = prefab;
-
-        var space = content as ES_Spacing;
+        var space = cellView as ES_Spacing;
         space.SetContent(current.vo);
 
-        return content;
+        return cellView;
     }
 
     public static float GetHeightForType(ES_ScrollerController.ChannelElementTypes type) {
         // For layout-only types, the stored value is the whole cell height.
         if (!measuresByType.ContainsKey(type)) { return -1; }
 
-        var result = measuresByType[type];
-
-        return result.textHeightOffsetNormal;
+        return measuresByType[type].textHeightOffsetNormal;
     }
 
     public static float GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes type, ES_Message.Style style, string text) {
@@ -115,10 +111,10 @@ public static class ES_ContentUpdater {
         return textHeight + result.textHeightOffsetNormal;
     }
 
-    private static void HandleSpecial(ref float heigth, ES_ScrollerController.ChannelElementTypes type) {
+    private static void HandleSpecial(ref float height, ES_ScrollerController.ChannelElementTypes type) {
         switch (type) {
             case ES_ScrollerController.ChannelElementTypes.DecisionButton:
-                heigth += GLOBALWIDTHTOLERANCEFORCALCULATION;
+                height += GLOBALWIDTHTOLERANCEFORCALCULATION;
                 break;
             default:
                 break;
@@ -156,12 +152,11 @@ public static class ES_ContentUpdater {
         // with offsets 20 and -20 leaves 560 for the text.
         scrollerWidth = scrollerWidth - (textRect.offsetMin.x - textRect.offsetMax.x);
 
-        var _measure = new TextMeasures() {
+        return new TextMeasures() {
             cachedGenerator = message.Generator,
             textSettings = message.textGenSettings(scrollerWidth),
             textHeightOffsetNormal = textRect.offsetMin.y - textRect.offsetMax.y
         };
-        return _measure;
     }
 
     public static void GenerateMeasureForSpacing(ES_ScrollerController.ChannelElementTypes type) {
@@ -176,10 +171,10 @@ public static class ES_ContentUpdater {
 
     public static void GenerateMeasureForDecisionButton(float scrollerWidth, ES_Decision_Button es_DecisionButton) {
 
-        var scrollerBoundsRect = es_DecisionButton.transform.GetChild(0).GetComponent<RectTransform>();
+        var firstChildRect = es_DecisionButton.transform.GetChild(0).GetComponent<RectTransform>();
         // The passed width is replaced by the width of the button's first child, so the button's
         // own layout decides where its text wraps.
-        scrollerWidth = scrollerBoundsRect.rect.width;
+        scrollerWidth = firstChildRect.rect.width;
 
         RectTransform textRect = es_DecisionButton.textObj.GetComponent<RectTransform>();
         scrollerWidth = scrollerWidth - (textRect.offsetMin.x - textRect.offsetMax.x);

@@ -92,18 +92,16 @@ internal class ES_DecisionFactory
             height = ES_ContentUpdater.GetHeightForTypeAndText(ES_ScrollerController.ChannelElementTypes.DecisionButton, style, text);
         }
     
-        ES_Decision_Button.ButtonVO vo = new ES_Decision_Button.ButtonVO()
+        return new ES_Decision_Button.ButtonVO()
         {
             index = 0, selectState = ES_Decision_Button.ButtonState.undefined, textContainer = buttonText, style = style, decision = null, cellHeight = height, clickAction = clickAction
         };
-
-        return vo;
     }
 
-    public ES_ScrollerController.ViewTypeContainer CreateNewDecision(int loopID, Text_Localized[] decisions, int allreadychosen, ES_Message.Style style, float time)
+    public ES_ScrollerController.ViewTypeContainer CreateNewDecision(int loopID, Text_Localized[] decisions, int alreadyChosen, ES_Message.Style style, float time)
     {
         ES_Decision_Button.ButtonVO vo = new ES_Decision_Button.ButtonVO();
-        this.CreateSingleDecisionButton(vo, style, decisions[allreadychosen]);
+        this.CreateSingleDecisionButton(vo, style, decisions[alreadyChosen]);
         return new ES_ScrollerController.ViewTypeContainer { type = typeof(ES_Decision_Button), vo = vo };
     }
 

@@ -215,7 +215,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 
 
 
-	public override void AddNewDecision( int loopID, Text_Localized[] decisionTexts, int allreadyChosen, float time = 0f ) {
+	public override void AddNewDecision( int loopID, Text_Localized[] decisionTexts, int alreadyChosen, float time = 0f ) {
 		if( lastAddedElementType == ChannelElementTypes.Message ) {
 			AddSpacing( loopID );
 		}
@@ -227,7 +227,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		foreach (var decisionText in decisionTexts)
 		{
 			var button = decisionFactory.CreateDecisionButton(time, decisionText, i, style, null);
-			if (i == allreadyChosen) button.selectState = ES_Decision_Button.ButtonState.chosen;
+			if (i == alreadyChosen) button.selectState = ES_Decision_Button.ButtonState.chosen;
 			else button.selectState = ES_Decision_Button.ButtonState.unchosen;
 			var container = new ViewTypeContainer
 			{
@@ -261,7 +261,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 			height = ES_ContentUpdater.GetHeightForType( ChannelElementTypes.Spacing );
 		}
 
-		ViewTypeContainer ViewTypeContainer = new ViewTypeContainer {
+		ViewTypeContainer container = new ViewTypeContainer {
 			type = typeof( ES_Spacing ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
@@ -271,7 +271,7 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 
 
 		lastAddedElementType = ChannelElementTypes.Spacing;
-		InternalAddViewTypeContainer( ViewTypeContainer, loopID );
+		InternalAddViewTypeContainer( container, loopID );
 	}
 
 	public override void AddEndIndicator( int loopID ) {
@@ -420,9 +420,8 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		}
 
 
-		Type type = useMessage ? typeof( ES_Message ) : typeof( ES_Busy );
 		ViewTypeContainer container = new ViewTypeContainer {
-			type =type,
+			type = useMessage ? typeof( ES_Message ) : typeof( ES_Busy ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
 				cellHeight = height,
@@ -467,9 +466,8 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		}
 
 
-		Type type = typeof( ES_Message );
 		ViewTypeContainer container = new ViewTypeContainer {
-			type = type,
+			type = typeof( ES_Message ),
 			vo = new ES_Message.MessageVO () {
 				loopID = loopID,
 				cellHeight = height,
@@ -494,15 +492,15 @@ public class ES_ScrollerController : GUI_ContentManager, IEnhancedScrollerDelega
 		Game_Manager.ToggleMilitaryTreason( false );
 
 
-		Text_Localized text1 = GeneralTranslationHolder.I.GetText( "MilitaryButton_Treason" );
-		Text_Localized text2 = GeneralTranslationHolder.I.GetText( "MilitaryButton_NoTreason" );
-		Text_Localized[] option = new Text_Localized[] {
-			text1,
-			text2
+		Text_Localized treasonText = GeneralTranslationHolder.I.GetText( "MilitaryButton_Treason" );
+		Text_Localized noTreasonText = GeneralTranslationHolder.I.GetText( "MilitaryButton_NoTreason" );
+		Text_Localized[] options = new Text_Localized[] {
+			treasonText,
+			noTreasonText
 		};
 
 
-		AddNewDecision( 0, option, ( i )=> {
+		AddNewDecision( 0, options, ( i )=> {
 			if( i == 0 && callback != null ) {
 				callback();
 			}

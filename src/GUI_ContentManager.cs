@@ -10,7 +10,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     private Transform contentParent;
     protected string identifier;
 
-    private int loopIndexes;
+    private int lastLoopID;
 
     private Dictionary<int, ES_Writing> writingIndicatorByID = new Dictionary<int, ES_Writing>();
     private Dictionary<int, RectTransform> loopTrByID = new Dictionary<int, RectTransform>();
@@ -50,7 +50,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     protected virtual IGUIScrollArea GetScrollArea(Transform contentParent)
     {
-        GameObject scrollAreaGO = (GameObject)Instantiate(channelPrefabs.scrollAreaPrefab);
+        GameObject scrollAreaGO = Instantiate(channelPrefabs.scrollAreaPrefab);
         scrollAreaGO.transform.SetParent(contentParent, false);
         scrollAreaGO.transform.SetAsFirstSibling();
         return scrollAreaGO.GetComponent<IGUIScrollArea>();
@@ -61,11 +61,11 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     // Create new Container to start a variable group of Messages and Decisions
     public virtual int StartLoopArea()
     {
-        loopIndexes++;
-        RectTransform loopTR = ((GameObject)Instantiate(channelPrefabs.loopHolderPrefab)).GetComponent<RectTransform>();
+        lastLoopID++;
+        RectTransform loopTR = Instantiate(channelPrefabs.loopHolderPrefab).GetComponent<RectTransform>();
         loopTR.SetParent(contentParent, false);
-        loopTrByID.Add(loopIndexes, loopTR);
-        return loopIndexes;
+        loopTrByID.Add(lastLoopID, loopTR);
+        return lastLoopID;
     }
 
     // For addToOutsideContainer
@@ -87,7 +87,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
     {
         if (loopID == -1)
         {
-            loopID = loopIndexes;
+            loopID = lastLoopID;
         }
 
         if (loopTrByID.ContainsKey(loopID))
@@ -104,7 +104,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
             EndEncryptionArea(loopID);
         }
 
-        GameObject decArea = (GameObject)Instantiate(channelPrefabs.ES_EncryptionArea.gameObject);
+        GameObject decArea = Instantiate(channelPrefabs.ES_EncryptionArea.gameObject);
         ES_EncryptionArea decryptionArea = decArea.GetComponent<ES_EncryptionArea>();
         decryptionArea.StartNewArea(difficulty, solveCallback);
         decryptionArea.transform.SetParent(GetLoopParent(loopID), false);
@@ -124,7 +124,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     public virtual void AddNewMessage(int loopID, Text_Container text, float textDuration)
     {
-        GameObject newMessage = (GameObject)Instantiate(decryptAreasByID.ContainsKey(loopID) ? channelPrefabs.ES_MessageEncrypted.gameObject : channelPrefabs.ES_Message.gameObject);
+        GameObject newMessage = Instantiate(decryptAreasByID.ContainsKey(loopID) ? channelPrefabs.ES_MessageEncrypted.gameObject : channelPrefabs.ES_Message.gameObject);
         newMessage.GetComponent<GUI_TextComponent>().SetText(text);
 
         // if an encryption area is open, our messages will be spawned in the decryptions area's responsible content holder
@@ -142,9 +142,9 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
         CallOnNewContentAdded(true);
     }
 
-    public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, int allreadyChosen, float time = 0)
+    public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, int alreadyChosen, float time = 0)
     {
-        AddDecisionIntern(loopID, decisions, null, time).Click_Decision(allreadyChosen);
+        AddDecisionIntern(loopID, decisions, null, time).Click_Decision(alreadyChosen);
     }
 
     public virtual void AddNewDecision(int loopID, Text_Localized[] decisions, System.Action<int> decisionAction, bool addButton, float time = 0)
@@ -159,17 +159,17 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
             Debug.Log("GUI: Adding new Decision with " + decisions.Length + " decisions.");
         }
 
-        GameObject newDecision = (GameObject)Instantiate(channelPrefabs.ES_Decision.gameObject);
+        GameObject newDecision = Instantiate(channelPrefabs.ES_Decision.gameObject);
         GUI_Decision guiDecision = newDecision.GetComponent<GUI_Decision>();
         guiDecision.Init(decisions, decisionAction, time);
         newDecision.transform.SetParent(GetLoopParent(loopID), false);
 
-        string tempSTR = string.Empty;
-        foreach (Text_Localized str in decisions)
+        string joinedTexts = string.Empty;
+        foreach (Text_Localized decision in decisions)
         {
-            tempSTR += str.GetText() + " | ";
+            joinedTexts += decision.GetText() + " | ";
         }
-        newDecision.name = "DEC: " + tempSTR;
+        newDecision.name = "DEC: " + joinedTexts;
 
         CallOnNewContentAdded(false);
         return guiDecision;
@@ -201,7 +201,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     private void CreateWritingIndicator(int loopID)
     {
-        GameObject newWI = (GameObject)Instantiate(channelPrefabs.ES_Writing.gameObject);
+        GameObject newWI = Instantiate(channelPrefabs.ES_Writing.gameObject);
         newWI.transform.SetParent(GetLoopParent(loopID), false);
         newWI.SetActive(false);
         writingIndicatorByID.Add(loopID, newWI.GetComponent<ES_Writing>());
@@ -209,7 +209,7 @@ public class GUI_ContentManager : MonoBehaviour, I_GUIContentManagerBasics
 
     public virtual void AddBusyText(int loopID)
     {
-        GameObject newBT = ((GameObject)Instantiate(channelPrefabs.ES_Busy.gameObject));
+        GameObject newBT = Instantiate(channelPrefabs.ES_Busy.gameObject);
         newBT.transform.SetParent(GetLoopParent(loopID), false);
 
         CallOnNewContentAdded(false);
