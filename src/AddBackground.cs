@@ -22,9 +22,9 @@ public class AddBackground : MonoBehaviour
 		added = true;
 
 		#if UNITY_ANDROID || UNITY_EDITOR
-		GameObject backgroundGO = (GameObject)Instantiate (Resources.Load<GameObject> ("MainChannel/" + backgroundNameAndroid));
+		GameObject backgroundGO = Instantiate (Resources.Load<GameObject> ("MainChannel/" + backgroundNameAndroid));
 		#elif UNITY_IPHONE
-		GameObject backgroundGO = (GameObject)Instantiate (Resources.Load<GameObject>("MainChannel/" + backgroundNameIOS));
+		GameObject backgroundGO = Instantiate (Resources.Load<GameObject>("MainChannel/" + backgroundNameIOS));
 		#endif
 		backgroundGO.transform.SetParent (transform, false);
 		backgroundGO.transform.localPosition = Vector3.zero;
