@@ -55,23 +55,23 @@ public class FullScreenChannelSwiping : MonoBehaviour
 
 	void AddCanvasGroups()
 	{
-		CanvasGroup mainCanvasGroup = mainGroup.GetComponent<CanvasGroup>();
+		CanvasGroup canvasGroup = mainGroup.GetComponent<CanvasGroup>();
 
-		if (mainCanvasGroup == null)
-			mainCanvasGroup = mainGroup.AddComponent<CanvasGroup>();
+		if (canvasGroup == null)
+			canvasGroup = mainGroup.AddComponent<CanvasGroup>();
 
-		mainCanvasGroup.interactable = false;
-		mainCanvasGroup.blocksRaycasts = true;
-		mainCanvasGroup.ignoreParentGroups = false;
+		canvasGroup.interactable = false;
+		canvasGroup.blocksRaycasts = true;
+		canvasGroup.ignoreParentGroups = false;
 
-		mainCanvasGroup = militaryGroup.GetComponent<CanvasGroup>();
+		canvasGroup = militaryGroup.GetComponent<CanvasGroup>();
 
-		if (mainCanvasGroup == null)
-			mainCanvasGroup = militaryGroup.AddComponent<CanvasGroup>();
+		if (canvasGroup == null)
+			canvasGroup = militaryGroup.AddComponent<CanvasGroup>();
 
-		mainCanvasGroup.interactable = false;
-		mainCanvasGroup.blocksRaycasts = true;
-		mainCanvasGroup.ignoreParentGroups = false;
+		canvasGroup.interactable = false;
+		canvasGroup.blocksRaycasts = true;
+		canvasGroup.ignoreParentGroups = false;
 	}
 
 	void Update()
@@ -94,18 +94,18 @@ public class FullScreenChannelSwiping : MonoBehaviour
 
 	void HandleTouch()
 	{
-		var t = Input.GetTouch(0);
+		var touch = Input.GetTouch(0);
 
-		switch (t.phase)
+		switch (touch.phase)
 		{
 			case TouchPhase.Began:
-				HandleDown(t.position);
+				HandleDown(touch.position);
 				break;
 			case TouchPhase.Moved:
-				HandleMove(t.position);
+				HandleMove(touch.position);
 				break;
 			case TouchPhase.Ended:
-				HandleUp(t.position);
+				HandleUp(touch.position);
 				break;
 			case TouchPhase.Canceled:
 				if (dragDirection == DragDirection.Horizontal)
@@ -137,21 +137,21 @@ public class FullScreenChannelSwiping : MonoBehaviour
 			List<RaycastResult> raycastResults = new List<RaycastResult>();
 			EventSystem.current.RaycastAll(pointer, raycastResults);
 
-			foreach (var pos in raycastResults)
+			foreach (var result in raycastResults)
 			{
-				CanvasGroup group = pos.gameObject.GetComponentInParent<CanvasGroup>();
+				CanvasGroup group = result.gameObject.GetComponentInParent<CanvasGroup>();
 
 				if (group == null || group.interactable)
 				{
 					continue;
 				}
 
-				Button button = pos.gameObject.GetComponentInChildren<Button>();
+				Button button = result.gameObject.GetComponentInChildren<Button>();
 				if (button != null)
 				{
 					if (button.interactable == false) continue;
 
-					if (button.transform != pos.gameObject.transform && button.transform.parent != pos.gameObject.transform)
+					if (button.transform != result.gameObject.transform && button.transform.parent != result.gameObject.transform)
 					{
 						continue;
 					}
