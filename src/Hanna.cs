@@ -7,17 +7,17 @@ public class Hanna : MonoBehaviour
     private Landmark currentLandmark;
 
     private RectTransform rTr;
-    private Button bt;
+    private Button button;
 
     private void Awake()
     {
         rTr = GetComponent<RectTransform>();
-        bt = GetComponentInChildren<Button>();
+        button = GetComponentInChildren<Button>();
     }
 
-    public void ToggleClickable(bool b)
+    public void ToggleClickable(bool clickable)
     {
-        bt.interactable = b;
+        button.interactable = clickable;
     }
 
     private void DisableClickable()
