@@ -48,14 +48,14 @@ public class HannaAnimator : MonoBehaviour
 
 	Sequence CreateHannaAnimation()
 	{
-		Tweener tween2 = hanna.DOFade(1.0f, 0.3f);
-		Tweener tween3 = hanna.DOFade(0.8f, 0.8f);
+		Tweener fadeIn = hanna.DOFade(1.0f, 0.3f);
+		Tweener fadeBack = hanna.DOFade(0.8f, 0.8f);
 
 
-		Sequence seq2 = DOTween.Sequence();
-		seq2.Append(tween2).Append(tween3);
+		Sequence sequence = DOTween.Sequence();
+		sequence.Append(fadeIn).Append(fadeBack);
 
-		return seq2;
+		return sequence;
 	}
 
 	void StartPulseAnimation()
@@ -64,18 +64,18 @@ public class HannaAnimator : MonoBehaviour
 		bulb.DOFade(0.6f, 0);
 		hanna.DOFade(0.8f, 0);
 
-		Tweener tween1 = bulb.transform.DOPunchScale(new Vector2(0.1f, 0.1f), 1, 1, 10.1f);
+		Tweener punch = bulb.transform.DOPunchScale(new Vector2(0.1f, 0.1f), 1, 1, 10.1f);
 		// The fade back to 0.6 is a separate tween started on completion and is not part of the
 		// sequence.
-		Tweener tween2 = bulb.DOFade(1.0f, 0.3f).OnComplete(() => bulb.DOFade(0.6f, 0.8f));
+		Tweener bulbFade = bulb.DOFade(1.0f, 0.3f).OnComplete(() => bulb.DOFade(0.6f, 0.8f));
 
 		pulseAnimation = DOTween.Sequence();
 
-		Sequence seq2 = CreateHannaAnimation();
+		Sequence hannaFade = CreateHannaAnimation();
 
 		// Punch, bulb fade and hanna fade run together, then the loop pauses 0.8 s and repeats
 		// forever.
-		pulseAnimation.Append(tween1).Join(tween2).Join(seq2).AppendInterval(0.8f).SetLoops(-1);
+		pulseAnimation.Append(punch).Join(bulbFade).Join(hannaFade).AppendInterval(0.8f).SetLoops(-1);
 
 		pulseAnimation.Play();
 	}
