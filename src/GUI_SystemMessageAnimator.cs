@@ -32,13 +32,13 @@ public class GUI_SystemMessageAnimator : MonoBehaviour
 		if (dotsRoutine != null) StopCoroutine(dotsRoutine);
 		dotsRoutine = StartCoroutine(AnimateDots(dots));
 
-		Tweener op = cg.DOFade(1f, 0.6f).SetEase(Ease.InCirc).OnComplete(()=>{
+		Tweener fadeIn = cg.DOFade(1f, 0.6f).SetEase(Ease.InCirc).OnComplete(()=>{
 			if(_callback != null) _callback();
 		});
 
 
 		Sequence story = DOTween.Sequence();
-		story.Append(op);
+		story.Append(fadeIn);
 
 		if (_duration > 0) {
 			story.AppendInterval(_duration);
