@@ -18,37 +18,35 @@ public class ColorAnimator : UnityEngine.MonoBehaviour {
     private float valueTime;
     [UnityEngine.SerializeField]
     private float transparencySpeed = 1f;
-    [UnityEngine.RangeAttribute(0f, 255f)]
+    [UnityEngine.Range(0f, 255f)]
     [UnityEngine.SerializeField]
     private int transparencyFluctuation = 255;
     [UnityEngine.SerializeField]
     private float valueSpeed = 1f;
-    [UnityEngine.RangeAttribute(0f, 255f)]
+    [UnityEngine.Range(0f, 255f)]
     [UnityEngine.SerializeField]
     private int valueFluctuation = 255;
     /// <summary>
     /// Multiplies both noise clocks and can only be set; 1 leaves the configured speeds unchanged.
     /// </summary>
     private float _speedModulator = 1f;
-    public ColorAnimator() {
-    }
     public float SpeedModulator {
         set {
             _speedModulator = value;
         }
     }
     private void Awake() {
-        image = base.GetComponent<UnityEngine.UI.Image>();
+        image = GetComponent<UnityEngine.UI.Image>();
         // A separate row of the noise field per instance keeps several animated images from
         // pulsing in step.
         randomNoiseOffset = UnityEngine.Random.Range(0f, 100f);
     }
     private void Start() {
-        lastTimeColor = currentColor = ((UnityEngine.UI.Graphic)image).color;
+        lastTimeColor = currentColor = image.color;
     }
     private void Update() {
-        if (lastTimeColor != ((UnityEngine.UI.Graphic)image).color) {
-            currentColor = ((UnityEngine.UI.Graphic)image).color;
+        if (lastTimeColor != image.color) {
+            currentColor = image.color;
         }
         if (animateValue) {
             NoiseValue();
@@ -58,7 +56,7 @@ public class ColorAnimator : UnityEngine.MonoBehaviour {
         }
     }
     private void LateUpdate() {
-        lastTimeColor = ((UnityEngine.UI.Graphic)image).color;
+        lastTimeColor = image.color;
     }
     private void NoiseTransparency() {
         transparencyTime += UnityEngine.Time.deltaTime * transparencySpeed * _speedModulator;
@@ -67,16 +65,16 @@ public class ColorAnimator : UnityEngine.MonoBehaviour {
         // The centred noise, about -0.5 to 0.5, is scaled by fluctuation/255*2. At 255 the swing
         // is about ±1 and at 51 about ±0.2, before clamping to 0..1.
         noise *= transparencyFluctuation / 255f * 2f;
-        UnityEngine.Color color = ((UnityEngine.UI.Graphic)image).color;
+        UnityEngine.Color color = image.color;
         color.a = UnityEngine.Mathf.Clamp01(currentColor.a + noise);
-        ((UnityEngine.UI.Graphic)image).color = color;
+        image.color = color;
     }
     private void NoiseValue() {
         valueTime += UnityEngine.Time.deltaTime * valueSpeed * _speedModulator;
         float noise = UnityEngine.Mathf.PerlinNoise(valueTime, randomNoiseOffset);
         noise -= 0.5f;
         noise *= valueFluctuation / 255f * 2f;
-        ((UnityEngine.UI.Graphic)image).color = ChangeColorValueInHSV(currentColor, noise);
+        image.color = ChangeColorValueInHSV(currentColor, noise);
     }
     /// <summary>
     /// The second argument is added to the HSV value channel, not to alpha. The original alpha is
