@@ -80,11 +80,11 @@ public class ColorAnimator : UnityEngine.MonoBehaviour {
     /// The second argument is added to the HSV value channel, not to alpha. The original alpha is
     /// copied back because the HSV round trip does not carry it.
     /// </summary>
-    private UnityEngine.Color ChangeColorValueInHSV(UnityEngine.Color color, float alpha) {
+    private UnityEngine.Color ChangeColorValueInHSV(UnityEngine.Color color, float valueOffset) {
         float hue, saturation, value;
         float originalAlpha = color.a;
         UnityEngine.Color.RGBToHSV(color, out hue, out saturation, out value);
-        value = UnityEngine.Mathf.Clamp01(value + alpha);
+        value = UnityEngine.Mathf.Clamp01(value + valueOffset);
         color = UnityEngine.Color.HSVToRGB(hue, saturation, value);
         color.a = originalAlpha;
         return color;
