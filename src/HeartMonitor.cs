@@ -100,10 +100,10 @@ public class HeartMonitor : MonoBehaviour, I_HeartMonitor
         float individualHeartRateTime = totalTime / heartRates.Count;
         foreach(var heartRate in heartRates)
         {
-            var _heartRate = MoodColorForHeartRate(heartRate);
-            _heartRate.transitionToDuration = individualHeartRateTime;
+            var _heartRateColor = MoodColorForHeartRate(heartRate);
+            _heartRateColor.transitionToDuration = individualHeartRateTime;
 
-            heartRateColors.Add(_heartRate);
+            heartRateColors.Add(_heartRateColor);
         }
 
         if(endHeartRateColor == null)
@@ -116,8 +116,8 @@ public class HeartMonitor : MonoBehaviour, I_HeartMonitor
 
     private HeartRateColor MoodColorForHeartRate(HeartMonitorManager.HeartRate heartRate)
     {
-        foreach (var hrType in heartRateColor)
-            if(heartRate == hrType.heartRate) return hrType;
+        foreach (var hrColor in heartRateColor)
+            if(heartRate == hrColor.heartRate) return hrColor;
 
         return null;
     }
