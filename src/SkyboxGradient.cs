@@ -345,11 +345,11 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         SetMoodsOverTime(new List<MoodHandler.Mood>() { mood }, transitionTimeDefault);
     }
 
-    public void SetMoodsOverTime(List<MoodHandler.Mood> mood, float totalTime)
+    public void SetMoodsOverTime(List<MoodHandler.Mood> moods, float totalTime)
     {
         if (Debug_Settings.I.showDetailedDebugLogs)
         {
-            foreach (var m in mood)
+            foreach (var m in moods)
             {
                 Debug.Log(m);
             }
@@ -361,10 +361,10 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
 
         // Time is split evenly and the transitions are appended, so three moods over 6 s take 2 s
         // each, in order. An empty list produces an empty sequence.
-        float splittedTime = totalTime / mood.Count;
-		for (int i = 0; i < mood.Count; i++) {
-			Gradient gradient = GradientForMood (mood [i]);
-			lastMood = mood [i];
+        float splittedTime = totalTime / moods.Count;
+		for (int i = 0; i < moods.Count; i++) {
+			Gradient gradient = GradientForMood (moods [i]);
+			lastMood = moods [i];
 			masterSequence.Append (CreateGradientSequence (gradient, splittedTime));
 		}
 

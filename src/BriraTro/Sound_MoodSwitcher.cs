@@ -12,9 +12,9 @@ namespace BriraTro
 		#endregion
 
 
-		public void SetMoodsOverTime(System.Collections.Generic.List<MoodHandler.Mood> mood, float totalTime)
+		public void SetMoodsOverTime(System.Collections.Generic.List<MoodHandler.Mood> moods, float totalTime)
 		{
-			SetMood(mood.Peek(0));
+			SetMood(moods.Peek(0));
 		}
 		
 		public void SetMood(MoodHandler.Mood mood)
