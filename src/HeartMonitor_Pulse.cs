@@ -239,9 +239,7 @@ public class HeartMonitor_Pulse : MonoBehaviour, I_HeartMonitor
             }).SetDelay(0.01f);
         }).SetEase(Ease.OutQuad);
 
-        float _delay = 0.3f;
-
-        yield return new WaitForSeconds (_delay);
+        yield return new WaitForSeconds (0.3f);
 
         yield return new WaitForSeconds (.1f);
         yield return new WaitForSeconds (waveTime);
@@ -266,9 +264,7 @@ public class HeartMonitor_Pulse : MonoBehaviour, I_HeartMonitor
 
     Vector2 CalculateCenter()
     {
-        Vector2 _center = Vector2.zero;
-
-        return _center;
+        return Vector2.zero;
     }
     #endregion
 
@@ -362,8 +358,7 @@ public class HeartMonitor_Pulse : MonoBehaviour, I_HeartMonitor
         for (int i = 0; i < 5; i++)
         {
             if(_component.text.Trim().Length == 0) yield break;
-            int _curInt = CurrentBPM(_suffix);
-            string _new = _curInt + " " + _suffix;
+            string _new = CurrentBPM(_suffix) + " " + _suffix;
             _component.DOText (_new, .1f);
 
             yield return  new WaitForSeconds(.2f + UnityEngine.Random.Range(1, 10) / 10f);

@@ -253,8 +253,7 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
 
     Sequence CreateGradientSequence(Gradient gradient, float transitionTime)
     {
-        Sequence s = CreateDefaultSequence(gradient, transitionTime);
-        return s;
+        return CreateDefaultSequence(gradient, transitionTime);
     }
 
     void startColorShifting()

@@ -26,64 +26,55 @@ namespace BriraTro
 
         protected override void AwakeSingleton()
         {
-            loader = base.GetComponent<Sound_Loader>();
+            loader = GetComponent<Sound_Loader>();
 
             fxGroup.audioMixer.DOSetFloat("Sound_Volume", SoundEnabled() ? 0 : -80f, 0.0f);
         }
 
         public void PlaySound(IntroSounds sound, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            PlaySound(soundholder, looping, loopID);
+            PlaySound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(IntroSounds sound, float fadeTime, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            StopSound(soundholder, looping, loopID);
+            StopSound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(IntroSounds sound, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            StopSound(soundholder, looping, loopID);
+            StopSound(loader.GetSoundfile(sound), looping, loopID);
         }
 
 
         public void PlaySound(Beeps sound, bool bypassEffects = false, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            PlaySound(soundholder, looping, loopID, bypassEffects);
+            PlaySound(loader.GetSoundfile(sound), looping, loopID, bypassEffects);
         }
 
         public void PlaySound(HeartBeats sound, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            PlaySound(soundholder, looping, loopID);
+            PlaySound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void PlaySound(ChannelSwitch sound, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            PlaySound(soundholder, looping, loopID);
+            PlaySound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(HeartBeats sound, float fadeTime = 0, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            StopSound(soundholder, looping, loopID);
+            StopSound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(Beeps sound, float fadeTime, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            StopSound(soundholder, looping, loopID);
+            StopSound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(Beeps sound, bool looping = false, string loopID = "")
         {
-            SoundFileHolder soundholder = loader.GetSoundfile(sound);
-            StopSound(soundholder, looping, loopID);
+            StopSound(loader.GetSoundfile(sound), looping, loopID);
         }
 
         public void StopSound(string loopID)
