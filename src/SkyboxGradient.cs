@@ -50,7 +50,7 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
 	[SerializeField] GradientByMood[] gradientByMood = default;
 
     private bool shiftColors = false;
-    private float startTime;
+    private float shiftingTime;
     private Color topColor;
     private Color bottomColor;
     private Color leftColor;
@@ -218,35 +218,35 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         // Noise time advances on every call, and the Mix methods call this once per assigned
         // image, so with three images the clock runs three times faster than real time. Unscaled
         // time keeps the jitter going while the game is paused.
-        startTime += Time.unscaledDeltaTime;
-        float time = startTime;
+        shiftingTime += Time.unscaledDeltaTime;
+        float time = shiftingTime;
         time *= colorShiftSpeed;
 
         // PerlinNoise gives roughly 0 to 1. Subtracting 0.5 centers it and the magnitude scales
         // it, so a sample of 0.8 with magnitude 51 yields +0.06.
-        float random = Mathf.PerlinNoise(time, noiseOffsetValues.x);
-        random -= 0.5f;
-        random *= colorShiftMagnitude / 255f;
+        float redNoise = Mathf.PerlinNoise(time, noiseOffsetValues.x);
+        redNoise -= 0.5f;
+        redNoise *= colorShiftMagnitude / 255f;
 
-        float random2 = Mathf.PerlinNoise(time, noiseOffsetValues.y);
-        random2 -= 0.5f;
-        random2 *= colorShiftMagnitude / 255f;
+        float greenNoise = Mathf.PerlinNoise(time, noiseOffsetValues.y);
+        greenNoise -= 0.5f;
+        greenNoise *= colorShiftMagnitude / 255f;
 
-        float random3 = Mathf.PerlinNoise(time, noiseOffsetValues.z);
-        random3 -= 0.5f;
-        random3 *= colorShiftMagnitude / 255f;
+        float blueNoise = Mathf.PerlinNoise(time, noiseOffsetValues.z);
+        blueNoise -= 0.5f;
+        blueNoise *= colorShiftMagnitude / 255f;
 
         if (!shiftColorsAlways)
         {
-            // With timeToFullShifting 1, the offsets are halved when startTime is 0.5.
-            float fadeIn = Mathf.Clamp01(startTime / timeToFullShifting);
-            random *= fadeIn;
-            random2 *= fadeIn;
-            random3 *= fadeIn;
+            // With timeToFullShifting 1, the offsets are halved when shiftingTime is 0.5.
+            float fadeIn = Mathf.Clamp01(shiftingTime / timeToFullShifting);
+            redNoise *= fadeIn;
+            greenNoise *= fadeIn;
+            blueNoise *= fadeIn;
         }
 
         // Alpha is kept as is, and the channels are not clamped here.
-        targetColor = new Color(targetColor.r + random, targetColor.g + random2, targetColor.b + random3, targetColor.a);
+        targetColor = new Color(targetColor.r + redNoise, targetColor.g + greenNoise, targetColor.b + blueNoise, targetColor.a);
         return targetColor;
 
     }
@@ -261,7 +261,7 @@ public class SkyboxGradient : MonoBehaviour, I_MoodEffect
         // Resets the noise clock so the ramp starts over, and takes the colors the transition
         // ended on as the new base.
         shiftColors = true;
-        startTime = 0f;
+        shiftingTime = 0f;
         if (moodImgTop != null)
         {
             topColor = moodImgTop.color;
