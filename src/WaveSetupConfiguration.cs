@@ -6,8 +6,6 @@
 /// offset. Nothing is stored between calls, so calls can come in any order.
 /// </summary>
 public class WaveSetupConfiguration {
-    public WaveSetupConfiguration() {
-    }
     /// <summary>
     /// Always returns a three-element array. Levels 0 to 8 get their own preset, and any other
     /// value, such as 9 or -1, logs an error and falls back to the level 0 preset.

@@ -10,7 +10,5 @@ namespace Ralrenix {
         public bool showButtons = true;
         public UnityEngine.Color fontColor = UnityEngine.Color.black;
         public float updateInterval = 0.5f;
-        public DisplayFPS() {
-        }
     }
 }
