@@ -45,7 +45,7 @@ public class WaveSetupConfiguration {
         default:
             // Only logs, so no exception reaches the caller; the level 0 array from the start of
             // the method is still returned.
-            UnityEngine.Debug.LogError((object)"Couldn't find setup!");
+            UnityEngine.Debug.LogError("Couldn't find setup!");
             break;
         }
         return setup;

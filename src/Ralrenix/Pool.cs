@@ -27,7 +27,7 @@ namespace Ralrenix {
 
         public Pool(GameObject obj, int preInstantiated) : this(obj) {
             for (int i = 0; i < preInstantiated; i++) {
-                GameObject instance = UnityEngine.Object.Instantiate(this.poolObject) as GameObject;
+                GameObject instance = UnityEngine.Object.Instantiate(this.poolObject);
 
                 // give instances a number. for debugging purposes onaly
                 instance.name = instance.name.Replace("(Clone)", "_" + i);
@@ -94,7 +94,7 @@ namespace Ralrenix {
         }
 
         private GameObject AddActive() {
-            GameObject obj = UnityEngine.Object.Instantiate(this.poolObject) as GameObject;
+            GameObject obj = UnityEngine.Object.Instantiate(this.poolObject);
             // Every IPooling component found here receives the pool.
             foreach (IPooling pooling in obj.GetComponents<IPooling>()) {
                 pooling.SetOwnPool(this);
