@@ -55,8 +55,8 @@ public class VectrosityWave : MonoBehaviour
     [SerializeField]
     private float maxWieldDistance = 4f;
 
-    private float aHO = 0f;
-    private float aVSF = 0f;
+    private float idleHorizontalOffset = 0f;
+    private float idleVerticalStretchFactor = 0f;
     // The line's width at rest, around which the idle animation swings.
     private float idleLineWidth;
 
@@ -108,7 +108,7 @@ public class VectrosityWave : MonoBehaviour
         for (int i = 0; i < line.points2.Count; i++)
         {
             Vector2 p = line.points2[i];
-            p.y = Mathf.Sin(((p.x + horizontalOffset + aHO) * 360.0f / (Screen.width * 1.05f) + time * speed + horizontalOffset) * Mathf.Deg2Rad * horizontalStretchFactor) * (verticalStretchFactor + aVSF) * Screen.height / 4.0f + verticalOffset * Screen.height;
+            p.y = Mathf.Sin(((p.x + horizontalOffset + idleHorizontalOffset) * 360.0f / (Screen.width * 1.05f) + time * speed + horizontalOffset) * Mathf.Deg2Rad * horizontalStretchFactor) * (verticalStretchFactor + idleVerticalStretchFactor) * Screen.height / 4.0f + verticalOffset * Screen.height;
             line.points2[i] = p;
         }
         line.maxWeldDistance = maxWieldDistance;
@@ -180,8 +180,8 @@ public class VectrosityWave : MonoBehaviour
         {
             color.a = Mathf.Clamp((Mathf.Sin(time * 2 * Mathf.PI)/3f) + (5f/8f) + 0.1f, 0f, 1f);
             line.lineWidth = lineWidth + (Mathf.Sin(time * 2 * Mathf.PI) * 10f * idleVibrate);
-            aHO = Mathf.Sin((time / 3) * 2 * Mathf.PI) * 10f * idleVibrate;
-            aVSF = Mathf.Sin(time * 2 * Mathf.PI) * 0.025f * idleVibrate;
+            idleHorizontalOffset = Mathf.Sin((time / 3) * 2 * Mathf.PI) * 10f * idleVibrate;
+            idleVerticalStretchFactor = Mathf.Sin(time * 2 * Mathf.PI) * 0.025f * idleVibrate;
             line.color = color;
             time += Time.deltaTime * 0.5f * idleSpeed;
             line.Draw();
@@ -189,8 +189,8 @@ public class VectrosityWave : MonoBehaviour
         }
 
         DOTween.ToAlpha(() => line.color, x => line.color = x, 1f, 5f);
-        DOTween.To(() => aHO, x => aHO = x, 0, 5f);
-        DOTween.To(() => aVSF, x => aVSF = x, 0, 5f);
+        DOTween.To(() => idleHorizontalOffset, x => idleHorizontalOffset = x, 0, 5f);
+        DOTween.To(() => idleVerticalStretchFactor, x => idleVerticalStretchFactor = x, 0, 5f);
         DOTween.To(() => line.lineWidth, x => line.lineWidth = x, lineWidth, 5f);
     }
 }
