@@ -219,15 +219,15 @@ public class WaveSetup
         this.speed = speed;
     }
 
-    public static WaveSetup operator +(WaveSetup op1, WaveSetup op2)
+    public static WaveSetup operator +(WaveSetup left, WaveSetup right)
     {
-        return new WaveSetup(op1.verticalStretchFactor + op2.verticalStretchFactor, op1.horizontalStretchFactor + op2.horizontalStretchFactor, op1.horizontalOffset + op2.horizontalOffset,
-            op1.speed + op2.speed);
+        return new WaveSetup(left.verticalStretchFactor + right.verticalStretchFactor, left.horizontalStretchFactor + right.horizontalStretchFactor, left.horizontalOffset + right.horizontalOffset,
+            left.speed + right.speed);
     }
 
-    public static WaveSetup operator -(WaveSetup op1, WaveSetup op2)
+    public static WaveSetup operator -(WaveSetup left, WaveSetup right)
     {
-        return new WaveSetup(op1.verticalStretchFactor - op2.verticalStretchFactor, op1.horizontalStretchFactor - op2.horizontalStretchFactor, op1.horizontalOffset - op2.horizontalOffset,
-            op1.speed - op2.speed);
+        return new WaveSetup(left.verticalStretchFactor - right.verticalStretchFactor, left.horizontalStretchFactor - right.horizontalStretchFactor, left.horizontalOffset - right.horizontalOffset,
+            left.speed - right.speed);
     }
 }

@@ -25,18 +25,18 @@ public class WaveSetupPack
         return mirrorWave + (mirrorWave - input);
     }
 
-    public static WaveSetupPack operator +(WaveSetupPack op1, WaveSetupPack op2) {
+    public static WaveSetupPack operator +(WaveSetupPack left, WaveSetupPack right) {
         return new WaveSetupPack(
             new WaveSetup[] { 
-                op1.redWave + op2.redWave, 
-                op1.greenWave + op2.greenWave,
-                op1.yellowWave + op2.yellowWave});
+                left.redWave + right.redWave, 
+                left.greenWave + right.greenWave,
+                left.yellowWave + right.yellowWave});
     }
-    public static WaveSetupPack operator -(WaveSetupPack op1, WaveSetupPack op2) {
+    public static WaveSetupPack operator -(WaveSetupPack left, WaveSetupPack right) {
         return new WaveSetupPack(
             new WaveSetup[] { 
-                op1.redWave - op2.redWave, 
-                op1.greenWave - op2.greenWave,
-                op1.yellowWave - op2.yellowWave});
+                left.redWave - right.redWave, 
+                left.greenWave - right.greenWave,
+                left.yellowWave - right.yellowWave});
     }
 }
