@@ -33,8 +33,8 @@ public class ParallaxScrolling : MonoBehaviour {
             // The loop moves one element width left and then restarts from the start point. Its
             // duration is speed × 10 seconds, so in this mode a larger speed scrolls more slowly,
             // and speed is read only here.
-            float noIdeaWhy1200 = -rectTransform.rect.width;
-            Vector3 endPosition = new Vector3(transform.localPosition.x + noIdeaWhy1200, transform.localPosition.y, transform.localPosition.z);
+            float deltaX = -rectTransform.rect.width;
+            Vector3 endPosition = new Vector3(transform.localPosition.x + deltaX, transform.localPosition.y, transform.localPosition.z);
             rectTransform.DOLocalMove(endPosition,speed*10,false).SetEase(Ease.Linear).SetLoops(-1);
         }
 
