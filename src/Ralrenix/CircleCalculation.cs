@@ -31,12 +31,12 @@ namespace Ralrenix
 		}
 
 		//Doesn't work for any actual circle calculations, only for GameObjects
-		public static float GetAngleForGameObject(Vector3 fromPosition, Vector3 toPosition, Vector3 referencePoints)
+		public static float GetAngleForGameObject(Vector3 fromPosition, Vector3 toPosition, Vector3 referencePoint)
 		{
 			// Positions become offsets from the reference point, and their z is dropped in the
 			// Vector2 conversion.
-			Vector2 fromVector = fromPosition - referencePoints;
-			Vector2 toVector = toPosition - referencePoints;
+			Vector2 fromVector = fromPosition - referencePoint;
+			Vector2 toVector = toPosition - referencePoint;
 
 			return Get360Angle(fromVector, toVector);
 		}
