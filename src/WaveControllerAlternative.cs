@@ -286,21 +286,21 @@ public class WaveControllerAlternative : MonoBehaviour {
 
     void UpdateLightbars(float alpha) {
         Transform child;
-        int updatedSound = 0;
+        int litLightbars = 0;
         float left = Mathf.Abs(endAlpha - alpha);
         for (int i = 0; i < lightrayContainer.childCount; i++) {
             child = lightrayContainer.GetChild(i);
             if (1 - left / (endAlpha) >= (i * 1f / 9)) {
                 child.gameObject.SetActive(true);
                 child.GetComponent<Image>().DOFade(1, 0.25f);
-                updatedSound++;
+                litLightbars++;
 
             } else {
                 child.GetComponent<Image>().DOFade(0, 0.25f);
             }
         }
 
-        UpdateSound(updatedSound);
+        UpdateSound(litLightbars);
 
     }
 
