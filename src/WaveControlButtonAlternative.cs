@@ -21,12 +21,7 @@ public class WaveControlButtonAlternative : MonoBehaviour, IPointerClickHandler 
     private void Start() {
         tr = transform;
         tr.localRotation = Quaternion.Euler(0, 0, 0);
-        float value = 0.48f;
-        float duration = 1f;
-        var ease = Ease.OutQuad;
-        var loopType = LoopType.Yoyo;
-        var loops = -1;
-        backgroundGlow.DOFade(value, duration).SetEase(ease).SetLoops(loops, loopType);
+        backgroundGlow.DOFade(0.48f, 1f).SetEase(Ease.OutQuad).SetLoops(-1, LoopType.Yoyo);
     }
     void Update() {
 
@@ -44,12 +39,7 @@ public class WaveControlButtonAlternative : MonoBehaviour, IPointerClickHandler 
         if (buttonIsBlocked) return;
         backgroundGlow.DOKill();
         backgroundGlow.DOFade(0, 0.1f).OnComplete(() => {
-            float value = 0.13f;
-            float duration = 0.5f;
-            var ease = Ease.OutQuad;
-            var loopType = LoopType.Yoyo;
-            var loops = -1;
-            backgroundGlow.DOFade(value, duration).SetEase(ease).SetLoops(loops, loopType);
+            backgroundGlow.DOFade(0.13f, 0.5f).SetEase(Ease.OutQuad).SetLoops(-1, LoopType.Yoyo);
         });
         buttonGlow.DOFade(0.9f, 1).SetEase(Ease.OutCirc);
         onButtonClick();
