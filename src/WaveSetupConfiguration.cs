@@ -6,8 +6,6 @@
 /// offset. Nothing is stored between calls, so calls can come in any order.
 /// </summary>
 public class WaveSetupConfiguration {
-    public WaveSetupConfiguration() {
-    }
     /// <summary>
     /// Always returns a three-element array. Levels 0 to 8 get their own preset, and any other
     /// value, such as 9 or -1, logs an error and falls back to the level 0 preset.
@@ -47,7 +45,7 @@ public class WaveSetupConfiguration {
         default:
             // Only logs, so no exception reaches the caller; the level 0 array from the start of
             // the method is still returned.
-            UnityEngine.Debug.LogError((object)"Couldn't find setup!");
+            UnityEngine.Debug.LogError("Couldn't find setup!");
             break;
         }
         return setup;
