@@ -10,7 +10,5 @@ namespace VoxelBusters.NativePlugins.Demo {
         private VoxelBusters.Utility.GUIScrollView m_contactsScrollView;
         private float m_eachRowHeight = 150f;
         private int m_maxContactsToRender = 50;
-        public AddressBookDemo() {
-        }
     }
 }

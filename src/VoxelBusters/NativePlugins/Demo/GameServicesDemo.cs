@@ -19,7 +19,5 @@ namespace VoxelBusters.NativePlugins.Demo {
         private string[] m_leaderboardGIDList = new string[0];
         private int m_curAchievementGIDIndex = -1;
         private string[] m_achievementGIDList = new string[0];
-        public GameServicesDemo() {
-        }
     }
 }

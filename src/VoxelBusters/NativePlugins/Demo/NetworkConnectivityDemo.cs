@@ -3,7 +3,5 @@
  */
 namespace VoxelBusters.NativePlugins.Demo {
     public class NetworkConnectivityDemo : NPDisabledFeatureDemo {
-        public NetworkConnectivityDemo() {
-        }
     }
 }
