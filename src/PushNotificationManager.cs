@@ -30,8 +30,7 @@ public static class PushNotificationManager
 
     public static void AddNotification (float secondsToWait, string text)
     {
-        DateTime notificationPop = DateTime.Now.AddSeconds((float)secondsToWait);
-        AddNotification(notificationPop, text);
+        AddNotification(DateTime.Now.AddSeconds(secondsToWait), text);
     }
 
     public static void AddNotification(DateTime time, string text)
