@@ -14,17 +14,17 @@ public static class PushNotificationManager
 
     public static void AddReminderForAppPause()
     {
-        List<int> nums = new List<int>();
+        List<int> textNumbers = new List<int>();
         for (int i = 1; i <= 5; ++i)
         {
-            nums.Add(i);
+            textNumbers.Add(i);
         }
 
         for (int i = 0; i < 2; i++)
         {
-            int sel = UnityEngine.Random.Range(0, nums.Count);
-            AddNotification((i + 1) * 60 * 60 * 24, GeneralTranslationHolder.I.GetText(notifKey + nums[sel]).GetText());
-            nums.RemoveAt(sel);
+            int index = UnityEngine.Random.Range(0, textNumbers.Count);
+            AddNotification((i + 1) * 60 * 60 * 24, GeneralTranslationHolder.I.GetText(notifKey + textNumbers[index]).GetText());
+            textNumbers.RemoveAt(index);
         }
     }
 
