@@ -7,7 +7,7 @@ public class ES_Message : ES_Spacing {
 
     /// <summary>
     /// The message VO.
-    /// parent: GEDChannelElementVO
+    /// parent: ChannelElementVO
     /// </summary>
     public class MessageVO : ChannelElementVO
     {
