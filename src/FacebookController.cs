@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class FacebookController : WonderSingleton<FacebookController> {
 
-    Action onFBLogInSuccessfull;
+    Action onFBLogInSuccessful;
 
     protected override void AwakeSingleton()
     {
@@ -109,16 +109,16 @@ public class FacebookController : WonderSingleton<FacebookController> {
             {
                 Debug.Log(perm);
             }
-            if (onFBLogInSuccessfull != null)
+            if (onFBLogInSuccessful != null)
             {
-                onFBLogInSuccessfull();
-                onFBLogInSuccessfull = null;
+                onFBLogInSuccessful();
+                onFBLogInSuccessful = null;
             }
         }
         else
         {
             Debug.Log("User cancelled login");
-            onFBLogInSuccessfull = null;
+            onFBLogInSuccessful = null;
         }
     }
 

@@ -43,7 +43,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
         militaryChannelStoryEndCommand = new Story_MilitaryChannel_End_Command(controller);
 
         ChannelSwitchManager.I.onSwitchingEnded += HideText;
-        hideChannelText.onClickedBackgroud += HideText;
+        hideChannelText.onClickedBackground += HideText;
         quickskipAll = true;
         HandleLandmarks();
     }
@@ -126,7 +126,7 @@ public class Game_MilitaryTextLoop : MonoBehaviour, I_Game_Loop
             landmark.landmark.onLandmarkClicked -= Click_ShowText;
         }
         ChannelSwitchManager.I.onSwitchingEnded -= HideText;
-        hideChannelText.onClickedBackgroud -= HideText;
+        hideChannelText.onClickedBackground -= HideText;
     }
 
     public void StartLoop(string startNode = "")

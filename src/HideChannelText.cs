@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class HideChannelText : MonoBehaviour
 {
-	public event Action onClickedBackgroud;
+	public event Action onClickedBackground;
 
 	public void Click()
 	{
-		if (onClickedBackgroud != null)
+		if (onClickedBackground != null)
 		{
-			onClickedBackgroud();
+			onClickedBackground();
 		}
 	}
 }

@@ -9,9 +9,9 @@ public class SaveManagerLocal : SaveManager
 
 	#endregion
 	
-	public SaveManagerLocal(bool _useTemporyLocalPath)
+	public SaveManagerLocal(bool _useTemporaryLocalPath)
 	{	
-		if(_useTemporyLocalPath)
+		if(_useTemporaryLocalPath)
 		{		
 			_persistentPath = Application.temporaryCachePath;
 		}

@@ -29,11 +29,11 @@ public class SaveManagerRemoteKii : SaveManager
 	
 	private string _baseClassUrl  = "https://api.kii.com/api/apps/YOUR_KII_APP_ID/";
 	
-	public SaveManagerRemoteKii(bool _useTemporyLocalPath)
+	public SaveManagerRemoteKii(bool _useTemporaryLocalPath)
 	{
 		GameObject managerContainer = SaveManager.GetManagerContainer();
 
-		_localSaver = new SaveManagerLocal(_useTemporyLocalPath);
+		_localSaver = new SaveManagerLocal(_useTemporaryLocalPath);
 
 		_UUID = SystemInfo.deviceUniqueIdentifier;
 

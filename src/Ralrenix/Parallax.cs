@@ -39,7 +39,7 @@ namespace Ralrenix
         /// false, the manager's current value for the layer is read every frame.
         /// </summary>
         [SerializeField] bool initialStrength = true;
-        private float parallaxStrenght = 0.5f;
+        private float parallaxStrength = 0.5f;
         [SerializeField] [Range(0, 1)] private float yAxisDamper;
         [SerializeField] [Range(0, 1)] private float xAxisDamper;
         [SerializeField] private ParallaxAxis axisForXAxis = ParallaxAxis.xAxis;
@@ -64,7 +64,7 @@ namespace Ralrenix
                 this.enabled = false;
                 return;
             }
-            parallaxStrenght = parallax.GetStrenght(layer);
+            parallaxStrength = parallax.GetStrength(layer);
             Input.gyro.enabled = true;
             startPosition = useRectTransform ? rectTransform.anchoredPosition3D : transform.localPosition;
         }
@@ -109,12 +109,12 @@ namespace Ralrenix
 
 
 
-            float strenghtInLayer = parallax.GetStrenght(layer);
+            float strengthInLayer = parallax.GetStrength(layer);
             // Example for a UI layer: rawValue.x 0.2, strength 0.5 and xAxisDamper 0.2 give 0.2 ×
             // 0.5 × 0.8 × 100 = 8, so the element sits 8 units left of its start. A damper of 1
             // cancels all motion on that axis.
-            tempPosition.x -= (selectedValue.x * (initialStrength? parallaxStrenght : strenghtInLayer) * (1-xAxisDamper) * (useRectTransform? 100 : 1));
-            tempPosition.y -= (selectedValue.y * (initialStrength ? parallaxStrenght : strenghtInLayer) * (1-yAxisDamper) *	(useRectTransform ? 100 : 1));
+            tempPosition.x -= (selectedValue.x * (initialStrength? parallaxStrength : strengthInLayer) * (1-xAxisDamper) * (useRectTransform? 100 : 1));
+            tempPosition.y -= (selectedValue.y * (initialStrength ? parallaxStrength : strengthInLayer) * (1-yAxisDamper) *	(useRectTransform ? 100 : 1));
             if (useRectTransform)
             {
                 rectTransform.anchoredPosition3D = tempPosition;

@@ -3,7 +3,7 @@
  * scene layer, to the Parallax components. Awake registers this object as the static Instance.
  * Update eases CurrentValue toward Input.gyro.gravity with a separate SmoothDamp per axis, so
  * every Parallax reading it sees the same value within a frame. The strengths are plain inspector
- * settings looked up through GetStrenght.
+ * settings looked up through GetStrength.
  */
 using UnityEngine;
 
@@ -59,7 +59,7 @@ namespace Ralrenix
         /// Maps a layer to its inspector strength. Any value outside the declared members yields 0,
         /// which leaves that object still.
         /// </summary>
-        public float GetStrenght(layers layer)
+        public float GetStrength(layers layer)
         {
             switch (layer)
             {
